@@ -1,0 +1,31 @@
+namespace Sytazo.Paint.Chart;
+/// <summary>
+/// 帮助类
+/// 目前只有给 <see cref="Charts"/> 增加了方法
+/// </summary>
+public static class DisplayDataTypeHelper
+{
+
+    /// <summary>
+    /// 获取对应的 Charts 的默认展开数据类型
+    /// </summary>
+    /// <param name="type"></param>
+    /// <returns></returns>
+    public static DisplayDataType GetDefaultDisplayDataType(this Charts type)
+    {
+        // Pie and ring charts take one slice per row total, so they default to Column. Every other
+        // type, including unknown ones, falls back to Row.
+        switch (type)
+        {
+            case Charts.Pie:
+            case Charts.Ring:
+                return DisplayDataType.Column;
+            case Charts.Row:
+            case Charts.RowStack:
+            case Charts.XY:
+            case Charts.XYZ:
+            default:
+                return DisplayDataType.Row;
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Sytazo.EasiNote.Localizations.zh_CHT;
+
+public partial class EasiNote : IYamlCSharpDictionary
+{
+}

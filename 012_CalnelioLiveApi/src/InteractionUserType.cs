@@ -1,0 +1,18 @@
+namespace Calnelio.Live.Api;
+
+/// <summary>
+/// <para>默认：声网与互动直播 - 互动直播用户类型</para>
+/// Teacher - 管理员
+/// Assistant - 助教
+/// Student - 学生
+/// </summary>
+public enum InteractionUserType
+{
+    /// <summary>
+    /// Declaration order sets the underlying values Teacher=0, Assistant=1, Student=2, so
+    /// reordering breaks any stored or serialized numbers.
+    /// </summary>
+    Teacher,
+    Assistant,
+    Student
+}

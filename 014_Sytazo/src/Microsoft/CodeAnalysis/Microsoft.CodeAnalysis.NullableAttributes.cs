@@ -1,0 +1,10 @@
+#pragma warning disable
+
+using System;
+
+namespace Microsoft.CodeAnalysis
+{
+    internal sealed class EmbeddedAttribute : Attribute
+    {
+    }
+}

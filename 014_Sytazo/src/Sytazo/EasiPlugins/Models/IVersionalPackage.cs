@@ -1,0 +1,8 @@
+using System;
+
+namespace Sytazo.EasiPlugins.Models;
+
+public interface IVersionalPackage
+{
+    string? Version { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace BoardService.FourSidesInfraredBlackboard.GalratiaBlackBoard
+{
+    partial class GalratiaBlackBoardDeviceAdapter
+    {
+    }
+}
