@@ -65,13 +65,15 @@ namespace Sytazo.Windows.MidiCore
                     if (!(currentMidiEvent.MidiMessage is MidiNoteMessage iMidiMessage)) continue;
                     switch (iMidiMessage.MidiNoteCommandType)
                     {
-                        case MidiNoteCommandType.NoteOn:
+                        case MidiNoteCommandType.NoteOn when iMidiMessage.Data2 > 0:
                             tempMidiNote.Channel = iMidiMessage.MidiChannel;
                             tempMidiNote.StartTicks = currentMidiEvent.AbsoluteStartTicks;
                             tempMidiNote.Note = iMidiMessage.Data1;
                             tempMidiNotes.Add(tempMidiNote);
                             break;
 
+                        // A NoteOn with velocity 0 is a release, as in MidiChannelStopper.
+                        case MidiNoteCommandType.NoteOn:
                         case MidiNoteCommandType.NoteOff:
                             // Each NoteOff closes the oldest still-open note, in order, whatever
                             // its pitch or channel. A NoteOff with no open note left is ignored.

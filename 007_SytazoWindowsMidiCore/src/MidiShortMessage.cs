@@ -71,7 +71,11 @@ namespace Sytazo.Windows.MidiCore
 
         public sealed override byte[] GetBodyByteArray()
         {
-            return new[] { GetData1(IntMessage), GetData2(IntMessage) };
+            // Program change, channel aftertouch, MTC and song select carry one data byte; tune
+            // request and real-time messages none.
+            var statusCode = GetStatusCode(IntMessage);
+            var dataLength = statusCode >= 0xF6 ? 0 : statusCode is 0xF1 or 0xF3 || (statusCode & 0xE0) == 0xC0 ? 1 : 2;
+            return new[] { GetData1(IntMessage), GetData2(IntMessage) }.Take(dataLength).ToArray();
         }
 
         /// <summary>

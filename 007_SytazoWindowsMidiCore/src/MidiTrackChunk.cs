@@ -57,11 +57,10 @@ namespace Sytazo.Windows.MidiCore
 
             // This branch is reached only for the end-of-track event inserted by the constructor.
             if (FirstMidiEvent == null) FirstMidiEvent = newMidiEvent;
-            // 如果是空的 || 事件是插入 EndOfTrack || 绝对事件小于等于当前的第一个事件，就插入到第一个事件前面
-            else if (FirstMidiEvent == MidiEndOfTrackEvent || newMidiEvent.AbsoluteStartTicks <= FirstMidiEvent.AbsoluteStartTicks)
+            // 如果是空的 || 事件是插入 EndOfTrack || 绝对事件小于当前的第一个事件，就插入到第一个事件前面
+            else if (FirstMidiEvent == MidiEndOfTrackEvent || newMidiEvent.AbsoluteStartTicks < FirstMidiEvent.AbsoluteStartTicks)
             {
-                // Ties at the front go before the existing first event. Ties found by the backward
-                // walk below go after events with the same tick.
+                // Ties go after the events with the same tick, found by the backward walk below.
                 newMidiEvent.PreviousMidiEvent = null;
                 newMidiEvent.NextMidiEvent = FirstMidiEvent;
                 FirstMidiEvent.PreviousMidiEvent = newMidiEvent;
@@ -82,9 +81,9 @@ namespace Sytazo.Windows.MidiCore
                 newMidiEvent.NextMidiEvent.PreviousMidiEvent = newMidiEvent;
             }
 
-            // Each insert that leaves events before the end-of-track event pushes it later by the
-            // new event's RelativeStartTicks plus 1. It is never moved back, including by Clear.
-            if (MidiEndOfTrackEvent.PreviousMidiEvent != null) MidiEndOfTrackEvent.SetMidiEventAbsoluteStartTicks(MidiEndOfTrackEvent.AbsoluteStartTicks + newMidiEvent.RelativeStartTicks + 0x01);
+            // The end-of-track event stays one tick after the latest event. It is never moved back,
+            // including by Clear.
+            if (MidiEndOfTrackEvent.PreviousMidiEvent != null) MidiEndOfTrackEvent.SetMidiEventAbsoluteStartTicks(Math.Max(MidiEndOfTrackEvent.AbsoluteStartTicks, newMidiEvent.AbsoluteStartTicks + 0x01));
 
             MidiEventSum++;
         }

@@ -10,6 +10,11 @@ namespace Sytazo.Windows.MidiCore
     internal class MidiVaribleLengthValue
     {
         /// <summary>
+        /// 除最后一个字节外，每个字节都置位的高位标志
+        /// </summary>
+        public const byte BitFlagOfMultipleByte = 0x80;
+
+        /// <summary>
         /// 将int类型数值转换为可变长度数值
         /// </summary>
         /// <param name="x">需要转换的int类型数值</param>

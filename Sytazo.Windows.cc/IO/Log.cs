@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+
+namespace Sytazo.IO
+{
+    /// <summary>
+    /// 日志：每条一行，追加到 <see cref="LogFile"/>
+    /// </summary>
+    public static class Log
+    {
+        private static readonly object Locker = new object();
+
+        /// <summary>
+        /// 当天的日志文件，位于本地应用数据目录的 Sytazo/Logs 下
+        /// </summary>
+        public static string LogFile => Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+            "Sytazo", "Logs", $"{DateTime.Now:yyyy-MM-dd}.log");
+
+        public static void Info(string message) => Write("INFO", message, null);
+
+        public static void Warn(string message) => Write("WARN", message, null);
+
+        public static void Error(string message, Exception exception) => Write("ERROR", message, exception);
+
+        private static void Write(string level, string message, Exception? exception)
+        {
+            var line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} [{level}] {message}";
+            if (exception != null) line += Environment.NewLine + exception;
+            lock (Locker)
+            {
+                try
+                {
+                    var file = LogFile;
+                    Directory.CreateDirectory(Path.GetDirectoryName(file)!);
+                    File.AppendAllText(file, line + Environment.NewLine);
+                }
+                catch (IOException)
+                {
+                    // A log that cannot be written must not stop the caller.
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
+            }
+        }
+    }
+}
