@@ -126,6 +126,7 @@ public class ErCiFunc : AnchorFunc
     {
         var info = new ErCiFuncSaveInfo
         {
+            FunctionString = FuncString,
             FactorA = FactorA,
             FactorB = FactorB,
             FactorC = FactorC,

@@ -4,11 +4,33 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Media;
 using System.Windows;
+using Sytazo.Windows.Media;
 
 namespace Sytazo.Windows.FuncDraw
 {
     public partial class FuncMesh : UIElement, ISavable<FuncMeshSaveInfo>
     {
+        /// <summary>
+        /// 2000 × 2000 的坐标背景，原点在中心；每格 20 像素，每 5 格一个刻度标记，标记值步长 5（即每格 1 个单位）
+        /// </summary>
+        public FuncMesh()
+        {
+            BoardSize = new Size(2000, 2000);
+            MeshBrush = BrushCreator.GetOrCreate("#FFE6E6E6");
+            GraduationTagLineBrush = BrushCreator.GetOrCreate("#FFBDBDBD");
+            CoordinateAxesBrush = BrushCreator.GetOrCreate("#FF36415A");
+            // The arrows and letters are drawn with the axes brush, so it is set before them.
+            _visuals = new List<DrawingVisual> { GenerateVerticalArrow(), GenerateHorizontalArrow(), GenerateY(), GenerateX() };
+            _visuals.ForEach(AddVisualChild);
+            OnVisualBoundsChanged += OnMeshVisualBoundsChanged;
+            BasicSize = new Size(20, 20);
+            XGraduationStep = 1;
+            YGraduationStep = 1;
+            GraduationTagStep = new Size(5, 5);
+            GraduationTagValueStep = new Size(5, 5);
+            GraduationTagScale = 1;
+            ShowTypes = ShowTypes.GraduationTag | ShowTypes.CoordinateAxes | ShowTypes.Mesh;
+        }
 
         public FuncMesh(int xGraduation, int yGraduation, Size basicSize) : this()
         {

@@ -11,6 +11,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Brush = System.Windows.Media.Brush;
+using Rect = System.Windows.Rect;
+using Size = System.Windows.Size;
 
 namespace Sytazo.Windows.FuncDraw
 {
@@ -124,7 +126,7 @@ namespace Sytazo.Windows.FuncDraw
             }
         }
 
-        private readonly ExpressionCreator expression;
+        private ExpressionCreator expression;
         public ExpressionCreator Expression => expression;
 
         protected Geometry FuncPathGeometry;
@@ -693,9 +695,11 @@ namespace Sytazo.Windows.FuncDraw
             {
                 throw new ArgumentException("FunctionString can not be null");
             }
-            // A missing ID is replaced with a newly generated one. The function is replaced before
-            // the subclass fields are applied, and Redraw rebuilds the points from the new
-            // function.
+            // A missing ID is replaced with a newly generated one. The formula and the function are
+            // replaced before the subclass fields are applied, and Redraw rebuilds the points from
+            // the new function.
+            expression = FuncCreator.CreateExpression(normalFuncSaveInfo.FunctionString) ?? throw new ArgumentException("FunctionString can not be resolved");
+            FuncString = normalFuncSaveInfo.FunctionString;
             ID = string.IsNullOrEmpty(saveInfo.ID) ? GenerateId.Generate() : normalFuncSaveInfo.ID;
             FunctionType = normalFuncSaveInfo.FunctionType;
             SetCreateFunctionSaveInfo(saveInfo);

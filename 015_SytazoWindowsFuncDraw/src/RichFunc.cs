@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using Sytazo.Windows.Input;
 using System.Windows.Media;
-using Sytazo.Windows.FuncDraw.CrossCake;
 using Sytazo.Windows.FuncDraw.Properties;
 using dotnetCampus.Telescope;
 using Sytazo.Linq;
@@ -235,10 +234,10 @@ namespace Sytazo.Windows.FuncDraw
                 if (!FuncHelper.Contains(CrossPoints, x)) CrossPoints.Add(x);
             });
 
-            var crossCakes = new List<CrossCake.CrossCake>();
+            var crossCakes = new List<CrossCake>();
             CrossPoints.ForEach(x =>
             {
-                crossCakes.Add(new CrossCake.CrossCake()
+                crossCakes.Add(new CrossCake()
                 {
                     Position = x,
                 });
@@ -252,7 +251,7 @@ namespace Sytazo.Windows.FuncDraw
             if (!FuncHelper.Contains(CrossPoints, point))
             {
                 CrossPoints.Add(point);
-                AttachingContainer.AttachCrossCakes(this, new List<CrossCake.CrossCake>() {new CrossCake.CrossCake() {Position = point}});
+                AttachingContainer.AttachCrossCakes(this, new List<CrossCake>() {new CrossCake() {Position = point}});
             }
         }
 

@@ -9,6 +9,10 @@ namespace Sytazo.Windows.FuncDraw
     public enum ShowTypes
     {
         /// <summary>
+        /// 未设置（存储信息中没有显示方式）
+        /// </summary>
+        Default = 0,
+        /// <summary>
         /// 显示全部刻度值
         /// </summary>
         Full = Graduation | GraduationTag | CoordinateAxes | Mesh,

@@ -155,6 +155,7 @@ namespace Sytazo.Windows.FuncDraw
         {
             var funcSaveInfo = new YiCiFuncSaveInfo()
             {
+                FunctionString = FuncString,
                 FactorA = FactorA,
                 FactorB = FactorB,
                 FunctionType = FunctionType.YiCi,

@@ -1,3 +1,4 @@
+using System.Globalization;
 using MathematicalExpression = Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalExpression;
 
 namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathFuncParser;
@@ -46,7 +47,7 @@ public static class MathParser
         mathParserCarriage.ApartIndex++;
 
         // Number tokens are tried first, so a numeric string is never looked up as an operator.
-        if (double.TryParse(str, out double constant))
+        if (double.TryParse(str, CultureInfo.InvariantCulture, out double constant))
             return new MathematicalExpression.ConstantExpression
             {
                 Constant = constant

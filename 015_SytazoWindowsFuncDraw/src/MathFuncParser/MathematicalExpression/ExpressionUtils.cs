@@ -40,7 +40,7 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalExpression
                 result = GetDerivativeExpression(b);
             if (expression is ParameterExpression)
                 result = Expression.Constant(1.0);
-            if (expression is ConstantExpression)
+            if (expression is System.Linq.Expressions.ConstantExpression)
                 result = Expression.Constant(0.0);
 
             if (expression is UnaryExpression u)
@@ -99,18 +99,18 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalExpression
                 return res;
             }
 
-            // Root(f, g) is rewritten as Pow(f, 1/g) so the Pow rule above does the work. For
-            // example, Root(x, 2) becomes Pow(x, 0.5).
+            // Root(f, g), the f-th root of g, is rewritten as Pow(g, 1/f) so the Pow rule above does
+            // the work. For example, Root(2, x) becomes Pow(x, 0.5).
             if (methodCallExpression.Method.Name == Root)
             {
-                // fx^(1/gx)
+                // gx^(1/fx)
                 // 幂运算转换  
                 var up = Expression.Constant(1.0);
-                var down = gx;
-                // fx ^ power
+                var down = fx;
+                // gx ^ power
                 var power = Expression.Divide(up, down);
                 // pow逻辑
-                var pow = Expression.Call(typeof(MathOptHelper).GetMethod(Pow), fx, power);
+                var pow = Expression.Call(typeof(MathOptHelper).GetMethod(Pow), gx, power);
 
                 return GetDerivativeExpression(pow);
             }
@@ -143,14 +143,17 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalExpression
                 return Expression.Multiply(abase, darg);
             }
 
+            // d acos(u) = -u' / sqrt(1 - u*u) and d asin(u) = u' / sqrt(1 - u*u).
             if (methodCallExpression.Method.Name == Acos)
             {
-                var left = Expression.Multiply(Expression.Negate(Expression.Call(typeof(MathOptHelper).GetMethod(Asin), arg)), darg);
+                var left = Expression.Divide(Expression.Negate(darg), Expression.Call(typeof(MathOptHelper).GetMethod(Sqrt),
+                    Expression.Subtract(Expression.Constant(1.0), Expression.Multiply(arg, arg))));
                 return left;
             }
             if (methodCallExpression.Method.Name == Asin)
             {
-                var left = Expression.Multiply(Expression.Call(typeof(MathOptHelper).GetMethod(Acos), arg), darg);
+                var left = Expression.Divide(darg, Expression.Call(typeof(MathOptHelper).GetMethod(Sqrt),
+                    Expression.Subtract(Expression.Constant(1.0), Expression.Multiply(arg, arg))));
                 return left;
             }
             if (methodCallExpression.Method.Name == Atan)
@@ -259,7 +262,7 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalExpression
         /// </summary>
         private static bool IsConstantExpression(Expression expression)
         {
-            if (expression is ConstantExpression)
+            if (expression is System.Linq.Expressions.ConstantExpression)
                 return true;
             // A negated constant, such as -3, also counts as constant; any nested negation is
             // unwrapped.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -26,7 +27,17 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
         {
             List<MathOptBase> optList = new List<MathOptBase>();
             mathOpts = optList;
-            var methodlist = Assembly.GetExecutingAssembly().GetTypes().Where(temp => temp.GetCustomAttribute<CreateMathOptAttribute>() != null);
+            Type[] types;
+            try
+            {
+                types = Assembly.GetExecutingAssembly().GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // Where the WPF types of this assembly cannot load, the operators still can.
+                types = e.Types.Where(temp => temp != null).ToArray();
+            }
+            var methodlist = types.Where(temp => temp.GetCustomAttribute<CreateMathOptAttribute>() != null);
             foreach (var type in methodlist)
             {
                 // A marked type that does not derive from MathOptBase makes this cast throw, which
