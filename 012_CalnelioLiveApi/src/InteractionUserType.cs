@@ -14,5 +14,10 @@ public enum InteractionUserType
     /// </summary>
     Teacher,
     Assistant,
-    Student
+    Student,
+    /// <summary>
+    /// 主播即老师、助教（其他版本的写法）；同值的名称写在后面，ToString 仍得到 Teacher、Assistant
+    /// </summary>
+    Anchor = Teacher,
+    TeacherAssistender = Assistant
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calnelio.Live.Api.Enums;
 using Newtonsoft.Json;
 
 namespace Calnelio.Live.Api;

@@ -16,5 +16,12 @@ public enum InteractionWindowState
     /// <summary>
     /// 双指张开后显示的窗口（监听者传入的大小、坐标位置）
     /// </summary>
-    Maximization
+    Maximization,
+    /// <summary>
+    /// 其他版本的写法：Closed、Normal 为初始态，Zoomed 为拖拽后，Maximized 为最大化
+    /// </summary>
+    Closed = Initial,
+    Normal = Initial,
+    Zoomed = Transformed,
+    Maximized = Maximization
 }

@@ -12,5 +12,10 @@ public enum LimitType
     /// <summary>
     /// 学生摄像头禁用
     /// </summary>
-    CameraMuteLimit
+    CameraMuteLimit,
+    /// <summary>
+    /// 其他版本的写法：Camera 为没有空闲的上台位置，Microphone 为摄像头被禁用
+    /// </summary>
+    Camera = MaxCountLimit,
+    Microphone = CameraMuteLimit
 }

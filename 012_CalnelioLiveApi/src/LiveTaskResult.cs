@@ -29,6 +29,14 @@ public class LiveTaskResult
     }
 
     /// <summary>
+    /// 按是否成功构造直播任务结果，失败为 <see cref="LiveTaskResultCode.Failed"/>
+    /// </summary>
+    public LiveTaskResult(bool isSuccessful)
+        : this(isSuccessful ? LiveTaskResultCode.Success : LiveTaskResultCode.Failed)
+    {
+    }
+
+    /// <summary>
     /// DLL的错误码
     /// </summary>
     public int ErrorCode => (int)ResultCode;

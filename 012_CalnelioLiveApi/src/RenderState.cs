@@ -9,11 +9,26 @@ public enum RenderState
     /// </summary>
     Start = 0,
     /// <summary>
+    /// 开启渲染（其他版本的写法）
+    /// </summary>
+    RenderStateStart = Start,
+    Default = Start,
+    /// <summary>
     /// 暂停（窗体最小化）
     /// </summary>
     Pause = 10,
     /// <summary>
+    /// 窗体隐藏、用户不在台上（其他版本的写法）
+    /// </summary>
+    RenderStateDisable = Pause,
+    UserNotPresent = Pause,
+    StudentNotPresent = Pause,
+    /// <summary>
     /// 停止（窗体关闭）
     /// </summary>
-    Stop = 20
+    Stop = 20,
+    /// <summary>
+    /// 其他版本在窗体关闭时上报的状态
+    /// </summary>
+    RenderStateEnable = Stop
 }

@@ -23,6 +23,8 @@ namespace Sytazo.IO
 
         public static void Error(string message, Exception exception) => Write("ERROR", message, exception);
 
+        public static void Error(Exception exception) => Write("ERROR", exception.Message, exception);
+
         private static void Write(string level, string message, Exception? exception)
         {
             var line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} [{level}] {message}";
