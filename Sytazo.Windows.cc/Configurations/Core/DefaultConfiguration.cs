@@ -1,0 +1,24 @@
+namespace Sytazo.Configurations.Core
+{
+    /// <summary>
+    /// 按完整的键读写配置值，不带节
+    /// </summary>
+    public class DefaultConfiguration : Configuration
+    {
+        public DefaultConfiguration() : base(string.Empty)
+        {
+        }
+
+        /// <summary>
+        /// 配置值；不存在时为 null
+        /// </summary>
+        public string this[string key]
+        {
+            get => GetString(key) is { } value ? value.ToString() : null;
+            set => SetValue(value, key);
+        }
+
+        public static DefaultConfiguration FromFile(string filePath) =>
+            ConfigurationFactory.FromFile(filePath).CreateAppConfigurator().Of<DefaultConfiguration>();
+    }
+}

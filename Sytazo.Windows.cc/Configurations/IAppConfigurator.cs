@@ -1,0 +1,13 @@
+namespace Sytazo.Configurations
+{
+    /// <summary>
+    /// 从一个配置仓库获取强类型的配置
+    /// </summary>
+    public interface IAppConfigurator
+    {
+        /// <summary>
+        /// 获取读写此仓库的 <typeparamref name="T"/>
+        /// </summary>
+        T Of<T>() where T : Configuration, new();
+    }
+}
