@@ -1,0 +1,10 @@
+namespace Sytazo.EasiNote
+{
+    /// <summary>
+    /// EasiNote 的通知入口，由 <see cref="EN.Notification"/> 提供；
+    /// 消息窗口与内容对话框由 Sytazo.GurnetUI.EasiNote 中的 EasiNotificationExtensions 扩展
+    /// </summary>
+    public interface IEasiNotification
+    {
+    }
+}
