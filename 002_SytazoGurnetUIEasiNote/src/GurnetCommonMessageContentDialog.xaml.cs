@@ -13,7 +13,7 @@ namespace Sytazo.GurnetUI.EasiNote
         /// This starts as a null result, so a dialog that is hidden any other way reports neither
         /// confirm nor decline.
         /// </summary>
-        public GurnetCommonMessageResult Result { get; private set; } = new(null);
+        public new GurnetCommonMessageResult Result { get; private set; } = new(null);
 
         public GurnetCommonMessageContentDialog(GurnetCommonMessageViewModel viewModel)
         {

@@ -15,7 +15,7 @@ public partial class GurnetMessageContentDialog
     /// <summary>
     /// 获取窗口结果
     /// </summary>
-    public GurnetMessageResult Result { get; private set; } = new(default, false);
+    public new GurnetMessageResult Result { get; private set; } = new(default, false);
 
     /// <summary>
     /// Binds to the given view model and keeps it for key handling, which reads its flags on every
