@@ -1,0 +1,19 @@
+namespace Sytazo.EasiNote
+{
+    /// <summary>
+    /// 程序的文件夹
+    /// </summary>
+    public class AppPath
+    {
+        /// <summary>
+        /// 程序在用户应用数据目录下的文件夹（插件、日志、配置）
+        /// </summary>
+        public string ApplicationDataFolder { get; } = System.IO.Path.Combine(
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Velsatec", "EasiNote5");
+
+        /// <summary>
+        /// 应用中心下载的缓存
+        /// </summary>
+        public string AppCenterCacheFolder => System.IO.Path.Combine(ApplicationDataFolder, "AppCenterCache");
+    }
+}
