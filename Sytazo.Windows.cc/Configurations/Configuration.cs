@@ -27,7 +27,7 @@ namespace Sytazo.Configurations
         internal ConfigurationRepo Repo { get; set; } = new ConfigurationRepo();
 
         protected ConfigurationString? GetString([CallerMemberName] string key = "") =>
-            Repo.GetValue(GetFullKey(key)) is { } value ? new ConfigurationString(value) : null;
+            Repo.GetValue(GetFullKey(key)) is { } value ? new ConfigurationString(value) : (ConfigurationString?) null;
 
         protected bool? GetBoolean([CallerMemberName] string key = "") =>
             bool.TryParse(Repo.GetValue(GetFullKey(key)), out var value) ? value : null;

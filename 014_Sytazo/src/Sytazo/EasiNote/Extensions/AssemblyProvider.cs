@@ -3,11 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using Sytazo.EasiNote;
-using Sytazo.EasiNote.Api.Logging;
 using Sytazo.EasiPlugins.ExtensionService.Management;
 using Sytazo.EasiPlugins.Models;
 using Sytazo.EasiPlugins.Utils;
-using Rennorex.Diagnostics;
 using Rennorex.Logging;
 using Rennorex.Logging.IO;
 using Rennorex.Logging.Markdown;
@@ -44,7 +42,7 @@ namespace Sytazo.EasiNote.Extensions
                 Level = configs.LogLevel,
             }.WithWholeFileOverride(true);
 
-            if (!EN.CommandOptions.IsFromCloud)
+            if (!EN.CommandOptions.IsCloud)
             {
                 logger.Trace("作为插件启动……");
                 // 检查操作系统是否符合要求

@@ -1,4 +1,3 @@
-using Sytazo.EasiPlugins.Web.Models;
 using Newtonsoft.Json;
 using Rennorex.Logging;
 

@@ -65,7 +65,9 @@ internal class ExtensionOtaManager
         var foundIds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         var dllDir = new DirectoryInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Extensions"));
-        foreach (var dir in _workingDirectory.EnumerateDirectories("*", SearchOption.TopDirectoryOnly).Concat(dllDir.EnumerateDirectories("*", SearchOption.TopDirectoryOnly)))
+        // The Extensions folder beside the entry program is optional.
+        var dllDirs = dllDir.Exists ? dllDir.EnumerateDirectories("*", SearchOption.TopDirectoryOnly) : Enumerable.Empty<DirectoryInfo>();
+        foreach (var dir in _workingDirectory.EnumerateDirectories("*", SearchOption.TopDirectoryOnly).Concat(dllDirs))
         {
             var currentDir = new DirectoryInfo(Path.Combine(dir.FullName, "current"));
             

@@ -70,8 +70,8 @@ namespace Sytazo.EasiPlugins.ExtensionService.Models
         public Version? RawVersion
         {
             get => GetString(nameof(Version)) is { } value && Version.TryParse(value, out var version) ? version : new Version("1.0.0");
-            // The same three-part rule as Version applies here.
-            set => SetValue(value?.ToString(3) ?? "1.0.0", nameof(RawVersion));
+            // The same three-part rule as Version applies here, on the key the getter reads.
+            set => SetValue(value?.ToString(3) ?? "1.0.0", nameof(Version));
         }
 
         /// <summary>

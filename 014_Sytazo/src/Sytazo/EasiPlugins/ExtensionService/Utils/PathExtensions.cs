@@ -10,7 +10,7 @@ namespace Sytazo.EasiPlugins.ExtensionService.Utils
         /// new Uri throws on relative paths. Paths that are equal ignoring case give "", and a
         /// different scheme returns toPath unchanged.
         /// </summary>
-        public static string MakeRelativePath(string fromPath, string toPath)
+        public static string MakeRelativePath(this string fromPath, string toPath)
         {
             if (string.IsNullOrEmpty(fromPath))
             {
