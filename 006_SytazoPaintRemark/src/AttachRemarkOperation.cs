@@ -1,5 +1,4 @@
 using System.Windows.Media.Animation;
-using Sytazo.Core;
 using Sytazo.Paint.Framework;
 
 namespace Sytazo.Paint.Remark;

@@ -22,6 +22,7 @@ namespace Sytazo.Paint.Remark
     /// 随手记元素。
     /// </summary>
     public sealed partial class RemarkElement : Element,
+        ISelectionSensitive, ITransformSensitive,
         ISelectionKeyboardSensitive,
         IPermittedTransform
     {
@@ -140,6 +141,8 @@ namespace Sytazo.Paint.Remark
         public RemarkElement()
         {
             InitializeComponent();
+            TitleInputControl.IsEditableChanged += TitleInputControl_OnIsEditableChanged;
+            ContentInputControl.IsEditableChanged += ContentInputControl_OnIsEditableChanged;
             BoundsChanged += OnBoundsChanged;
             _contextMenu = new RemarkContextMenu(this);
             // The transform is captured at construction, before any saved state is applied.

@@ -202,7 +202,7 @@ public partial class RemarkInputControl : UserControl
     {
         InitializeComponent();
         TextEditor.SetDefaultPasteType(PasteType.Canvas);
-        TextEditor.CurrentFeature.Exclusive(Features.HyperlinkReadOnlyFeature);
+        TextEditor.CurrentFeature.Exclusive(Sytazo.Windows.TextEditorPlus.Features.HyperlinkReadOnlyFeature);
         // Keeps Text in step with every change to the editor's document, including changes made
         // through SetText and SetRichText.
         TextEditor.DocumentChanged += DocumentChanged;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Media;
-using Sytazo.Core;
 using Sytazo.Paint.Framework;
 
 namespace Sytazo.Paint.Remark;

@@ -1,0 +1,13 @@
+namespace Sytazo.Paint.Features.Transformation
+{
+    /// <summary>
+    /// 变换的种类
+    /// </summary>
+    public enum TransformBehavior
+    {
+        /// <summary>
+        /// 平移
+        /// </summary>
+        Translate,
+    }
+}
