@@ -126,6 +126,8 @@ namespace Sytazo.Paint.Framework
 
         private void OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            // 文本框等不处理的按下到达这里：页面取得焦点，结束正在进行的文本编辑
+            Focus();
             var element = FindElement(e.OriginalSource as DependencyObject);
             if (element == null)
             {
