@@ -6,7 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using Sytazo.BrineNex;
-using Sytazo.BrineNex.Customs.FeatureControllers;
+using Sytazo.EasiNote.Customs.FeatureControllers;
 using Sytazo.Windows.Localization;
 
 namespace NsisHelper

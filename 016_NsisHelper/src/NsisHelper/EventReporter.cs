@@ -10,7 +10,7 @@ internal static class EventReporter
 {
     static EventReporter()
     {
-        TheEventReporter = new Sytazo.Net.WebServices.EventReport.EventReporter(Sytazo.BrineNex.Customs.CustomEdition.Current.Info.FridayKey, new EmptyCommonPropertiesProvider());
+        TheEventReporter = new Sytazo.Net.WebServices.EventReport.EventReporter(Sytazo.EasiNote.Customs.CustomEdition.Current.Info.FridayKey, new EmptyCommonPropertiesProvider());
     }
 
     private static readonly Sytazo.Net.WebServices.EventReport.EventReporter TheEventReporter;

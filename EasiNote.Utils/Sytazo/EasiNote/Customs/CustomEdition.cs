@@ -1,0 +1,39 @@
+namespace Sytazo.EasiNote.Customs
+{
+    /// <summary>
+    /// 产品的定制版本
+    /// </summary>
+    public class CustomEdition
+    {
+        /// <summary>
+        /// 当前运行的版本
+        /// </summary>
+        public static CustomEdition Current { get; } = new CustomEdition();
+
+        /// <summary>
+        /// 此版本的产品信息
+        /// </summary>
+        public CustomEditionInfo Info { get; } = new CustomEditionInfo();
+    }
+
+    /// <summary>
+    /// 定制版本的产品信息
+    /// </summary>
+    public class CustomEditionInfo
+    {
+        /// <summary>
+        /// 界面上显示的产品名
+        /// </summary>
+        public string DisplayProductName { get; } = "EasiNote 5";
+
+        /// <summary>
+        /// 产品在统计事件上报服务中的应用键
+        /// </summary>
+        public string FridayKey { get; } = "EasiNote5";
+
+        /// <summary>
+        /// 软件下载页的地址
+        /// </summary>
+        public string SoftwareDownloadUrl { get; } = "https://easinote.example/download";
+    }
+}
