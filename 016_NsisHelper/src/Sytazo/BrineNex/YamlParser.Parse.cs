@@ -52,7 +52,7 @@ public static class YamlParser
         {
             if (child.Data.Value != null)
             {
-                result.Add(new KeyValuePair<string, string>(child.Data.Key, child.Data.Value));
+                result.Add(new KeyValuePair<string, string>(child.Data.Key!, child.Data.Value));
             }
 
             Flatten(child, result);
