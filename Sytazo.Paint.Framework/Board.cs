@@ -7,7 +7,7 @@ namespace Sytazo.Paint.Framework
     /// <summary>
     /// 画板：显示当前页面，带撤销重做栈和模式
     /// </summary>
-    public class Board : ContentControl
+    public partial class Board : ContentControl
     {
         /// <summary>
         /// <see cref="Mode"/> 改变的路由事件

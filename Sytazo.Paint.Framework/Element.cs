@@ -9,7 +9,7 @@ namespace Sytazo.Paint.Framework
     /// <summary>
     /// 页面（<see cref="Slide"/>）上的元素。位置是它在页面上的左上角，变换以左上角为原点
     /// </summary>
-    public class Element : ContentControl
+    public partial class Element : ContentControl
     {
         /// <summary>
         /// 元素在页面上的位置、大小或变换改变后的范围

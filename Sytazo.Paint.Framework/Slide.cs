@@ -15,7 +15,7 @@ namespace Sytazo.Paint.Framework
     /// 画板上的一页：放置元素，管理选中的元素。
     /// 按下元素选中它，按下空白处取消选中；操作框允许平移时拖动选中的元素；按键交给选中的元素
     /// </summary>
-    public class Slide : Canvas
+    public partial class Slide : Canvas
     {
         private List<Element> _selectedElements = new List<Element>();
 
