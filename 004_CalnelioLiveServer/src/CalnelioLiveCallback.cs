@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using EasiNote.Business.Utilities;
 using EasiServer.IPC.WCF;
 using EasiServer.IPC.WCF.Message;
 using Calnelio.Live.Api;

@@ -11,18 +11,17 @@ using System.Windows;
 using Sytazo.Threading;
 using Sytazo.Configurations;
 using Sytazo.EasiNote.Business.Cloud;
-using Sytazo.Paint.Interop;
 using Sytazo.Paint.Media;
-using Sytazo.EasiNote.DevicesManager;
 using Sytazo.EasiNote.Utils;
 using Sytazo.IO;
-using Sytazo.Paint.Media.Wpf;
-using Sytazo.SentenceProcessor;
 using EasiNote.Audio;
 using EasiNote.IndependentUpload;
 using Calnelio.Live.Api;
 using Newtonsoft.Json;
 using Path = System.IO.Path;
+using DeviceType = Calnelio.Live.Api.LiveDeviceTypes;
+using IEasiNoteJsInvoke = Calnelio.Live.Api.LiveWebMethods;
+using static Sytazo.EasiNote.EN;
 #pragma warning disable CS0436
 
 namespace Calnelio.Live.Server;

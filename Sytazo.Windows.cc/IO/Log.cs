@@ -21,6 +21,8 @@ namespace Sytazo.IO
 
         public static void Warn(string message) => Write("WARN", message, null);
 
+        public static void Error(string message) => Write("ERROR", message, null);
+
         public static void Error(string message, Exception exception) => Write("ERROR", message, exception);
 
         public static void Error(Exception exception) => Write("ERROR", exception.Message, exception);

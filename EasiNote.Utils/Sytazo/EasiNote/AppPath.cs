@@ -15,5 +15,10 @@ namespace Sytazo.EasiNote
         /// 应用中心下载的缓存
         /// </summary>
         public string AppCenterCacheFolder => System.IO.Path.Combine(ApplicationDataFolder, "AppCenterCache");
+
+        /// <summary>
+        /// 程序的临时文件夹
+        /// </summary>
+        public string TempFolder => System.IO.Path.Combine(System.IO.Path.GetTempPath(), "EasiNote5");
     }
 }

@@ -33,7 +33,7 @@ namespace Sytazo.EasiNote
         /// <summary>
         /// 在启动时设置 <see cref="EN"/> 的成员
         /// </summary>
-        public static class ENStaticInfoHelper
+        public static partial class ENStaticInfoHelper
         {
             public static void SetCommandOptions(Options options) => CommandOptions = options;
         }

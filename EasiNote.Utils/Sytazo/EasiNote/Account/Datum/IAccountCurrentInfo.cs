@@ -1,0 +1,13 @@
+namespace Sytazo.EasiNote.Account.Datum
+{
+    /// <summary>
+    /// 当前登录账号的信息
+    /// </summary>
+    public interface IAccountCurrentInfo
+    {
+        /// <summary>
+        /// 当前用户的资源 Id；未登录时为空
+        /// </summary>
+        string CurrentUserResourceId { get; }
+    }
+}

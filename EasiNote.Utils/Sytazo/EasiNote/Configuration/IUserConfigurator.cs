@@ -1,0 +1,11 @@
+using Sytazo.Configurations;
+
+namespace Sytazo.EasiNote.Configuration
+{
+    /// <summary>
+    /// 读写当前用户的配置
+    /// </summary>
+    public interface IUserConfigurator : IAppConfigurator
+    {
+    }
+}
