@@ -1,13 +1,15 @@
 using System.Collections.Concurrent;
 using Calnelio.Live.Api;
 using Calnelio.Live.Server;
+using Newtonsoft.Json;
 using Sytazo.EasiNote.Cloud;
+using Sytazo.EasiNote.CrossProcessResourceDownload.Base;
 using Sytazo.EasiNote.Web;
 
 namespace Tests.LiveServer;
 
-[Collection(nameof(LiveServerFixture))]
-public class CalnelioLiveServerTests
+[Collection(nameof(LiveReporter))]
+public class CalnelioLiveServerTests(LiveServerFixture fixture)
 {
     private static CalnelioLiveServer Server => (CalnelioLiveServer) CalnelioLiveServer.Instance;
 
@@ -53,6 +55,33 @@ public class CalnelioLiveServerTests
         {
             Server.BrowserJsMethodCallback -= record;
             LiveProcessHelper.Kill();
+        }
+    }
+
+    [Fact]
+    public async Task ARetriedDeploymentDownloadsAnOutdatedHelperAndThePageSeesTheProgress()
+    {
+        var deployment = fixture.Deployment;
+        var calls = new ConcurrentQueue<BrowserJsMethodCallbackEventArgs>();
+        EventHandler<BrowserJsMethodCallbackEventArgs> record = (_, e) => calls.Enqueue(e);
+        Server.BrowserJsMethodCallback += record;
+        deployment.Status = ResourceDownloadStatus.PackageOutOfDate;
+        try
+        {
+            Server.RetryEnvironmentDeployed();
+
+            await WaitUntil(() => calls.Any(x => x.MethodName == "NotifyUpdateEnvironmentDeployedStatus"));
+            Assert.Equal([false], deployment.SilentDownloads);
+            var status = JsonConvert.DeserializeObject<EnvironmentDeployedStatusData>(calls.Single().MethodArgs!)!;
+            Assert.True(status.IsDownloading);
+            Assert.Equal(40, status.DownloadProgress);
+            Assert.False(status.IsEnvironmentDeployed);
+        }
+        finally
+        {
+            Server.BrowserJsMethodCallback -= record;
+            deployment.Status = ResourceDownloadStatus.UpToDate;
+            deployment.DownloadState = DownloadState.None;
         }
     }
 

@@ -15,7 +15,8 @@ namespace Tests.LiveServer;
 /// What the program sets up before the live server is first used: the download state of the
 /// helper (installed), the install info pointing at the built helper stand-in, the account and
 /// the room manager. <see cref="Calnelio.Live.Server.CalnelioLiveServer.Instance"/> is one per
-/// process, so its tests run one at a time.
+/// process, so its tests run one at a time, in the collection of the tests that report through the
+/// static <see cref="LiveReporter"/> (which the live server and playback server report to).
 /// </summary>
 public sealed class LiveServerFixture
 {
@@ -23,8 +24,10 @@ public sealed class LiveServerFixture
 
     public LiveServerFixture()
     {
-        Container.Current.Set<ICalnelioLiveDownloadCloudViewModel>(() => new Installed());
-        Container.Current.Set<ICalnelioLiveDownloadCloudProvider>(() => new Installed());
+        // One instance for both, as the program must register it: the server subscribes to the
+        // view model that the provider downloads with.
+        Container.Current.Set<ICalnelioLiveDownloadCloudViewModel>(() => Deployment);
+        Container.Current.Set<ICalnelioLiveDownloadCloudProvider>(() => Deployment);
         Container.Current.Set<ILiveRoomManager>(() => new NoRoom());
         EN.ENStaticInfoHelper.SetAccount(new Account());
 
@@ -35,15 +38,28 @@ public sealed class LiveServerFixture
         EN.ENStaticInfoHelper.SetCloudResource(new CloudResourceService(installInfo));
     }
 
-    private sealed class Installed : ICalnelioLiveDownloadCloudViewModel, ICalnelioLiveDownloadCloudProvider
+    public FakeDeployment Deployment { get; } = new();
+
+    public sealed class FakeDeployment : ICalnelioLiveDownloadCloudViewModel, ICalnelioLiveDownloadCloudProvider
     {
-        public double ProgressPercentage => 100;
-        public DownloadState DownloadState => DownloadState.None;
+        public ResourceDownloadStatus Status { get; set; } = ResourceDownloadStatus.UpToDate;
+        public List<bool> SilentDownloads { get; } = new();
+        public double ProgressPercentage { get; set; } = 100;
+        public DownloadState DownloadState { get; set; }
         public bool IsSilentUpdate { get; set; }
-        public event EventHandler<DownloadStateChangedEventArgs>? DownloadStateChanged { add { } remove { } }
-        public Task<ResourceDownloadStatus> GetResourceDownloadStatus() => Task.FromResult(ResourceDownloadStatus.UpToDate);
-        public Task DownloadAsync(ICalnelioLiveDownloadCloudViewModel viewModel) => Task.CompletedTask;
+        public event EventHandler<DownloadStateChangedEventArgs>? DownloadStateChanged;
+        public Task<ResourceDownloadStatus> GetResourceDownloadStatus() => Task.FromResult(Status);
         public Task InstallAsync() => Task.CompletedTask;
+
+        public Task DownloadAsync(ICalnelioLiveDownloadCloudViewModel viewModel)
+        {
+            var self = (FakeDeployment) viewModel;
+            self.SilentDownloads.Add(viewModel.IsSilentUpdate);
+            self.DownloadState = DownloadState.Downloading;
+            self.ProgressPercentage = 40;
+            self.DownloadStateChanged?.Invoke(self, new DownloadStateChangedEventArgs(DownloadState.Downloading));
+            return Task.CompletedTask;
+        }
     }
 
     private sealed class NoRoom : ILiveRoomManager
@@ -59,7 +75,7 @@ public sealed class LiveServerFixture
     }
 }
 
-[CollectionDefinition(nameof(LiveServerFixture))]
+[CollectionDefinition(nameof(LiveReporter))]
 public sealed class LiveServerCollection : ICollectionFixture<LiveServerFixture>
 {
 }

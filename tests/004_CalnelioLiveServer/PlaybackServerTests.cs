@@ -5,6 +5,7 @@ using EasiNote.IndependentUpload.Business;
 
 namespace Tests.LiveServer;
 
+[Collection(nameof(LiveReporter))]
 public class PlaybackServerTests
 {
     private static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "playback-" + Guid.NewGuid().ToString("N"))).FullName;

@@ -2,6 +2,7 @@ using Calnelio.Live.Api;
 
 namespace Tests.LiveApi;
 
+[Collection(nameof(LiveReporter))]
 public class LiveReportTests
 {
     [Fact]
