@@ -3,7 +3,7 @@ namespace Sytazo.Paint.Framework
     /// <summary>
     /// 画板的模式（书写、选择等）的基类，见 <see cref="Board.Mode"/>
     /// </summary>
-    public class Mode
+    public partial class Mode
     {
     }
 }

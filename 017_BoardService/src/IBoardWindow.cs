@@ -99,7 +99,7 @@ namespace BoardService {
                 indices = pages.Split(',').Select(int.Parse);
             }
             foreach (var index in indices) {
-                slides[index].TakeSlide(Path.Combine(path, $"{index}.png"), InkBoard.SlideSize, backgroundColor: TakeImageBackgroundColor);
+                slides[index].TakeSlide(Path.Combine(path, $"{index}.png"), InkBoard.SlideSize, color: TakeImageBackgroundColor);
             }
         }
 

@@ -59,11 +59,11 @@ namespace BoardService
             public string? CursorPath { get; set; }
         }
 
-        private static readonly string LogFileDirBase =
+        internal static readonly string LogFileDirBase =
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Velsatec", "BoardService",
                 "Log");
 
-        private static HttpListener? _listener;
+        internal static HttpListener? _listener;
 
         private static readonly
             Dictionary<string, Func<HttpListenerRequest, HttpListenerResponse, IBoardWindow, Task<bool>>>
@@ -83,9 +83,9 @@ namespace BoardService
                 {"updatecursor", UpdateCursor}
             };
 
-        private static ILogger _logger = null!;
+        internal static ILogger _logger = null!;
         private static readonly Dictionary<string, IBoardWindow> BoardWindows = new Dictionary<string, IBoardWindow>();
-        private static readonly Dictionary<string, ConfigObj> BoardInitConfig = new Dictionary<string, ConfigObj>();
+        internal static readonly Dictionary<string, ConfigObj> BoardInitConfig = new Dictionary<string, ConfigObj>();
 
         [STAThread]
         private static void Main(string[] args)
@@ -188,7 +188,7 @@ namespace BoardService
             }
         }
 
-        private static void CleanOldLog()
+        internal static void CleanOldLog()
         {
             Task.Run(() =>
             {
@@ -215,7 +215,7 @@ namespace BoardService
             });
         }
 
-        private static void StartListener(string address)
+        internal static void StartListener(string address)
         {
             _listener = new HttpListener();
             _listener.Prefixes.Add("http://" + address + "/");
@@ -224,7 +224,7 @@ namespace BoardService
             _listener.Start();
         }
 
-        private static void HandleRequest()
+        internal static void HandleRequest()
         {
             Regex regex = new Regex(@"^/api/(?<func>.+?)(/(?<id>[0-9]+))?$", RegexOptions.Compiled);
 
@@ -361,7 +361,7 @@ namespace BoardService
             BoardWindows.Remove(window.ID);
         }
 
-        private static void SetBoardInitConfig(string boardID, ConfigObj config)
+        internal static void SetBoardInitConfig(string boardID, ConfigObj config)
         {
             if (!BoardInitConfig.ContainsKey(boardID))
             {
@@ -384,6 +384,11 @@ namespace BoardService
             if (config.Background != null)
             {
                 cfg.Background = config.Background;
+            }
+
+            if (config.BackgroundImage != null)
+            {
+                cfg.BackgroundImage = config.BackgroundImage;
             }
 
             if (config.UseInkRecognization != null)

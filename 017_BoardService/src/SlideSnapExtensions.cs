@@ -6,7 +6,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using Sytazo.Paint.Framework;
 using Sytazo.Reflection;
-using Sytazo.Windows.Debug;
 using Sytazo.Windows.Mathematics.Geometries;
 using Sytazo.Windows.Media.Imaging;
 

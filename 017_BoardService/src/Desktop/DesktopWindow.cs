@@ -1,4 +1,3 @@
-using BoardService.ReceiveCommands;
 using Sytazo.Paint.DesktopMode;
 using Sytazo.Paint.Framework;
 using Sytazo.Paint.Framework.Settings;

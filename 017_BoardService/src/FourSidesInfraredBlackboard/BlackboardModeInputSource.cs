@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using BoardService.Blackboard;
-using Sytazo.Github;
 using Sytazo.Paint.Framework;
 using Sytazo.Windows.Input;
 

@@ -1,9 +1,6 @@
 using BoardService.Blackboard;
-using BoardService.Debugging;
 using Sytazo.Windows;
-using Sytazo.Windows.cc.IO;
 using System.Linq;
-using Sytazo.Windows.Debug;
 using Microsoft.Win32.SafeHandles;
 using Sytazo.Mcu.MCBoard;
 using Sytazo.Mcu;

@@ -1,10 +1,7 @@
 using BoardService.Blackboard;
-using BoardService.Debugging;
 using Sytazo.Windows;
-using Sytazo.Windows.cc.IO;
 using System;
 using System.Runtime.InteropServices;
-using Sytazo.Windows.Debug;
 using Microsoft.Win32.SafeHandles;
 using Sytazo.Mcu.MCBoard;
 using Sytazo.Mcu;

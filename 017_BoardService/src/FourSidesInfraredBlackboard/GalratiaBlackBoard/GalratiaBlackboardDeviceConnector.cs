@@ -70,7 +70,13 @@ namespace BoardService.FourSidesInfraredBlackboard.GalratiaBlackBoard
                     // Short reads are dropped rather than stitched together.
                     byte[] buffer = new byte[DataSize];
                     // 异步读取指定长度的数据
-                    if (await stream.ReadAsync(buffer, 0, DataSize) != DataSize)
+                    var read = await stream.ReadAsync(buffer, 0, DataSize);
+                    if (read == 0)
+                    {
+                        // 流已结束（设备已拔出），不再读取
+                        return;
+                    }
+                    if (read != DataSize)
                     {
                         continue;
                     }

@@ -5,7 +5,7 @@ namespace Sytazo.Windows.Mathematics.Geometries
     /// <summary>
     /// 二维几何计算
     /// </summary>
-    public static class Geometry2D
+    public static partial class Geometry2D
     {
         /// <summary>
         /// 矩形的中心点
