@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 
 namespace Sytazo.Paint.Framework
 {
     /// <summary>
-    /// 把输入源的输入交给画板：先交给画板的滤镜（<see cref="BoardFilterProvider"/>），没有滤镜处理时交给当前模式
+    /// 把输入源的输入交给画板：先交给画板的滤镜（<see cref="BoardFilterProvider"/>），没有滤镜处理时交给当前模式。
+    /// 画板的鼠标、触摸和笔输入是它的第一个输入源
     /// </summary>
     public class BoardController
     {
@@ -15,6 +17,8 @@ namespace Sytazo.Paint.Framework
         internal BoardController(Board board)
         {
             _board = board;
+            // 画板离开一个模式时，那个模式中正在进行的输入结束
+            board.AddHandler(Board.ModeChangedEvent, new RoutedPropertyChangedEventHandler<Mode>((_, e) => e.OldValue?.SwitchOff()));
             AddDataSource(new PointerModeInputSource());
         }
 

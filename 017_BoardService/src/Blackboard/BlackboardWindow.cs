@@ -12,7 +12,8 @@ using Sytazo.Windows.Shell;
 namespace BoardService.Blackboard
 {
     /// <summary>
-    /// 黑板窗口：全屏（或窗口化）显示一块黑板，笔和橡皮由 <see cref="ModesProvider"/> 提供
+    /// 黑板窗口：全屏（或窗口化）显示一块黑板，笔和橡皮由 <see cref="ModesProvider"/> 提供；
+    /// 创建时没有模式，由 switchmode 选择
     /// </summary>
     public class BlackboardWindow : Window, IBoardWindow
     {
@@ -30,7 +31,6 @@ namespace BoardService.Blackboard
             Content = InkBoard;
             // 句柄立即创建，显示之前 Handle 就可用
             Handle = new WindowInteropHelper(this).EnsureHandle();
-            InkBoard.Mode = ModesProvider.PenMode;
         }
 
         public string ID { get; }
