@@ -16,6 +16,7 @@ namespace Sytazo.Paint.Framework
             saveInfo.Top = element.Location.Y;
             // 未设定的宽高存为 NaN，读回时仍随内容
             saveInfo.Size = new Storage.Standard.Size(element.Width, element.Height);
+            saveInfo.IsLocked = element.IsLocked;
         }
 
         /// <summary>
@@ -25,6 +26,7 @@ namespace Sytazo.Paint.Framework
         {
             element.Location = new Point(saveInfo.Left, saveInfo.Top);
             element.Size = (Size)saveInfo.Size;
+            element.IsLocked = saveInfo.IsLocked;
         }
     }
 }

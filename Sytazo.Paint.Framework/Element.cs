@@ -57,7 +57,7 @@ namespace Sytazo.Paint.Framework
         }
 
         /// <summary>
-        /// 变换后在页面上所占的范围
+        /// 变换后在页面上所占的范围；设定时设定未变换的位置和大小
         /// </summary>
         public Rect Bounds
         {
@@ -68,6 +68,13 @@ namespace Sytazo.Paint.Framework
                 bounds.Offset((Vector)Location);
                 return bounds;
             }
+            set => ChangeBounds(() =>
+            {
+                Canvas.SetLeft(this, value.X);
+                Canvas.SetTop(this, value.Y);
+                Width = value.Width;
+                Height = value.Height;
+            });
         }
 
         private void ChangeBounds(Action change)

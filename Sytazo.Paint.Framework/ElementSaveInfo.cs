@@ -25,5 +25,11 @@ namespace Sytazo.Paint.Framework
         /// </summary>
         [SaveInfoMember("Size", Description = "大小")]
         public Storage.Standard.Size Size { get; set; }
+
+        /// <summary>
+        /// 是否锁定
+        /// </summary>
+        [SaveInfoMember("IsLocked", Description = "是否锁定")]
+        public bool IsLocked { get; set; }
     }
 }

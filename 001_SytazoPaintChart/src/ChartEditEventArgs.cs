@@ -14,7 +14,7 @@ namespace Sytazo.Paint.Chart
             : base(routedEvent, src)
         {
             // The source chart is kept typed, so handlers don't need to cast OriginalSource.
-            Element = src;
+            _element = src;
         }
 
 

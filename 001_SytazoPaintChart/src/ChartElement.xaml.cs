@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using Sytazo.Documents;
-using Sytazo.Paint.Chart.Chart3D.RenderElement;
 using Sytazo.Paint.Features.Transformation;
 using Sytazo.Paint.Framework;
 using Sytazo.Paint.Framework.Operations;
@@ -336,8 +335,7 @@ namespace Sytazo.Paint.Chart
             }
             UpdateBoundsFromChart(false);
 
-            // Set only by a dimension switch. In this code nothing sets it to true, so this branch
-            // runs only if the flag is set elsewhere.
+            // Set only by a dimension switch.
             if (isChartLoadedFirstTime)
             {
                 // Recentres the rebuilt chart on the centre it had before the switch. A 2D and a
@@ -387,6 +385,7 @@ namespace Sytazo.Paint.Chart
         public void SwitchToOtherDimension(bool animationVisible = true)
         {
             locationBeforeSwitchDimension = Geometry2D.Center(Bounds);
+            isChartLoadedFirstTime = true;
             dataTagVisibilityBeforeChartReload = ChartRender.DataTagVisibility;
             tagForegroundBeforeChartReload = (SolidColorBrush)ChartRender.TextForeground;
             fontSizeBeforeSwitchDimension = ChartRender.TextFontSize;
@@ -808,7 +807,7 @@ namespace Sytazo.Paint.Chart
             {
                 Type = saveInfo.ChartType,
                 Is3DChart = saveInfo.Is3DChart,
-                DisplayType = saveInfo.DataType == DisplayDataType.Default ? DisplayDataTypeHelper.GetDefaultDisplayDataType(saveInfo.ChartType) : saveInfo.DataType,
+                DisplayType = saveInfo.DataType == DisplayDataType.None ? DisplayDataTypeHelper.GetDefaultDisplayDataType(saveInfo.ChartType) : saveInfo.DataType,
             };
             // Animation is off so a restored chart appears in its final state.
             UpdateChart(dataInfoList, chartType, materials, legends, cameraPosition, false);

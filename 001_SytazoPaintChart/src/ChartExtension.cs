@@ -15,6 +15,8 @@ using Point = System.Windows.Point;
 using Point3D = System.Windows.Media.Media3D.Point3D;
 using Vector3D = System.Windows.Media.Media3D.Vector3D;
 using SaveBrush = Sytazo.Storage.Standard.Brush;
+using Size = System.Windows.Size;
+using Rect = System.Windows.Rect;
 
 namespace Sytazo.Paint.Chart
 {
@@ -417,7 +419,7 @@ namespace Sytazo.Paint.Chart
         /// <param name="legend"></param>
         /// <param name="legends"></param>
         /// <returns></returns>
-        public static ChartLegendSaveInfo GetLegendSaveInfo(this ChartLegend legend, List<string>? legends)
+        public static ChartLegendSaveInfo GetLegendSaveInfo(this ChartLegend legend, List<string>? legends = null)
         {
             var info = new ChartLegendSaveInfo();
             info.Location = new System.Windows.Point(legend.Margin.Left, legend.Margin.Top);

@@ -13,17 +13,12 @@ public static class DisplayDataTypeHelper
     /// <returns></returns>
     public static DisplayDataType GetDefaultDisplayDataType(this Charts type)
     {
-        // Pie and ring charts take one slice per row total, so they default to Column. Every other
+        // Pie charts take one slice per row total, so they default to Column. Every other
         // type, including unknown ones, falls back to Row.
         switch (type)
         {
             case Charts.Pie:
-            case Charts.Ring:
                 return DisplayDataType.Column;
-            case Charts.Row:
-            case Charts.RowStack:
-            case Charts.XY:
-            case Charts.XYZ:
             default:
                 return DisplayDataType.Row;
         }

@@ -50,10 +50,10 @@ namespace Sytazo.Paint.Chart {
             //得到点列表
             List<List<Point3D>> Points = GetPoints(Positions).Select(x => GetRoundPoints(x[0], x[1], x[3], x[2])).ToList();
             //两种方式创建面。
-            builder.AddRoundFace(Points.First(), _chartInfo.ItemWidth, drawPoints: false);
-            builder.AddRoundFace(Points.Last(), _chartInfo.ItemWidth, drawPoints: true);
+            builder.AddRoundFace(Points.First(), _chartInfo.ItemWidth, front: false);
+            builder.AddRoundFace(Points.Last(), _chartInfo.ItemWidth, front: true);
             for (int i = 0; i < Points.Count - 1; i++) {
-                builder.AddRoundSideFace(Points[i], Points[i + 1], _chartInfo.ItemWidth, drawPoints: false);
+                builder.AddRoundSideFace(Points[i], Points[i + 1], _chartInfo.ItemWidth, front: false);
             }
 
             return builder.ToMesh();

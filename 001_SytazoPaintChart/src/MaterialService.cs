@@ -27,7 +27,7 @@ public static class MaterialService
     /// <param name="brushes"></param>
     /// <param name="index"></param>
     /// <returns></returns>
-    public static Brush? GetBrushFromMaterial(List<Brush> brushes, int index)
+    public static Brush? GetBrushFromMaterial(this List<Brush> brushes, int index)
     {
         // Index 0..Count-1 uses the base palette; each further full pass through the palette gives
         // a higher adjust level, e.g. with 6 brushes index 13 gives level 2 and base brush 1.

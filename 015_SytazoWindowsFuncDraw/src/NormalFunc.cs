@@ -13,6 +13,7 @@ using System.Windows.Threading;
 using Brush = System.Windows.Media.Brush;
 using Rect = System.Windows.Rect;
 using Size = System.Windows.Size;
+using Point = System.Windows.Point;
 
 namespace Sytazo.Windows.FuncDraw
 {

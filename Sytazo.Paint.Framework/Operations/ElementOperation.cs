@@ -11,6 +11,14 @@ namespace Sytazo.Paint.Framework.Operations
         }
 
         /// <summary>
+        /// <paramref name="element"/> 所在页面上的操作；元素不在页面上时 <see cref="Slide"/> 为 null
+        /// </summary>
+        protected ElementOperation(Element element) : base(Slide.GetSlide(element)?.Id!)
+        {
+            Slide = Slide.GetSlide(element)!;
+        }
+
+        /// <summary>
         /// 操作所在的页面
         /// </summary>
         public Slide Slide { get; }

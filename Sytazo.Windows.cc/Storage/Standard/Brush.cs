@@ -3,13 +3,13 @@ using System.Windows.Media;
 namespace Sytazo.Storage.Standard
 {
     /// <summary>
-    /// 可存储的画刷。与 WPF 画刷互相显式转换；不能存储的 WPF 画刷转换为 null
+    /// 可存储的画刷。WPF 画刷隐式转换为它，它显式转换为 WPF 画刷；不能存储的 WPF 画刷转换为 null
     /// </summary>
     public abstract class Brush
     {
         public static explicit operator System.Windows.Media.Brush(Brush brush) => brush?.ToMediaBrush();
 
-        public static explicit operator Brush(System.Windows.Media.Brush brush) =>
+        public static implicit operator Brush(System.Windows.Media.Brush brush) =>
             brush is SolidColorBrush solidColorBrush ? new ColorBrush { Color = (Color) solidColorBrush.Color } : null;
 
         /// <summary>

@@ -1,7 +1,7 @@
 namespace Sytazo.Storage.Standard
 {
     /// <summary>
-    /// 可存储的 ARGB 颜色
+    /// 可存储的 ARGB 颜色，与 WPF 颜色互相隐式转换
     /// </summary>
     public struct Color
     {
@@ -13,10 +13,10 @@ namespace Sytazo.Storage.Standard
 
         public byte B { get; set; }
 
-        public static explicit operator System.Windows.Media.Color(Color color) =>
+        public static implicit operator System.Windows.Media.Color(Color color) =>
             System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
 
-        public static explicit operator Color(System.Windows.Media.Color color) =>
+        public static implicit operator Color(System.Windows.Media.Color color) =>
             new Color { A = color.A, R = color.R, G = color.G, B = color.B };
     }
 }

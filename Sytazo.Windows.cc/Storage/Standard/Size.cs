@@ -1,7 +1,7 @@
 namespace Sytazo.Storage.Standard
 {
     /// <summary>
-    /// 可存储的尺寸
+    /// 可存储的尺寸，与 WPF 尺寸互相隐式转换
     /// </summary>
     public struct Size
     {
@@ -15,8 +15,8 @@ namespace Sytazo.Storage.Standard
 
         public double Height { get; set; }
 
-        public static explicit operator System.Windows.Size(Size size) => new System.Windows.Size(size.Width, size.Height);
+        public static implicit operator System.Windows.Size(Size size) => new System.Windows.Size(size.Width, size.Height);
 
-        public static explicit operator Size(System.Windows.Size size) => new Size(size.Width, size.Height);
+        public static implicit operator Size(System.Windows.Size size) => new Size(size.Width, size.Height);
     }
 }

@@ -9,5 +9,10 @@ namespace Sytazo.Paint.Features.Transformation
         /// 平移
         /// </summary>
         Translate,
+
+        /// <summary>
+        /// 缩放
+        /// </summary>
+        Scale,
     }
 }
