@@ -18,7 +18,7 @@ namespace Sytazo.Documents
         void Redo(int count = 1);
 
         /// <summary>
-        /// 记录一步已经做完的操作，并清空可重做的操作
+        /// 记录一步已经做完的操作，并清空可重做的操作；撤销或重做一步时它引起的插入不记录
         /// </summary>
         void Insert(IOperation operation);
 

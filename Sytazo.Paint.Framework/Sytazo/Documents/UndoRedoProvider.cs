@@ -17,6 +17,11 @@ namespace Sytazo.Documents
         /// </summary>
         private int _lastState;
 
+        /// <summary>
+        /// 正在撤销或重做一步；这时操作引起的插入不记录
+        /// </summary>
+        private bool _isExecuting;
+
         public int CurrentState => _undoStack.Count > 0 ? _undoStack.Peek().State : 0;
 
         public bool CanUndo => _undoStack.Count > 0;
@@ -42,7 +47,7 @@ namespace Sytazo.Documents
                     var step = _undoStack.Pop();
                     var args = new OperationEventArgs(step.Operation);
                     UndoExecuting?.Invoke(this, args);
-                    step.Operation.Undo();
+                    Execute(step.Operation.Undo);
                     _redoStack.Push(step);
                     UndoExecuted?.Invoke(this, args);
                 }
@@ -58,7 +63,7 @@ namespace Sytazo.Documents
                     var step = _redoStack.Pop();
                     var args = new OperationEventArgs(step.Operation);
                     RedoExecuting?.Invoke(this, args);
-                    step.Operation.Redo();
+                    Execute(step.Operation.Redo);
                     _undoStack.Push(step);
                     RedoExecuted?.Invoke(this, args);
                 }
@@ -68,6 +73,7 @@ namespace Sytazo.Documents
         public void Insert(IOperation operation)
         {
             if (operation == null) throw new ArgumentNullException(nameof(operation));
+            if (_isExecuting) return;
             ChangeAndNotify(() =>
             {
                 _redoStack.Clear();
@@ -85,6 +91,19 @@ namespace Sytazo.Documents
         }
 
         public IUndoRedoTransaction BeginTransaction() => new Transaction(this);
+
+        private void Execute(Action step)
+        {
+            _isExecuting = true;
+            try
+            {
+                step();
+            }
+            finally
+            {
+                _isExecuting = false;
+            }
+        }
 
         /// <summary>
         /// 执行 <paramref name="change"/>，<see cref="CanUndo"/> 或 <see cref="CanRedo"/> 因此改变时通知
