@@ -10,7 +10,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using System.Windows;
 
-using static EN;
+using static Sytazo.EasiNote.EN;
 
 namespace Sytazo.EasiNote;
 
@@ -103,6 +103,7 @@ internal static class AppMonitor
             {
                 //上报云端启动成功的时间点
                 ((IEventReporter)EN.Collection).ReportEvent("Cloud_Start");
+                StartErrorHelper.SendLastStartError();
             }
         });
     }
@@ -257,7 +258,7 @@ internal static class AppMonitor
         if (CommandOptions.IsShell
             && ex!.ToString().Contains("System.IO.Path.InternalGetTempFileName"))
         {
-            PathUtility.ClearTempPath();
+            PathUtility.ClearTempPath(1000);
         }
 
         // Logging is wrapped so that a logging failure cannot stop the message and shutdown below.

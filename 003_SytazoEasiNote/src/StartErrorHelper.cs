@@ -9,7 +9,7 @@ using System.Windows.Markup;
 using Sytazo.EasiNote.Utils;
 using Sytazo.IO;
 using Sytazo.Windows.Localization;
-using static EN;
+using static Sytazo.EasiNote.EN;
 
 namespace Sytazo.EasiNote;
 
@@ -233,7 +233,7 @@ internal static class StartErrorHelper
         {
             // The finally block deletes the file even when reporting throws, so one stored crash
             // is sent at most once. The exception still reaches the caller.
-            string filePath = Path.Combine(folderPath, StartupCrashBin);
+            string filePath = Path.Combine(folderPath, (CommandOptions.IsCloud ? "Cloud" : $"{ProcessHelper.GetCurrentProcessId()}Shell") + StartupCrashBin);
             if (File.Exists(filePath))
             {
                 try

@@ -19,6 +19,10 @@ namespace Sytazo.IO
 
         public static void Info(string message) => Write("INFO", message, null);
 
+        public static void Info(string message, Exception exception) => Write("INFO", message, exception);
+
+        public static void Warn(string message, Exception exception) => Write("WARN", message, exception);
+
         public static void Warn(string message) => Write("WARN", message, null);
 
         public static void Error(string message, Exception exception) => Write("ERROR", message, exception);

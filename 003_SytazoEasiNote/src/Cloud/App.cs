@@ -243,7 +243,7 @@ internal sealed class AppLifeCycle
     {
         // The cached login is skipped when the custom startup mode is Courseware, compared
         // ignoring case.
-        if (!FeatureControllers.EvidenceData.CustomStartupModeData.CustomStartupMode.IsEqualIgnoreCase("Courseware"))
+        if (!Customs.FeatureControllers.EvidenceData.CustomStartupModeData.CustomStartupMode.IsEqualIgnoreCase("Courseware"))
         {
             CloudStartRecorder.Record(CloudStartRecordStep.AuthStart);
             await Account.Auth.Login.AccountLoginFactory.CloudLoginProvider.LoginWithCache(Account.Auth.Authenticators.CloudCacheAuthenticator.EarlierCloudCacheAuthenticator);
@@ -675,7 +675,7 @@ internal sealed class AppLifeCycle
     private bool CanOpenFile(Action? cantAction = null)
     {
         // 根据版权保护允许打开 enbx
-        if (FileUtil.IsEasiNoteFile(FileOpenContext.OpenLocalFileArguments?.FilePath) && !FeatureEntry.FeatureEntryFactory.ImportCourseware.IsEnable)
+        if (FileUtil.IsEasiNoteFile(FileOpenContext.OpenLocalFileArguments?.FilePath) && !Business.FeatureEntry.FeatureEntryFactory.ImportCourseware.IsEnable)
         {
             cantAction?.Invoke();
             return false;

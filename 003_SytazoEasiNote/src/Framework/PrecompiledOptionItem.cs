@@ -18,7 +18,7 @@ namespace Sytazo.EasiNote.Framework
         /// </summary>
         internal readonly Action<T> WhenFound;
         internal readonly Action<T, string> AppendValue;
-        internal PrecompiledOptionItem(string shortName, string longName, Action<T> whenFound, Action<T, string> appendValue)
+        internal PrecompiledOptionItem(string shortName = null, string longName = null, Action<T> whenFound = null, Action<T, string> appendValue = null)
         {
             ShortName = shortName;
             LongName = longName;

@@ -227,7 +227,7 @@ namespace Sytazo.EasiNote.Shell
             RaiseDisplayStarted();
             
             // 如果是初课：此时更新特性entry配置才会有临时特性生效
-            InvokeOnceHelper.InvokeOnce(nameof(AppLifeCycleDisplayUpdateFeatureEntryConfigurationByLocal), () =>
+            InvokeOnceHelper.InvokeOnce("AppLifeCycleDisplayUpdateFeatureEntryConfigurationByLocal", () =>
             {
                 TrainingSchoolEntryFactory.Provider.UpdateFeatureEntryConfigurationByLocal();
             });

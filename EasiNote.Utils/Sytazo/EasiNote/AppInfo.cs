@@ -13,6 +13,27 @@ namespace Sytazo.EasiNote
         /// </summary>
         public string Version { get; } = ReadVersion();
 
+        private readonly Assembly? _assembly;
+
+        public AppInfo()
+        {
+        }
+
+        /// <summary>
+        /// 读取 <paramref name="assembly"/> 的信息
+        /// </summary>
+        public AppInfo(Assembly assembly)
+        {
+            _assembly = assembly;
+        }
+
+        /// <summary>
+        /// 程序集的 AssemblyMetadata 值（如 "ProductFamily"）；没有时抛出 <see cref="KeyNotFoundException"/>
+        /// </summary>
+        public string this[string key] =>
+            (_assembly ?? Assembly.GetEntryAssembly())?.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(a => a.Key == key)?.Value
+            ?? throw new KeyNotFoundException(key);
+
         private static string ReadVersion()
         {
             var location = Assembly.GetEntryAssembly()?.Location;

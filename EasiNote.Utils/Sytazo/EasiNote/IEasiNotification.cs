@@ -6,5 +6,9 @@ namespace Sytazo.EasiNote
     /// </summary>
     public interface IEasiNotification
     {
+        /// <summary>
+        /// 显示一条短暂的提示
+        /// </summary>
+        void ShowToast(string message);
     }
 }

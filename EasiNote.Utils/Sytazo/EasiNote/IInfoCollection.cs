@@ -5,5 +5,9 @@ namespace Sytazo.EasiNote
     /// </summary>
     public interface IInfoCollection
     {
+        /// <summary>
+        /// 把尚未上报的数据缓存到本地，下次启动时上报
+        /// </summary>
+        void CacheData();
     }
 }

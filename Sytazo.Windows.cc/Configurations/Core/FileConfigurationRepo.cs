@@ -38,6 +38,25 @@ namespace Sytazo.Configurations.Core
             File.WriteAllText(FilePath, builder.ToString(), new UTF8Encoding(false));
         }
 
+        /// <summary>
+        /// 把当前的值写入文件；文件被占用时最多尝试 <paramref name="tryCount"/> 次
+        /// </summary>
+        public async Task SaveAsync(int tryCount)
+        {
+            for (var i = 1; ; i++)
+            {
+                try
+                {
+                    lock (Locker) OnChanged();
+                    return;
+                }
+                catch (IOException) when (i < tryCount)
+                {
+                    await Task.Delay(100).ConfigureAwait(false);
+                }
+            }
+        }
+
         private void Load()
         {
             var values = new Dictionary<string, string>(StringComparer.Ordinal);

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using Sytazo.EasiNote.Business.DuplexInstance.Server;
 using Sytazo.EasiNote.Business.Shell.StateManager.StableState;
-using Sytazo.EasiNote.Cloud.CloudApi;
+using static Sytazo.EasiNote.Cloud.CloudApi;
 using Sytazo.EasiNote.Customs.FeatureControllers.EvidenceData;
 using Sytazo.EasiNote.Customs.Properties;
 using Sytazo.GurnetUI.Controls;

@@ -11,5 +11,10 @@ namespace Sytazo.Net.WebServices.EventReport
         /// 上报一个事件及其属性
         /// </summary>
         void ReportEvent(string eventKey, IDictionary<string, object> properties);
+
+        /// <summary>
+        /// 上报一个不带属性的事件
+        /// </summary>
+        void ReportEvent(string eventKey) => ReportEvent(eventKey, new Dictionary<string, object>());
     }
 }

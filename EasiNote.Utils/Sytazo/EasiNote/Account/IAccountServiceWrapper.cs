@@ -1,0 +1,21 @@
+using System;
+using Sytazo.EasiNote.Account.Auth.Login;
+
+namespace Sytazo.EasiNote.Account
+{
+    /// <summary>
+    /// 当前账户的登录状态
+    /// </summary>
+    public interface IAccountServiceWrapper
+    {
+        /// <summary>
+        /// 是否已登录
+        /// </summary>
+        bool IsAuth { get; }
+
+        /// <summary>
+        /// 用户登录之后
+        /// </summary>
+        event EventHandler<LoginEventArgs> UserLogined;
+    }
+}

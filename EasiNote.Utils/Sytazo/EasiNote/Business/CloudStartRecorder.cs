@@ -1,0 +1,35 @@
+using System;
+using System.Diagnostics;
+using Sytazo.IO;
+
+namespace Sytazo.EasiNote.Business
+{
+    /// <summary>
+    /// Cloud 进程启动的各步骤
+    /// </summary>
+    public enum CloudStartRecordStep
+    {
+        Begin,
+        ApplicationConstructing,
+        ApplicationConstructed,
+        ApplicationStarting,
+        NotifyIconFinished,
+        EnApiStarting,
+        EnApiFinished,
+        CoreExtensionLoaded,
+        ServerModelLoaded,
+        AuthStart,
+        AuthEnd,
+        StartingUi,
+        Launched,
+    }
+
+    /// <summary>
+    /// 记录 Cloud 进程启动到达各步骤的时间（自进程启动起的毫秒数）
+    /// </summary>
+    public static class CloudStartRecorder
+    {
+        public static void Record(CloudStartRecordStep step) =>
+            Log.Info($"[CloudStart] {step} {(DateTime.Now - Process.GetCurrentProcess().StartTime).TotalMilliseconds:F0} ms");
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Diagnostics;
+using Sytazo.IO;
+
+namespace Sytazo.EasiNote.Business
+{
+    /// <summary>
+    /// Shell 进程启动的各步骤
+    /// </summary>
+    public enum ShellStartRecordStep
+    {
+        Begin,
+        ApplicationConstructed,
+        ApplicationStarting,
+        BizApiInstanceStart,
+        BizApiInstanceCompleted,
+        Launched,
+    }
+
+    /// <summary>
+    /// 记录 Shell 进程启动到达各步骤的时间（自进程启动起的毫秒数）
+    /// </summary>
+    public static class ShellStartRecorder
+    {
+        public static void Record(ShellStartRecordStep step) =>
+            Log.Info($"[ShellStart] {step} {(DateTime.Now - Process.GetCurrentProcess().StartTime).TotalMilliseconds:F0} ms");
+    }
+}

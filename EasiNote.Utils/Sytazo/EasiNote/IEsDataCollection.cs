@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace Sytazo.EasiNote
+{
+    /// <summary>
+    /// 错误与性能数据的收集，实现在启动时设置到 <see cref="EN.CollectionEs"/>
+    /// </summary>
+    public interface IEsDataCollection
+    {
+        /// <summary>
+        /// 业务错误的上报
+        /// </summary>
+        IBusinessErrorReporter Business { get; }
+    }
+
+    /// <summary>
+    /// 上报业务错误：来源（类名）、业务名、错误码或说明、级别与异常或调用栈
+    /// </summary>
+    public interface IBusinessErrorReporter
+    {
+        void Report(string source, string businessName, string code, ErrorLevel level, string message, Exception exception, IDictionary<string, string>? data);
+
+        void Report(string source, string businessName, string code, ErrorLevel level, string message, StackTrace stackTrace, IDictionary<string, string>? data);
+
+        void Report(string source, string businessName, Exception exception, string message, ErrorLevel level);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Sytazo.EasiNote.Utils
+{
+    /// <summary>
+    /// 程序运行在哪类设备上：会议平板（IWB）或 PC。由设备信息启动任务按配置设置，默认 PC
+    /// </summary>
+    public static class HardwareRecognizer
+    {
+        public static bool IsIwb { get; private set; }
+
+        public static void SetIsIwb(bool isIwb) => IsIwb = isIwb;
+    }
+}
