@@ -141,7 +141,7 @@ internal static class Chores
             Application.Current.TryFindResource(typeof(MenuItem));
             Application.Current.TryFindResource(typeof(Menu));
             Application.Current.TryFindResource(typeof(TextBlock));
-            Application.Current.TryFindResource(typeof(Button));
+            Application.Current.TryFindResource(typeof(System.Windows.Controls.Button));
             Application.Current.TryFindResource(typeof(ItemsControl));
             Application.Current.TryFindResource(typeof(ListBox));
             Application.Current.TryFindResource(typeof(TextBox));

@@ -10,6 +10,7 @@ using Sytazo.EasiNote.Utils;
 using Sytazo.IO;
 using Sytazo.Windows.Localization;
 using static Sytazo.EasiNote.EN;
+using Path = System.IO.Path;
 
 namespace Sytazo.EasiNote;
 
