@@ -6,7 +6,7 @@ using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.Utils;
 using Sytazo.IO;
 
-using EN;
+using static Sytazo.EasiNote.EN;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

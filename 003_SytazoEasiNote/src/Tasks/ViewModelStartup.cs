@@ -5,7 +5,7 @@ using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.UI;
 using Sytazo.Escort;
 
-using EN;
+using static Sytazo.EasiNote.EN;
 using System.Threading.Tasks;
 using System.Windows;
 

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Sytazo.Composition;
 using Sytazo.DotNet.DataCollection.Model;
 using Sytazo.EasiNote.Business;
-using Sytazo.EasiNote.EN;
+using static Sytazo.EasiNote.EN;
 using Sytazo.EasiNote.EsReporter;
 using Sytazo.EasiNote.Startup;
 using Sytazo.EasiNote.Startup.Core;

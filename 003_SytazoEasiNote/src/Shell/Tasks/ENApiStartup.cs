@@ -19,7 +19,7 @@ using Sytazo.EasiNote.Business.Storage.Helper;
 using Sytazo.EasiNote.Business.Text;
 using Sytazo.EasiNote.CrossProcessResourceDownload;
 using Sytazo.EasiNote.CrossProcessResourceDownload.VelsatecKLite;
-using Sytazo.EasiNote.EN;
+using static Sytazo.EasiNote.EN;
 using Sytazo.EasiNote.Extensions;
 using Sytazo.EasiNote.Extensions.Copyright.Clipboard;
 using Sytazo.EasiNote.Hardware.USB;

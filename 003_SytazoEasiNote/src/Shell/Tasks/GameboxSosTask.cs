@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Sytazo.EasiNote.Business.DuplexInstance.Client;
 using Sytazo.EasiNote.Business.Security;
-using Sytazo.EasiNote.EN;
+using static Sytazo.EasiNote.EN;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.Utils;
 
