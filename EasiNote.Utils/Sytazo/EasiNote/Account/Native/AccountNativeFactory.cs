@@ -1,5 +1,4 @@
 using System;
-using Sytazo.Configurations;
 
 namespace Sytazo.EasiNote.Account.Native
 {
@@ -30,7 +29,7 @@ namespace Sytazo.EasiNote.Account.Native
     /// <summary>
     /// 缓存的登录凭据，用于下次启动时自动登录
     /// </summary>
-    public class AccountConfiguration : Configuration
+    public class AccountConfiguration : Sytazo.Configurations.Configuration
     {
         public string Token
         {

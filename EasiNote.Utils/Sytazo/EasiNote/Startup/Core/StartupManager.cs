@@ -331,7 +331,14 @@ namespace Sytazo.EasiNote.Startup.Core
                 return;
             }
 
-            reporter.Report(report);
+            try
+            {
+                reporter.Report(report);
+            }
+            catch (Exception e)
+            {
+                _logger.Error("The startup result report failed.", e);
+            }
         }
 
         private sealed class Node : IStartupTaskWrapper
