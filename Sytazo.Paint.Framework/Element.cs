@@ -57,17 +57,24 @@ namespace Sytazo.Paint.Framework
         }
 
         /// <summary>
-        /// 变换后在页面上所占的范围
+        /// 变换后在页面上所占的范围；设定时设定未变换的位置和大小
         /// </summary>
         public Rect Bounds
         {
             get
             {
                 var bounds = new Rect(Size);
-                bounds.Transform(Transform);
+                if (IncludesTransformInBounds) bounds.Transform(Transform);
                 bounds.Offset((Vector)Location);
                 return bounds;
             }
+            set => ChangeBounds(() =>
+            {
+                Canvas.SetLeft(this, value.X);
+                Canvas.SetTop(this, value.Y);
+                Width = value.Width;
+                Height = value.Height;
+            });
         }
 
         private void ChangeBounds(Action change)

@@ -10,7 +10,7 @@ namespace Sytazo.Paint.Framework
         /// <summary>
         /// 页面上的元素，按添加的顺序
         /// </summary>
-        public IEnumerable<Element> Elements => Children.OfType<Element>();
+        public IReadOnlyList<Element> Elements => Children.OfType<Element>().ToList();
 
         /// <summary>
         /// 呈现页面内容的画布

@@ -47,7 +47,7 @@ namespace Sytazo.Paint.Framework
         /// <summary>
         /// 页面的 Id
         /// </summary>
-        public string Id { get; } = Guid.NewGuid().ToString("N");
+        public string Id { get; private set; } = Guid.NewGuid().ToString("N");
 
         public void Add(Element element) => Children.Add(element);
 

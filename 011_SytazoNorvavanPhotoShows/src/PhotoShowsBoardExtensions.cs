@@ -332,7 +332,7 @@ namespace Sytazo.Norvavan.PhotoShows
         /// 3. (800, 450, 800, 450)
         /// ]]>
         /// </remarks>
-        public static Rect[] SplitToGrid(Rect bounds, int count)
+        public static Rect[] SplitToGrid(this Rect bounds, int count)
         {
             if (count <= 0) { throw new ArgumentOutOfRangeException(nameof(count), "划分的格子数必须是正整数。"); }
             // Columns are the ceiling of √count and rows are as many as needed. For example, 5
@@ -403,7 +403,7 @@ namespace Sytazo.Norvavan.PhotoShows
         /// <param name="board">白板对象</param>
         /// <param name="color">颜色字符串描述，比如"#FF, 255, 0, 0"、"#FFFF0000"</param>
         /// <param name="width">笔宽度</param>
-        public static InkBoardSettings InkAttributesToBoardSettings(Board board, string color, int width)
+        public static InkBoardSettings InkAttributesToBoardSettings(this Board board, string color, int width)
         {
             var boardSettings = new InkBoardSettings
             {
@@ -436,7 +436,7 @@ namespace Sytazo.Norvavan.PhotoShows
         /// </summary>
         /// <param name="board">白板对象</param>
         /// <param name="inkSettings">画笔设置</param>
-        public static InkAttributesInfo BoardSettingsToInkAttributes(Board board, InkBoardSettings inkSettings)
+        public static InkAttributesInfo BoardSettingsToInkAttributes(this Board board, InkBoardSettings inkSettings)
         {
             var inkAttributesInfo = new InkAttributesInfo
             {

@@ -437,11 +437,11 @@ namespace Sytazo.Norvavan.PhotoShows
             PhotoShowMainElement mainElement = new PhotoShowMainElement(id);
 
             Board.Insert(newSlide);
-            newSlide.AddElementToCenter(mainElement, false, Stretch.Uniform);
+            newSlide.AddElementToCenter(new[] { mainElement }, false, Stretch.Uniform);
 
             PhotoShowElement index = new PhotoShowElement(newSlide);
             // The tile refers to the new slide, so clicking a tile can open that photo.
-            Board.Slides[0].AppendElementToGrid(index, false);
+            Board.Slides[0].AppendElementToGrid(new[] { index }, false, Stretch.Fill);
         }
 
         /// <inheritdoc />

@@ -5,7 +5,7 @@ namespace Sytazo.Paint.Settings
     /// <summary>
     /// 画板上书写的墨迹
     /// </summary>
-    public class InkBoardSettings
+    public partial class InkBoardSettings
     {
         /// <summary>
         /// 黑板上的白色墨迹
