@@ -22,11 +22,6 @@ namespace Sytazo.Norvavan.PhotoShows
         }
 
         /// <summary>
-        /// 缩略图的页面
-        /// </summary>
-        public Slide Slide => _slide;
-
-        /// <summary>
         /// 按页面现在的样子重画缩略图。不显示的页面不在可视树上，在这里布局，它的图片按格子的大小解码
         /// </summary>
         public void InvalidateSlideVisual()
