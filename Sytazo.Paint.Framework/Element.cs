@@ -64,7 +64,7 @@ namespace Sytazo.Paint.Framework
             get
             {
                 var bounds = new Rect(Size);
-                bounds.Transform(Transform);
+                if (IncludesTransformInBounds) bounds.Transform(Transform);
                 bounds.Offset((Vector)Location);
                 return bounds;
             }
