@@ -183,7 +183,7 @@ namespace Sytazo.Paint.Chart
             Vector radius = new Point(from.X, from.Y) - centerPoint; // 组成起始半径向量           
             for (int i = 1; i <= Slices; i++)
             {
-                Point newPoint = ChartExtension.GetRotateVector(radius, radian * i) + centerPoint;
+                Point newPoint = Framework.ShapeElementHelper.GetRotateVector(radius, radian * i) + centerPoint;
                 points.Add(new Point3D(newPoint.X, newPoint.Y, center.Z));
             }
             return points;

@@ -112,7 +112,7 @@ namespace Sytazo.Paint.Chart
             Point leftTop = new(PieGrid.Width / 2, 0);
             Point origion = new(PieGrid.Width / 2, PieGrid.Height / 2);
 
-            var rorVec = ChartExtension.GetRotateVector(leftTop - origion, (double)e.NewValue);
+            var rorVec = Framework.ShapeElementHelper.GetRotateVector(leftTop - origion, (double)e.NewValue);
             Point endPoint = origion + rorVec;
             StreamGeometry streamGeometry = new();
 

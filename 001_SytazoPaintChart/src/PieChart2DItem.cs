@@ -49,9 +49,9 @@ internal class PieChart2DItem : IChart2DItem
             Vector o = start - center;
             // The end edge of this slice becomes the start edge of the next one, so slices are
             // laid end to end in row order.
-            Vector startLine = ChartExtension.GetRotateVector(o, scale[i]);
+            Vector startLine = Framework.ShapeElementHelper.GetRotateVector(o, scale[i]);
             // 从中心位置到某一半角度的向量
-            Vector middleLine = ChartExtension.GetRotateVector(o, scale[i] / 2);
+            Vector middleLine = Framework.ShapeElementHelper.GetRotateVector(o, scale[i] / 2);
             middleLine.Normalize();
             // 数据指示的圆心位置
             Point tipAndlineCenter = middleLine * ((info.Radius.Item1 + info.Radius.Item2) / 10 * 7.5) + center;

@@ -83,7 +83,7 @@ internal class PieItem : FrameworkElement
         }
         // 从扇形中心位置到外围两边线的向量
         Vector o = startPoint - center;
-        Vector otherLineV = ChartExtension.GetRotateVector(o, angle);
+        Vector otherLineV = Framework.ShapeElementHelper.GetRotateVector(o, angle);
         // 扇形另一个边缘线的端点坐标
         Point endPoint = center + otherLineV;
         // 起始坐标和终点坐标, 分别从圆心照扇形角度投射到内圈半径的圆上

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Sytazo.Paint.Framework;
-using Sytazo.Windows.cc;
 
 namespace Sytazo.Mindly
 {
