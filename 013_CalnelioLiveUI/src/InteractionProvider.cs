@@ -8,13 +8,14 @@ using System.Windows;
 using Sytazo.Composition;
 using Sytazo.EasiNote.Web;
 using Sytazo.Linq;
-using EasiNote.Business.Context;
 using EasiNote.DoubleScreen;
 using Calnelio.Live.Api;
 using Microsoft.Win32;
 using Formatting = Newtonsoft.Json.Formatting;
 using JsonConvert = Newtonsoft.Json.JsonConvert;
 using SystemInformation = System.Windows.Forms.SystemInformation;
+using Container = Sytazo.Composition.Container;
+using Rect = System.Windows.Rect;
 
 namespace Calnelio.Live.UI
 {

@@ -5,7 +5,7 @@ using Sytazo.Composition;
 using Sytazo.EasiNote;
 using Sytazo.EasiNote.Account.Datum;
 using Sytazo.EasiNote.Web;
-using Sytazo.Facilities.ErrorReport;
+using Sytazo.Windows.Controls;
 using Sytazo.IO;
 using Calnelio.Live.Api;
 using Newtonsoft.Json.Linq;

@@ -1,10 +1,10 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Sytazo.EasiNote.IO;
-using Sytazo.EasiNote.UI;
+using Sytazo.EasiNote.Cloud;
 using Sytazo.EasiNote.UI.WebContent;
 using Sytazo.EasiNote.Web;
+using EasiNote.DocumentConversion;
 using EasiNote.IndependentUpload.Business;
 using Calnelio.Live.Api;
 
@@ -88,7 +88,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
         // returned without an inner await, and the helper awaits it on the UI thread.
         return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(() =>
         {
-            return _liveRoomProxy.MinimizeLiveWindowAsync();
+            _liveRoomProxy.MinimizeLiveWindow();
+            return Task.FromResult(new LiveTaskResult(true));
         });
     }
 
@@ -100,7 +101,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     {
         return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(() =>
         {
-            return _liveRoomProxy.CloseLiveWindowAsync();
+            _liveRoomProxy.CloseLiveWindow();
+            return Task.FromResult(new LiveTaskResult(true));
         });
     }
 
@@ -114,7 +116,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
         // type of LiveTaskResult. The other parameterless handlers let the compiler infer it.
         return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(new Func<Task<LiveTaskResult>>(async () =>
         {
-            return await _liveRoomProxy.OpenFeedbackWindowAsync();
+            _liveRoomProxy.OpenFeedbackWindow();
+            return new LiveTaskResult(true);
         }));
     }
 
@@ -127,7 +130,7 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
         var reportData1 = GetFromWebReportData(jsonRequest, "存储二维码");
         reportData1.ReportInfoLog();
 
-        var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<SaveQrImageArgument>(jsonRequest, async argument =>
+        var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<Base64>(jsonRequest, async argument =>
         {
             // The QR save goes through LiveRoomHelper with the proxy passed in, not through a
             // method on the proxy itself.
@@ -146,11 +149,11 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// <param name="jsonRequest">请求参数。</param>
     public async Task<string?> SwitchTabItem(string jsonRequest)
     {
-        // Here the request body is deserialized straight into the TabItemKind value, not into an
-        // argument wrapper type.
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<TabItemKind>(jsonRequest, (data) =>
+        // Here the request body is deserialized straight into the tab item info.
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<SwitchTabItemInfo>(jsonRequest, (data) =>
         {
-            return _liveRoomProxy.SwitchTabItemAsync(data);
+            _liveRoomProxy.SwitchTabItem(data);
+            return Task.FromResult(new LiveTaskResult(true));
         });
     }
 
@@ -184,7 +187,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     {
         return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
         {
-            return await _liveRoomProxy.RetryEnvironmentDeployedAsync();
+            _liveRoomProxy.RetryEnvironmentDeployed();
+            return new LiveTaskResult(true);
         });
     }
 
@@ -208,9 +212,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> InitEngineAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<InitEngineArgument>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.InitEngineAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.InitEngineAsync(argument) ?? new LiveTaskResult(false);
         });
     }
 
@@ -219,9 +223,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> StartLiveAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<StartLiveArgument>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.StartLiveAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.StartLiveAsync(argument) ?? new LiveTaskResult(false);
         });
     }
 
@@ -249,11 +253,11 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> IMCommunicationFailed(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<ImCommunicationFailedArgument>(jsonRequest, async argument =>
         {
-            // IMCommunicationFailedAsync returns no result to forward. Success is reported once
-            // the awaited call completes without throwing.
-            await _liveRoomProxy.IMCommunicationFailedAsync();
+            // IMCommunicationFailed returns no result to forward. Success is reported once
+            // the call completes without throwing.
+            _liveRoomProxy.IMCommunicationFailed(argument);
             return new LiveTaskResult(true);
         });
     }
@@ -263,9 +267,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> SetLiveStreamConfigAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<LiveStreamConfig>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.SetLiveStreamConfigAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.SetLiveStreamConfigAsync(argument) ?? new LiveTaskResult(false);
         });
     }
 
@@ -274,9 +278,21 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> SetLiveFunctionEnabledStateAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<LiveFunctionEnabledState>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.SetLiveFunctionEnabledStateAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.SetLiveFunctionEnabledStateAsync(argument) ?? new LiveTaskResult(false);
+        });
+    }
+
+    /// <summary>
+    /// 更新直播布局（摄像头栏位置、变换区域、变换信息）。
+    /// </summary>
+    public async Task<string?> UpdateLiveLayout(string jsonRequest)
+    {
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<LiveLayoutConfig>(jsonRequest, argument =>
+        {
+            _liveRoomProxy.UpdateLiveLayout(argument);
+            return Task.FromResult(new LiveTaskResult(true));
         });
     }
 
@@ -285,9 +301,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> ResetLiveLayoutAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<InteractionWindowResetInfo>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.ResetLiveLayoutAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.ResetLiveLayoutAsync(argument) ?? new LiveTaskResult(false);
         });
     }
 
@@ -296,9 +312,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> SetLiveResolutionAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<LiveResolutionConfig>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.SetLiveResolutionAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.SetLiveResolutionAsync(argument) ?? new LiveTaskResult(false);
         });
     }
 
@@ -307,9 +323,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> SetDataReportConfigAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<DataReportConfig>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.SetDataReportConfigAsync() ?? new LiveTaskResult(false);
+            return await _liveRoomProxy.SetDataReportConfigAsync(argument) ?? new LiveTaskResult(false);
         });
     }
 
@@ -339,7 +355,7 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     {
         // The device argument is deserialized from jsonRequest and passed on unchanged. This call
         // writes no device log, unlike the list, availability and settings queries.
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<ChangedDeviceArgument>(jsonRequest, (data) =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<GeneralDeviceArgument>(jsonRequest, (data) =>
         {
             return _liveRoomProxy.ChangeDeviceAsync(data);
         });
@@ -385,9 +401,17 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
         });
     }
 
+    public async Task<string?> GetAudioDevicePeaksAsync(string jsonRequest)
+    {
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<GeneralDeviceArgument>(jsonRequest, argument =>
+        {
+            return Task.FromResult<LiveTaskResult>(_liveRoomProxy.GetAudioDevicePeaks(argument));
+        });
+    }
+
     public async Task<string?> StartDeviceTestAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<StartDeviceTestArgument>(jsonRequest, (data) =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<DeviceTestArgument>(jsonRequest, (data) =>
         {
             return _liveRoomProxy.StartDeviceTestAsync(data);
         });
@@ -406,9 +430,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
 
     public async Task<string?> StartPlayTestAudio(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<GeneralDeviceArgument>(jsonRequest, async argument =>
         {
-            await _liveRoomProxy.StartPlayTestAudioAsync();
+            await _liveRoomProxy.StartPlayTestAudioAsync(argument);
             return new LiveTaskResult(true);
         });
     }
@@ -417,7 +441,7 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     {
         return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
         {
-            await _liveRoomProxy.StopPlayTestAudioAsync();
+            _liveRoomProxy.StopPlayTestAudio();
             return new LiveTaskResult(true);
         });
     }
@@ -466,13 +490,25 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     }
 
     /// <summary>
+    /// 通知客户端，显示或更新视频互动窗口。
+    /// </summary>
+    public async Task<string?> ShowVideoInteractionWindow(string jsonRequest)
+    {
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<InteractionWindowViewModel>(jsonRequest, argument =>
+        {
+            _liveRoomProxy.ShowVideoInteractionWindow(argument);
+            return Task.FromResult(new LiveTaskResult(true));
+        });
+    }
+
+    /// <summary>
     /// 通知客户端，需要关闭视频互动窗口。
     /// </summary>
     public async Task<string?> CloseVideoInteractionWindow(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<UserInfo>(jsonRequest, async argument =>
         {
-            await _liveRoomProxy.CloseVideoInteractionWindowAsync();
+            _liveRoomProxy.CloseVideoInteractionWindow(argument);
             return new LiveTaskResult(true);
         });
     }
@@ -583,9 +619,9 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> CancelUploadFileAsync(string jsonRequest)
     {
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<LocalFileCancelUploadArgument>(jsonRequest, async argument =>
         {
-            return await _liveRoomProxy.CancelUploadFileAsync();
+            return _liveRoomProxy.CancelUploadFileAsync(argument);
         });
     }
 
@@ -594,11 +630,34 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> ConvertDocumentAsync(string jsonRequest)
     {
-        // Conversion and the upload that follows run under one awaited proxy call, and the page
-        // receives a single response when both finish. No report is logged for this exchange.
-        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<ConvertPptCoursewareArgument>(jsonRequest, async data =>
+        // The proxy submits the conversion and answers at once; its progress reaches the page
+        // later through NotifyUpdateDocumentConversionProgressAsync. No report is logged for this
+        // exchange.
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<ConvertDocumentRequestArgument>(jsonRequest, async data =>
         {
-            return await _liveRoomProxy.ConvertDocumentAsync(data);
+            return _liveRoomProxy.ConvertDocumentAsync(data);
+        });
+    }
+
+    /// <summary>
+    /// 获取单个文档的转换进度。
+    /// </summary>
+    public async Task<string?> GetDocumentConversionProgressAsync(string jsonRequest)
+    {
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<ConvertProgressRequestArgument>(jsonRequest, argument =>
+        {
+            return Task.FromResult<ReturnValue>(_liveRoomProxy.GetDocumentConversionProgressAsync(argument));
+        });
+    }
+
+    /// <summary>
+    /// 获取所有文档的转换进度。
+    /// </summary>
+    public async Task<string?> GetAllDocumentConversionProgressAsync(string jsonRequest)
+    {
+        return await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(() =>
+        {
+            return Task.FromResult<ReturnValue>(_liveRoomProxy.GetAllDocumentConversionProgressAsync());
         });
     }
 

@@ -8,6 +8,7 @@ using System.Windows.Media;
 using Sytazo.Diagnostics.Annotations;
 using Sytazo.IO;
 using Calnelio.Live.Api;
+using Rect = System.Windows.Rect;
 
 namespace Calnelio.Live.UI
 {

@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using Sytazo.EasiNote.Utils;
 using Sytazo.Paint;
 using Sytazo.Paint.Framework;
-using Sytazo.Paint.Framework.Message.Pointer;
 using Sytazo.Windows.Controls.TimerUtility;
 
 namespace Calnelio.Live.UI

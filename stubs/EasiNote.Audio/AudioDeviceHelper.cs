@@ -1,5 +1,6 @@
 // Stand-in for the device volume part of the audio device library: no sound device can be reached
-// here, so muting does nothing and watching a device's volume fails with a message.
+// here, so muting does nothing and reading, setting or watching a device's volume fails with a
+// message.
 namespace EasiNote.Audio;
 
 /// <summary>
@@ -18,6 +19,10 @@ public static class AudioDeviceHelper
     public static Task<AudioDeviceResult> SetMicrophoneVolumeNotificationAsync(string deviceId) => Task.FromResult(NoDevice(deviceId));
 
     public static Task<AudioDeviceResult> SetLoudspeakerVolumeNotificationAsync(string deviceId) => Task.FromResult(NoDevice(deviceId));
+
+    public static Task<AudioDeviceResult> GetDeviceVolumeAsync(string deviceId) => Task.FromResult(NoDevice(deviceId));
+
+    public static Task<AudioDeviceResult> SetDeviceVolumeAsync(string deviceId, float volume) => Task.FromResult(NoDevice(deviceId));
 
     public static void RemoveMicrophoneVolumeNotification()
     {
@@ -38,6 +43,11 @@ public class AudioDeviceResult
     public bool IsSuccessful { get; set; }
 
     public string? Message { get; set; }
+
+    /// <summary>
+    /// 读到的音量
+    /// </summary>
+    public double Volume { get; set; }
 }
 
 /// <summary>

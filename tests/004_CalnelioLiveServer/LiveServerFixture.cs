@@ -72,6 +72,8 @@ public sealed class LiveServerFixture
     private sealed class Account : IAccountCurrentInfo
     {
         public string CurrentUserResourceId => CurrentUser;
+        public string CurrentUserToken => string.Empty;
+        public string CurrentUserNickname => string.Empty;
     }
 }
 

@@ -6,5 +6,19 @@ namespace Sytazo.EasiNote
     /// </summary>
     public interface IEasiNotification
     {
+        /// <summary>
+        /// 在 <paramref name="owner"/> 上显示一条警告提示
+        /// </summary>
+        void ShowWarningToast(string message, System.Windows.Window? owner = null);
+
+        /// <summary>
+        /// 在 <paramref name="owner"/> 上显示一条成功提示
+        /// </summary>
+        void ShowSuccessfulToast(string message, System.Windows.Window? owner = null);
+
+        /// <summary>
+        /// 在 <paramref name="owner"/> 上显示一条错误提示
+        /// </summary>
+        void ShowErrorToast(string message, System.Windows.Window? owner = null);
     }
 }

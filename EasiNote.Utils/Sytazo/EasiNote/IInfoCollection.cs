@@ -5,5 +5,19 @@ namespace Sytazo.EasiNote
     /// </summary>
     public interface IInfoCollection
     {
+        /// <summary>
+        /// 上报一个事件
+        /// </summary>
+        void ReportEvent(string eventKey);
+
+        /// <summary>
+        /// 上报一个事件及其属性
+        /// </summary>
+        void ReportEvent(string eventKey, IDictionary<string, object> properties);
+
+        /// <summary>
+        /// 提交用户反馈（联系方式、内容、图片文件），完成后以是否成功回调
+        /// </summary>
+        void FeedBack(string contact, string content, IEnumerable<string> imagePaths, Action<bool> callback);
     }
 }

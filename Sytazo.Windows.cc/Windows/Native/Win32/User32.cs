@@ -44,6 +44,11 @@ namespace Sytazo.Windows.Native.Win32
         /// 扩展窗口样式
         /// </summary>
         GWL_EXSTYLE = -20,
+
+        /// <summary>
+        /// 窗口样式
+        /// </summary>
+        GWL_STYLE = -16,
     }
 
     /// <summary>
@@ -56,5 +61,10 @@ namespace Sytazo.Windows.Native.Win32
         /// 点击不激活窗口
         /// </summary>
         WS_EX_NOACTIVATE = 0x08000000,
+
+        /// <summary>
+        /// 标题栏上的最大化按钮
+        /// </summary>
+        WS_MAXIMIZEBOX = 0x00010000,
     }
 }

@@ -1,0 +1,8 @@
+namespace Sytazo.EasiNote.Account.Auth;
+
+/// <summary>
+/// 用户退出登录的事件参数
+/// </summary>
+public class LogoutEventArgs : EventArgs
+{
+}
