@@ -28,6 +28,7 @@ public class LiveRoom : ILiveRoom
     private static readonly UploadPathManager UploadPathManager = new UploadPathManager("CloudClassroom");
     private readonly ILiveRoomProxy _liveRoomProxy;
     private readonly LiveExtensionInfo? _extensionInfo;
+    private bool _isDisposed;
 
     /// <summary>
     /// 实例化一个直播间。
@@ -101,6 +102,14 @@ public class LiveRoom : ILiveRoom
 
     public void Dispose()
     {
+        // Closing the window during Dispose raises LiveWindowClosed, whose handler disposes the
+        // room again; only the first call releases anything.
+        if (_isDisposed)
+        {
+            return;
+        }
+
+        _isDisposed = true;
         // The service is stopped before the window closes, then the proxy the window calls back
         // through is released last.
         LiveService.Dispose();

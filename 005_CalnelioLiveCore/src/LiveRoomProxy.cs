@@ -432,7 +432,7 @@ namespace Calnelio.Live.Core
             }
             if (argument.Volume != null)
             {
-                var deviceSetResult = await AudioDeviceHelper.SetDeviceVolumeAsync(argument.Id, (float)argument.Volume);
+                var deviceSetResult = await AudioDeviceHelper.SetDeviceVolumeAsync(argument.Id, argument.Volume.Value);
                 if (!deviceSetResult.IsSuccessful)
                 {
                     return new LiveTaskResult<LiveDeviceSettingInfo>(LiveTaskResultCode.GetDeviceSettingFailed, $"设置设备{argument.Id}音量信息失败！{deviceSetResult.Message}");
@@ -478,7 +478,7 @@ namespace Calnelio.Live.Core
         public async Task<LiveTaskResult<LiveConsumptionInfo>> GetConsumptionInfoAsync()
         {
             // Cpu and Ram are sampled in a task with a 30-second limit.
-            var data = await new Task<LiveConsumptionInfo>(() =>
+            var data = await Task.Run(() =>
             {
                 return  new LiveConsumptionInfo()
                 {

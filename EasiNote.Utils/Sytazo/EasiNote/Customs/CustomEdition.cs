@@ -35,5 +35,15 @@ namespace Sytazo.EasiNote.Customs
         /// 软件下载页的地址
         /// </summary>
         public string SoftwareDownloadUrl { get; } = "https://easinote.example/download";
+
+        /// <summary>
+        /// 产品在网页应用（直播间、文档转换）中的应用代码
+        /// </summary>
+        public string WebAppCode { get; } = "EasiNote5";
+
+        /// <summary>
+        /// 产品在网页应用中的品牌
+        /// </summary>
+        public string WebAppBrand { get; } = "EasiNote";
     }
 }
