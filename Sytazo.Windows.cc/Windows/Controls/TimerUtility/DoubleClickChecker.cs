@@ -11,7 +11,7 @@ namespace Sytazo.Windows.Controls.TimerUtility
         /// <summary>
         /// 两次按下的最长间隔
         /// </summary>
-        public static TimeSpan Interval { get; set; } = TimeSpan.FromMilliseconds(500);
+        private static readonly TimeSpan Interval = TimeSpan.FromMilliseconds(500);
 
         private static DateTime _lastTime = DateTime.MinValue;
         private static Point _lastPosition;
