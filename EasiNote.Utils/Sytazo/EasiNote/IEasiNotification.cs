@@ -10,5 +10,18 @@ namespace Sytazo.EasiNote
         /// 显示一条短暂的提示
         /// </summary>
         void ShowToast(string message);
+        /// 在 <paramref name="owner"/> 上显示一条警告提示
+        /// </summary>
+        void ShowWarningToast(string message, System.Windows.Window? owner = null);
+
+        /// <summary>
+        /// 在 <paramref name="owner"/> 上显示一条成功提示
+        /// </summary>
+        void ShowSuccessfulToast(string message, System.Windows.Window? owner = null);
+
+        /// <summary>
+        /// 在 <paramref name="owner"/> 上显示一条错误提示
+        /// </summary>
+        void ShowErrorToast(string message, System.Windows.Window? owner = null);
     }
 }

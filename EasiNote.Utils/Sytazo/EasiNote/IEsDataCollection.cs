@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Sytazo.DotNet.DataCollection.Model;
 
 namespace Sytazo.EasiNote
 {
@@ -13,6 +14,11 @@ namespace Sytazo.EasiNote
         /// 业务错误的上报
         /// </summary>
         IBusinessErrorReporter Business { get; }
+
+        /// <summary>
+        /// 诊断日志的上报
+        /// </summary>
+        IDiagnosisReporter Diagnosis { get; }
     }
 
     /// <summary>
@@ -25,5 +31,13 @@ namespace Sytazo.EasiNote
         void Report(string source, string businessName, string code, ErrorLevel level, string message, StackTrace stackTrace, IDictionary<string, string>? data);
 
         void Report(string source, string businessName, Exception exception, string message, ErrorLevel level);
+    }
+
+    /// <summary>
+    /// 上报一条诊断日志
+    /// </summary>
+    public interface IDiagnosisReporter
+    {
+        void Report(LogData data);
     }
 }

@@ -9,5 +9,18 @@ namespace Sytazo.EasiNote
         /// 把尚未上报的数据缓存到本地，下次启动时上报
         /// </summary>
         void CacheData();
+        /// 上报一个事件
+        /// </summary>
+        void ReportEvent(string eventKey);
+
+        /// <summary>
+        /// 上报一个事件及其属性
+        /// </summary>
+        void ReportEvent(string eventKey, IDictionary<string, object> properties);
+
+        /// <summary>
+        /// 提交用户反馈（联系方式、内容、图片文件），完成后以是否成功回调
+        /// </summary>
+        void FeedBack(string contact, string content, IEnumerable<string> imagePaths, Action<bool> callback);
     }
 }
