@@ -5,9 +5,16 @@ namespace Sytazo.Paint.Framework
     /// <summary>
     /// 元素的存储信息，各种元素的存储信息都从它派生
     /// </summary>
-    [SaveInfoContract("Element", Description = "元素")]
+    [SaveInfoContract("Element", Description = "元素", UniqueIdentifyMemberName = nameof(Id), IsSubPropertyDeltaSaveEnabled = false,
+        SaveInfoType = SaveInfoType.Polymorphic, FallbackSaveInfoType = typeof(FallbackElementSaveInfo))]
     public class ElementSaveInfo : SaveInfo
     {
+        /// <summary>
+        /// 元素的唯一标识，多次保存之间以它对应同一元素
+        /// </summary>
+        [SaveInfoMember("Id", Description = "唯一标识")]
+        public string Id { get; set; }
+
         /// <summary>
         /// 在页面上的位置的横坐标
         /// </summary>

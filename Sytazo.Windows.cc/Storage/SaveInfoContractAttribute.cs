@@ -22,5 +22,30 @@ namespace Sytazo.Storage
         /// 说明
         /// </summary>
         public string Description { get; set; }
+
+        /// <summary>
+        /// 唯一标识此存储信息的成员名，用于在多次保存之间对应同一对象
+        /// </summary>
+        public string UniqueIdentifyMemberName { get; set; }
+
+        /// <summary>
+        /// 是否只保存子属性的改动
+        /// </summary>
+        public bool IsSubPropertyDeltaSaveEnabled { get; set; } = true;
+
+        /// <summary>
+        /// 存储信息的种类；多态的存储信息在文件中记下具体的契约名
+        /// </summary>
+        public SaveInfoType SaveInfoType { get; set; }
+
+        /// <summary>
+        /// 文件中的具体类型无法解析时改用的类型
+        /// </summary>
+        public Type FallbackSaveInfoType { get; set; }
+
+        /// <summary>
+        /// 是否是无法解析的元素所回退到的元素
+        /// </summary>
+        public bool IsFallbackElement { get; set; }
     }
 }

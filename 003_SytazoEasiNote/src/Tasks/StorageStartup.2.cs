@@ -22,7 +22,7 @@ namespace Sytazo.EasiNote.Tasks;
 /// type. Renaming or moving a class is harmless as long as its string stays the same. Changing a
 /// string means files already saved under the old name no longer map to this entry.
 /// </summary>
-internal sealed class StorageStartup
+internal sealed partial class StorageStartup
 {
     /// <summary>
     /// 获取所有的存储类，所有有 <see cref="SaveInfoContractAttribute"/> 特性标签的。

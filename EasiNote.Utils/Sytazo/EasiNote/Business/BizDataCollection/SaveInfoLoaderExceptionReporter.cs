@@ -1,0 +1,31 @@
+using System;
+using Sytazo.IO;
+
+namespace Sytazo.EasiNote.Business.BizDataCollection
+{
+    /// <summary>
+    /// 执行加载存储信息的操作；失败时记下日志并上报，不让异常打断启动
+    /// </summary>
+    public class SaveInfoLoaderExceptionReporter
+    {
+        private readonly string _source;
+
+        public SaveInfoLoaderExceptionReporter(string source)
+        {
+            _source = source;
+        }
+
+        public void Invoke(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Log.Error($"[{_source}] 加载存储信息失败", e);
+                EN.CollectionEs?.Business.Report(_source, "SaveInfoLoader", e, "加载存储信息失败", ErrorLevel.Error);
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Sytazo.Storage;
+
+namespace Sytazo.EasiNote.Business.Storage.ExtraInfo
+{
+    [SaveInfoContract("CoursewareSourceTraceInfo", Description = "课件溯源追踪信息")]
+    public class CoursewareSourceTraceSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("DocumentEditTrace")]
+    public class DocumentEditTraceInfo : SaveInfo { }
+
+    [SaveInfoContract("DocumentCompatible", Description = "文档兼容性设置")]
+    public class DocumentCompatibleExtraInfo : SaveInfo { }
+
+    [SaveInfoContract("DocumentExtraInfo", Description = "课件额外的描述信息")]
+    public class DocumentExtraSaveInfo : SaveInfo { }
+}

@@ -1,0 +1,25 @@
+using Sytazo.Storage;
+
+namespace Sytazo.EasiNote.Extensions.MultiSubject
+{
+    [SaveInfoContract("HomeworkCard")]
+    public class HomeworkCardSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("NoBookExperiment", Description = "仿真实验")]
+    public class NoBookExperimentSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("QuestionCard")]
+    public class QuestionCardSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("QuestionBaseCard")]
+    public class QuestionBaseCardSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("QuizzesCard", Description = "数学小测")]
+    public class QuizzesCardSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("BeautyScience", Description = "美丽科学")]
+    public class BeautyScienceCardSaveInfo : SaveInfo { }
+
+    [SaveInfoContract("TeachingDrawingBoardCard")]
+    public class TeachingDrawingBoardSaveInfo : SaveInfo { }
+}

@@ -1,0 +1,7 @@
+using Sytazo.Storage;
+
+namespace Sytazo.Paint.FlashPlayer
+{
+    [SaveInfoContract("Flash", Description = "Flash")]
+    public class FlashSaveInfo : SaveInfo { }
+}

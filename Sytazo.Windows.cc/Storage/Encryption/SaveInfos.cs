@@ -1,0 +1,7 @@
+using Sytazo.Storage;
+
+namespace Sytazo.Storage.Encryption
+{
+    [SaveInfoContract("AesFileContentParser")]
+    public class AesFileContentParserSaveInfo : SaveInfo { }
+}

@@ -1,0 +1,7 @@
+using Sytazo.Storage;
+
+namespace Sytazo.Storage.Standard
+{
+    [SaveInfoContract("Adjust")]
+    public class AdjustSaveInfo : SaveInfo { }
+}
