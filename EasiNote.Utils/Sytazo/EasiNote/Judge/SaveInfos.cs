@@ -1,0 +1,17 @@
+// 课件文档中存储的类型：契约名写入文件，与 003 StorageStartup.GetAllSaveInfo 的登记一致；只有程序用到的成员。
+using Sytazo.Storage;
+
+namespace Sytazo.EasiNote.Judge
+{
+    [SaveInfoContract("JudgeBeAttackedResource")]
+    public class JudgeBeAttackedResourceItem : SaveInfo { }
+
+    [SaveInfoContract("JudgeCustomHead")]
+    public class JudgeCustomHead : SaveInfo { }
+
+    [SaveInfoContract("JudgeResourcesExtension")]
+    public class JudgeResourcesExtension : SaveInfo { }
+
+    [SaveInfoContract("JudgeRole")]
+    public class JudgeRoleSaveInfo : SaveInfo { }
+}
