@@ -135,6 +135,8 @@ public class ProgramPartsTests
 
         public IBusinessErrorReporter Business => this;
 
+        public IUnhandledReporter UnhandledReporter => throw new NotSupportedException();
+
         public void Report(string source, string businessName, string code, ErrorLevel level, string message, Exception exception, IDictionary<string, string>? data) => Reported.Add(exception);
 
         public void Report(string source, string businessName, string code, ErrorLevel level, string message, StackTrace stackTrace, IDictionary<string, string>? data)

@@ -3,7 +3,8 @@ using Calnelio.Live.Api;
 using Sytazo.Composition;
 using Sytazo.Configurations.Core;
 using Sytazo.EasiNote;
-using Sytazo.EasiNote.Account.Datum;
+using Sytazo.EasiNote.Account;
+using Sytazo.EasiNote.Account.Auth.Login;
 using Sytazo.EasiNote.Business.Cloud;
 using Sytazo.EasiNote.Cloud;
 using Sytazo.EasiNote.CrossProcessResourceDownload;
@@ -69,9 +70,11 @@ public sealed class LiveServerFixture
         public void OpenVideoLiveWindow(string classId, LiveExtensionInfo extensionInfo) => throw new NotSupportedException();
     }
 
-    private sealed class Account : IAccountCurrentInfo
+    private sealed class Account : IAccountServiceWrapper
     {
         public string CurrentUserResourceId => CurrentUser;
+        public bool IsAuth => true;
+        public event EventHandler<LoginEventArgs>? UserLogined { add { } remove { } }
     }
 }
 

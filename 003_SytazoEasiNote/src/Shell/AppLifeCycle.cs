@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using Sytazo.Composition;
-using Sytazo.Disposal;
-using Sytazo.Disposal.Enums;
 using Sytazo.EasiNote.Account.Auth.Authenticators;
 using Sytazo.EasiNote.Account.Auth.Login;
 using Sytazo.EasiNote.Account.Auth.Training;

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using Sytazo.EasiNote.Account.Auth.Training;
 using Sytazo.EasiNote.Business;
+using Sytazo.EasiNote.Business.Api.Modes;
 using Sytazo.EasiNote.Business.Collaborations;
 using Sytazo.EasiNote.Business.Collaborations.Procedure.Opening;
 using Sytazo.EasiNote.Business.CoursewareServer;

@@ -1,4 +1,4 @@
-using Sytazo.EasiNote.Account.Datum;
+using Sytazo.EasiNote.Account;
 
 namespace Sytazo.EasiNote
 {
@@ -7,11 +7,11 @@ namespace Sytazo.EasiNote
         /// <summary>
         /// 当前登录的账号
         /// </summary>
-        public static IAccountCurrentInfo Account { get; private set; } = null!;
+        public static IAccountServiceWrapper Account { get; private set; } = null!;
 
         public static partial class ENStaticInfoHelper
         {
-            public static void SetAccount(IAccountCurrentInfo account) => Account = account;
+            public static void SetAccount(IAccountServiceWrapper account) => Account = account;
         }
     }
 }

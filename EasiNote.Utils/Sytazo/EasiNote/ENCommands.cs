@@ -1,7 +1,9 @@
 using System;
+using System.Windows;
 using System.Windows.Input;
 using Sytazo.Composition;
 using Sytazo.EasiNote.UI.Tray;
+using Sytazo.IO;
 
 namespace Sytazo.EasiNote
 {
@@ -14,6 +16,15 @@ namespace Sytazo.EasiNote
         /// 退出整个程序（Cloud 与各 Shell）
         /// </summary>
         public static ICommand ExitWholeApplication { get; } = new ENCommand(_ => Container.Current.Get<INotifyProvider>().ShutdownAll());
+
+        /// <summary>
+        /// 把主窗口缩小到桌面（桌面模式），参数为桌面子模式
+        /// </summary>
+        public static ICommand MiniSizeWindow { get; } = new ENCommand(desktopSubMode =>
+        {
+            Log.Info($"[ENCommands] MiniSizeWindow {desktopSubMode}");
+            Application.Current.MainWindow.WindowState = WindowState.Minimized;
+        });
 
         private sealed class ENCommand : ICommand
         {

@@ -13,6 +13,22 @@ namespace Sytazo.EasiNote
         /// 业务错误的上报
         /// </summary>
         IBusinessErrorReporter Business { get; }
+
+        /// <summary>
+        /// 未处理异常的上报
+        /// </summary>
+        IUnhandledReporter UnhandledReporter { get; }
+    }
+
+    /// <summary>
+    /// 上报未处理的异常
+    /// </summary>
+    public interface IUnhandledReporter
+    {
+        /// <summary>
+        /// async void 方法 <paramref name="methodName"/> 中抛出的异常
+        /// </summary>
+        void ReportAsyncVoidException(Exception exception, string methodName);
     }
 
     /// <summary>

@@ -9,5 +9,10 @@ namespace Sytazo.EasiNote
         /// 把尚未上报的数据缓存到本地，下次启动时上报
         /// </summary>
         void CacheData();
+
+        /// <summary>
+        /// 立即上报一个事件
+        /// </summary>
+        void ReportEventImmediately(string eventName);
     }
 }

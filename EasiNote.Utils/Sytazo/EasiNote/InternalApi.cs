@@ -6,7 +6,7 @@ namespace Sytazo.EasiNote
     /// <summary>
     /// 程序内部的服务，从容器取得
     /// </summary>
-    public static class InternalApi
+    public static partial class InternalApi
     {
         public static IAccountServiceWrapper Account => Container.Current.Get<IAccountServiceWrapper>();
     }

@@ -1,3 +1,4 @@
+using Sytazo.EasiNote.Activity;
 using Sytazo.EasiNote.Business;
 using Sytazo.EasiNote.EditableProperty;
 using static Sytazo.EasiNote.EN;

@@ -1,12 +1,13 @@
 using System;
 using Sytazo.EasiNote.Account.Auth.Login;
+using Sytazo.EasiNote.Account.Datum;
 
 namespace Sytazo.EasiNote.Account
 {
     /// <summary>
     /// 当前账户的登录状态
     /// </summary>
-    public interface IAccountServiceWrapper
+    public interface IAccountServiceWrapper : IAccountCurrentInfo
     {
         /// <summary>
         /// 是否已登录

@@ -11,6 +11,11 @@ namespace Sytazo.EasiNote.Customs
         public static CustomEdition Current { get; } = new CustomEdition();
 
         /// <summary>
+        /// 版本名，见 <see cref="NameValueEntry"/>
+        /// </summary>
+        public string Name { get; } = NameValueEntry.CommonVelsatec;
+
+        /// <summary>
         /// 此版本的产品信息
         /// </summary>
         public CustomEditionInfo Info { get; } = new CustomEditionInfo();
@@ -35,5 +40,10 @@ namespace Sytazo.EasiNote.Customs
         /// 软件下载页的地址
         /// </summary>
         public string SoftwareDownloadUrl { get; } = "https://easinote.example/download";
+
+        /// <summary>
+        /// 进程间通讯管道名的前缀（Cloud 单实例等）
+        /// </summary>
+        public string ProcessPipeName { get; } = "EasiNote5";
     }
 }

@@ -22,6 +22,12 @@ namespace Sytazo.Windows.Native.Win32
                 ? SetWindowLongPtr64(hWnd, nIndex, dwNewLong)
                 : new IntPtr(SetWindowLong32(hWnd, nIndex, dwNewLong.ToInt32()));
 
+        /// <summary>
+        /// 允许进程 <paramref name="dwProcessId"/> 把它的窗口设为前台窗口
+        /// </summary>
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool AllowSetForegroundWindow(uint dwProcessId);
+
         [DllImport("user32.dll", EntryPoint = "GetWindowLongPtrW", SetLastError = true)]
         private static extern IntPtr GetWindowLongPtr64(IntPtr hWnd, GetWindowLongFields nIndex);
 

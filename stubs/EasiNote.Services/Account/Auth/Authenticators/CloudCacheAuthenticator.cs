@@ -15,4 +15,11 @@ namespace Sytazo.EasiNote.Account.Auth.Authenticators
         /// </summary>
         public static CloudCacheAuthenticator EarlierCloudCacheAuthenticator { get; } = new CloudCacheAuthenticator();
     }
+
+    /// <summary>
+    /// Shell 用 Cloud 已登录的凭据
+    /// </summary>
+    public class ShellCacheAuthenticator : ICacheAuthenticator
+    {
+    }
 }

@@ -20,6 +20,8 @@ namespace Sytazo.EasiNote.Account.Auth.Login
     {
         public static ILoginProvider CloudLoginProvider { get; } = new SignedOutLoginProvider();
 
+        public static ILoginProvider ShellLoginProvider { get; } = new SignedOutLoginProvider();
+
         private sealed class SignedOutLoginProvider : ILoginProvider
         {
             public Task LoginWithCache(ICacheAuthenticator authenticator)

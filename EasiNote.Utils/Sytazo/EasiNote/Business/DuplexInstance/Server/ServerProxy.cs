@@ -1,0 +1,46 @@
+using System;
+using EasiServer.IPC.WCF.Duplex.Pipe;
+using EasiServer.IPC.WCF.Message;
+using Sytazo.EasiNote.Customs;
+
+namespace Sytazo.EasiNote.Business.DuplexInstance.Server
+{
+    /// <summary>
+    /// Cloud 与各 Shell 的双工通讯（Cloud 一端）：Cloud 在命名管道 <see cref="PipeName"/> 上等待 Shell 连接
+    /// </summary>
+    public sealed class ServerProxy
+    {
+        /// <summary>
+        /// 连上的 Shell 收到的第一条通知的 Id，数据为 Cloud 的进程 Id
+        /// </summary>
+        internal const string ServerProcessIdNotifyId = "ServerProcessId";
+
+        private static readonly Lazy<ServerProxy> LazyInstance = new Lazy<ServerProxy>(() => new ServerProxy());
+
+        private readonly EasiServer.IPC.WCF.Duplex.Pipe.Server _server = new EasiServer.IPC.WCF.Duplex.Pipe.Server(PipeName);
+
+        private ServerProxy()
+        {
+            _server.Greeting = () => DuplexMessages.Create(ServerProcessIdNotifyId, Environment.ProcessId, nameof(ServerProxy));
+            _server.Start();
+        }
+
+        /// <summary>
+        /// 第一次取时开始等待 Shell 连接
+        /// </summary>
+        public static ServerProxy Instance => LazyInstance.Value;
+
+        /// <summary>
+        /// Cloud 与 Shell 通讯的管道名，每个用户一个
+        /// </summary>
+        public static string PipeName { get; } = $"{CustomEdition.Current.Info.ProcessPipeName}_Duplex_{Environment.UserName}";
+
+        /// <summary>
+        /// 发通知给所有已连接的 Shell；<paramref name="data"/> 以 JSON 传送
+        /// </summary>
+        public void Broadcast(string id, object? data)
+        {
+            _server.Broadcast(DuplexMessages.Create(id, data, nameof(ServerProxy)));
+        }
+    }
+}

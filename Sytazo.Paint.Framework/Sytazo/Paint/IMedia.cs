@@ -1,0 +1,9 @@
+namespace Sytazo.Paint
+{
+    /// <summary>
+    /// 音频、视频等媒体元素
+    /// </summary>
+    public interface IMedia
+    {
+    }
+}
