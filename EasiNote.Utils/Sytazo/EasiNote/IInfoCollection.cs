@@ -22,5 +22,10 @@ namespace Sytazo.EasiNote
         /// 提交用户反馈（联系方式、内容、图片文件），完成后以是否成功回调
         /// </summary>
         void FeedBack(string contact, string content, IEnumerable<string> imagePaths, Action<bool> callback);
+
+        /// <summary>
+        /// 立即上报一个事件
+        /// </summary>
+        void ReportEventImmediately(string eventName);
     }
 }
