@@ -17,6 +17,11 @@ namespace Sytazo.IO
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
             "Sytazo", "Logs", $"{DateTime.Now:yyyy-MM-dd}.log");
 
+        /// <summary>
+        /// 日志文件夹（<see cref="LogFile"/> 所在），插件的日志也写在这里
+        /// </summary>
+        public static string LogFolder => Path.GetDirectoryName(LogFile)!;
+
         public static void Info(string message) => Write("INFO", message, null);
 
         public static void Info(string message, Exception exception) => Write("INFO", message, exception);
@@ -24,6 +29,8 @@ namespace Sytazo.IO
         public static void Warn(string message, Exception exception) => Write("WARN", message, exception);
 
         public static void Warn(string message) => Write("WARN", message, null);
+
+        public static void Warn(Exception exception) => Write("WARN", exception.Message, exception);
 
         public static void Error(string message) => Write("ERROR", message, null);
 

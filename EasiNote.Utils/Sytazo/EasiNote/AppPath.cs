@@ -3,13 +3,18 @@ namespace Sytazo.EasiNote
     /// <summary>
     /// 程序的文件夹
     /// </summary>
-    public class AppPath
+    public class AppPath : IAppPath
     {
         /// <summary>
         /// 程序在用户应用数据目录下的文件夹（插件、日志、配置）
         /// </summary>
         public string ApplicationDataFolder { get; } = System.IO.Path.Combine(
             System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Velsatec", "EasiNote5");
+
+        /// <summary>
+        /// 随程序发布的依赖文件（插件资源包等）
+        /// </summary>
+        public string AppdataDependencyFolder => System.IO.Path.Combine(ApplicationDataFolder, "Dependencies");
 
         /// <summary>
         /// 应用中心下载的缓存

@@ -19,6 +19,11 @@ namespace Sytazo.EasiNote
         void ReportEvent(string eventKey, IDictionary<string, object> properties);
 
         /// <summary>
+        /// 上报一个事件及其标签（如所点击工具的键）
+        /// </summary>
+        void ReportEvent(string eventKey, string label) => ReportEvent(eventKey, new Dictionary<string, object> { ["label"] = label });
+
+        /// <summary>
         /// 提交用户反馈（联系方式、内容、图片文件），完成后以是否成功回调
         /// </summary>
         void FeedBack(string contact, string content, IEnumerable<string> imagePaths, Action<bool> callback);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Windows;
 using Sytazo.Configurations;
 
@@ -29,6 +30,15 @@ public class DisplayToolBar : ExtensionUIItem
     /// </summary>
     public Thickness? CloseButtonPosition
     {
+        get
+        {
+            // 读取 "左,上,右,下"；没有设置或不能识别时为 null
+            var values = ((string)GetString(nameof(CloseButtonPosition))).Split(',')
+                .Select(x => double.TryParse(x, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : (double?)null).ToList();
+            return values.Count == 4 && values.All(v => v.HasValue)
+                ? new Thickness(values[0]!.Value, values[1]!.Value, values[2]!.Value, values[3]!.Value)
+                : null;
+        }
         set
         {
             // 保存边距

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
-using Sytazo.Business;
 using Sytazo.Configurations;
 using Sytazo.Core;
 using Sytazo.EasiNote;
@@ -12,7 +11,7 @@ using Sytazo.EasiPlugins.WebTools.Shell;
 using Sytazo.IO;
 using Sytazo.Paint.Framework;
 using Rennorex.Logging;
-using File = Sytazo.IO.File;
+using File = System.IO.File;
 
 namespace Sytazo.EasiPlugins.WebTools.Shell
 {

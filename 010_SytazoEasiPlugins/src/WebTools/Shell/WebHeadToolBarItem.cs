@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
-using Sytazo.EasiPlugins.WebTools.UI;
 using Sytazo.EasiPlugins.WebTools.Utils;
 using Sytazo.Windows.Input;
 using Sytazo.EasiNote;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Windows;
 using System.Windows.Media;
-using Sytazo.EasiPlugins.WebTools.UI;
 using Sytazo.EasiPlugins.WebTools.Utils;
 using Sytazo.EasiNote;
 using Sytazo.EasiNote.AppCenterCore.ManagedTools;

@@ -10,12 +10,13 @@ using Sytazo.Configurations;
 using Sytazo.EasiNote;
 using Sytazo.EasiNote.AppCenterCore.ManagedTools;
 using Sytazo.EasiNote.Customs.FeatureControllers;
-using Sytazo.EasiNote.EN;
+using static Sytazo.EasiNote.EN;
+using Path = System.IO.Path;
 using Sytazo.EasiNote.IPCLinks;
 using Sytazo.EasiPlugins.Models;
 using Sytazo.EasiPlugins.WebTools.Models;
 using Sytazo.Windows.Localization;
-using dotnetCampus.EasiPlugins.SafeEN;
+using static dotnetCampus.EasiPlugins.SafeEN;
 using Rennorex.Logging;
 using Config = dotnetCampus.EasiPlugins.SafeEN.Config;
 

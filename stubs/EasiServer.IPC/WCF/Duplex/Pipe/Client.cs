@@ -78,6 +78,7 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
                 }
 
                 _pipe = pipe;
+                Send(new PipeEnvelope { ClientId = ClientId });
                 _ = Task.Run(() => ReadLoopAsync(pipe));
             }
             finally

@@ -1,6 +1,6 @@
 // Stand-in for EasiServer.IPC (not served here): the wire format of the pipe. Each frame is one
-// line of UTF-8 JSON holding exactly one of a request, a response or a notification; a response
-// carries the call number of its request.
+// line of UTF-8 JSON holding exactly one of a request, a response or a notification (or, first from a client, its id);
+// a response carries the call number of its request.
 using System.IO;
 using System.Text;
 using System.Threading.Tasks;
@@ -20,6 +20,12 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
         /// 请求的调用号，由客户端编号，回复时原样带回
         /// </summary>
         public long Call { get; set; }
+
+        /// <summary>
+        /// 客户端的 Id：客户端连上后先发一帧只带它的 Id
+        /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string? ClientId { get; set; }
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public RequestMessage? Request { get; set; }

@@ -1,8 +1,10 @@
 // Stand-in for EasiServer.IPC (not served here): the duplex pipe server. It accepts any number of
-// clients on one named pipe, hands their notifications to its MessageHandler, and sends
-// notifications to all of them.
+// clients on one named pipe, hands their notifications to its MessageHandler, answers their
+// requests through its RequestHandlers, and sends notifications to all of them or to one by its id.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.IO.Pipes;
 using System.Threading.Tasks;
@@ -18,6 +20,7 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
     {
         private readonly string _address;
         private readonly List<NamedPipeServerStream> _clients = new List<NamedPipeServerStream>();
+        private readonly Dictionary<NamedPipeServerStream, string> _clientIds = new Dictionary<NamedPipeServerStream, string>();
         private NamedPipeServerStream? _listening;
         private volatile bool _disposed;
 
@@ -38,6 +41,26 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
         public Func<NotifyMessage>? Greeting { get; set; }
 
         /// <summary>
+        /// 客户端请求的处理者，按请求 Id；返回值以 JSON 作为成功回复的数据。没有处理者或处理失败时回复失败
+        /// </summary>
+        public ConcurrentDictionary<string, Func<RequestMessage, object?>> RequestHandlers { get; } =
+            new ConcurrentDictionary<string, Func<RequestMessage, object?>>();
+
+        /// <summary>
+        /// 已连接并报了 Id 的客户端的 Id
+        /// </summary>
+        public IReadOnlyList<string> ClientIds
+        {
+            get
+            {
+                lock (_clients)
+                {
+                    return _clientIds.Values.Distinct().ToList();
+                }
+            }
+        }
+
+        /// <summary>
         /// 开始等待客户端连接
         /// </summary>
         public void Start() => _ = Task.Run(AcceptLoopAsync);
@@ -51,8 +74,21 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
             {
                 foreach (var pipe in _clients.ToArray())
                 {
-                    Send(pipe, message);
+                    Send(pipe, new PipeEnvelope { Notify = message });
                 }
+            }
+        }
+
+        /// <summary>
+        /// 发通知给 Id 为 <paramref name="clientId"/> 的客户端；没有这个客户端时返回 false
+        /// </summary>
+        public bool Notify(string clientId, NotifyMessage message)
+        {
+            lock (_clients)
+            {
+                var pipes = _clientIds.Where(x => x.Value == clientId).Select(x => x.Key).ToList();
+                pipes.ForEach(pipe => Send(pipe, new PipeEnvelope { Notify = message }));
+                return pipes.Count > 0;
             }
         }
 
@@ -89,7 +125,7 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
                     _clients.Add(pipe);
                     if (Greeting?.Invoke() is { } greeting)
                     {
-                        Send(pipe, greeting);
+                        Send(pipe, new PipeEnvelope { Notify = greeting });
                     }
                 }
 
@@ -104,7 +140,22 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
                 using var reader = PipeEnvelope.CreateReader(pipe);
                 while (await PipeEnvelope.ReadAsync(reader).ConfigureAwait(false) is { } envelope)
                 {
-                    if (envelope.Notify is { } notify)
+                    if (envelope.ClientId is { } clientId)
+                    {
+                        lock (_clients)
+                        {
+                            _clientIds[pipe] = clientId;
+                        }
+                    }
+                    else if (envelope.Request is { } request)
+                    {
+                        var response = Answer(request);
+                        lock (_clients)
+                        {
+                            Send(pipe, new PipeEnvelope { Call = envelope.Call, Response = response });
+                        }
+                    }
+                    else if (envelope.Notify is { } notify)
                     {
                         MessageHandler.Dispatch(notify);
                     }
@@ -117,11 +168,34 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
             Drop(pipe);
         }
 
-        private void Send(NamedPipeServerStream pipe, NotifyMessage message)
+        private ResponseMessage Answer(RequestMessage request)
+        {
+            var response = new ResponseMessage(request) { IsBusinessResponse = true };
+            if (!RequestHandlers.TryGetValue(request.Id, out var handler))
+            {
+                response.Result.Message = $"No handler of {request.Id}.";
+                return response;
+            }
+
+            try
+            {
+                var data = handler(request);
+                response.Result.Success = true;
+                response.Result.Data = data is null ? null : JsonConvert.SerializeObject(data);
+            }
+            catch (Exception e)
+            {
+                response.Result.Message = e.Message;
+            }
+
+            return response;
+        }
+
+        private void Send(NamedPipeServerStream pipe, PipeEnvelope envelope)
         {
             try
             {
-                new PipeEnvelope { Notify = message }.WriteTo(pipe);
+                envelope.WriteTo(pipe);
             }
             catch (Exception e) when (e is IOException or ObjectDisposedException or InvalidOperationException)
             {
@@ -134,6 +208,7 @@ namespace EasiServer.IPC.WCF.Duplex.Pipe
             lock (_clients)
             {
                 _clients.Remove(pipe);
+                _clientIds.Remove(pipe);
             }
 
             pipe.Dispose();

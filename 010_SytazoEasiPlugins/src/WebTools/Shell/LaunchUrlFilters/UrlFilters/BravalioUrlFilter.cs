@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Sytazo.EasiNote.Business.CustomStartup.Ipc;
-using Sytazo.EasiNote.EN;
+using static Sytazo.EasiNote.EN;
 using Sytazo.EasiNote.IPCLinks;
 using Sytazo.EasiNote.Utils.Browsers;
 using Sytazo.EasiPlugins.WebTools.Models;
@@ -76,7 +76,7 @@ class BravalioUrlFilter : ILaunchUrlFilter
                 Log.Error("没有从 cloud 端获取到 ThirdToken");
             }
 
-            return result.ThirdToken;
+            return result?.ThirdToken;
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using EasiServer.IPC.WCF.Duplex.Pipe;
 using EasiServer.IPC.WCF.Message;
+using Sytazo.EasiNote.Business.CustomStartup.Ipc;
 using Sytazo.EasiNote.Customs;
+using Sytazo.IO;
 
 namespace Sytazo.EasiNote.Business.DuplexInstance.Server
 {
@@ -22,6 +24,9 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
         private ServerProxy()
         {
             _server.Greeting = () => DuplexMessages.Create(ServerProcessIdNotifyId, Environment.ProcessId, nameof(ServerProxy));
+            // Shell 中打开的插件（Web 工具）向 Cloud 要启动参数中的第三方令牌
+            _server.RequestHandlers[CustomStartupIpcDto.AskCustomStartupInfoKey] =
+                _ => new CustomStartupIpcDto { ThirdToken = EN.CommandOptions.ThirdToken };
             _server.Start();
         }
 
@@ -34,6 +39,23 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
         /// Cloud 与 Shell 通讯的管道名，每个用户一个
         /// </summary>
         public static string PipeName { get; } = $"{CustomEdition.Current.Info.ProcessPipeName}_Duplex_{Environment.UserName}";
+
+        /// <summary>
+        /// 已连接的 Shell 的 Id（Shell_进程 Id）
+        /// </summary>
+        public IReadOnlyList<string> ClientIds => _server.ClientIds;
+
+        /// <summary>
+        /// 发通知给 Id 为 <paramref name="clientId"/> 的 Shell；<paramref name="data"/> 以 JSON 传送。
+        /// <paramref name="clientId"/> 为 null 或这个 Shell 没有连接时只记录日志
+        /// </summary>
+        public void Notify(string? clientId, string id, object? data)
+        {
+            if (clientId is null || !_server.Notify(clientId, DuplexMessages.Create(id, data, nameof(ServerProxy))))
+            {
+                Log.Info($"[ServerProxy] {id} is not sent: the Shell {clientId ?? "null"} is not connected.");
+            }
+        }
 
         /// <summary>
         /// 发通知给所有已连接的 Shell；<paramref name="data"/> 以 JSON 传送

@@ -1,0 +1,32 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Sytazo.EasiNote.Business.DuplexInstance.Server
+{
+    /// <summary>
+    /// Cloud 所知的 Shell 客户端
+    /// </summary>
+    public sealed class ClientManager
+    {
+        public static ClientManager Instance { get; } = new ClientManager();
+
+        private ClientManager()
+        {
+        }
+
+        /// <summary>
+        /// 空白板的 Shell（Cloud 不带文件启动的，如后台预先启动的那个）中已连接的一个的 Id；没有时为 null
+        /// </summary>
+        public Task<string?> GetEmptyClientAsync() => Task.Run(() =>
+        {
+            var connected = ServerProxy.Instance.ClientIds;
+            // Shell 以 "Shell_进程 Id" 连接（见 ClientProxy）；带文件启动的 Shell 的第一个参数是文件
+            return Enum.GetValues<AppMode>()
+                .SelectMany(ClientCreator.GetRunningClients)
+                .Where(c => c.Process.StartInfo.ArgumentList.FirstOrDefault() == "--Shell")
+                .Select(c => $"Shell_{c.Process.Id}")
+                .FirstOrDefault(connected.Contains);
+        });
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Sytazo.EasiNote
+{
+    /// <summary>
+    /// 管理主界面的入口，程序在启动时登记到容器
+    /// </summary>
+    public interface IUIItemManager
+    {
+        /// <summary>
+        /// 添加一个放在 <paramref name="attribute"/> 所说位置的入口；界面需要入口时以其所有者调用 <paramref name="factory"/>
+        /// </summary>
+        void Append(Func<object?, UIItem> factory, UIItemAttribute attribute);
+    }
+}
