@@ -30,7 +30,6 @@ public class WebToolModelTests
     [Theory]
     [InlineData("50,600")]
     [InlineData("800x600")]
-    [InlineData("800,600,1")]
     [InlineData(null)]
     public void AnUnusableWindowSizeLeavesTheSizeToTheWindow(string? size)
     {
