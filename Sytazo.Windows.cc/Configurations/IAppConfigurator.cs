@@ -9,5 +9,10 @@ namespace Sytazo.Configurations
         /// 获取读写此仓库的 <typeparamref name="T"/>
         /// </summary>
         T Of<T>() where T : Configuration, new();
+
+        /// <summary>
+        /// 以完整的键（"节.键"）读写此仓库
+        /// </summary>
+        Core.DefaultConfiguration Default => Of<Core.DefaultConfiguration>();
     }
 }

@@ -11,11 +11,15 @@ namespace Sytazo.IO
         private static readonly object Locker = new object();
 
         /// <summary>
-        /// 当天的日志文件，位于本地应用数据目录的 Sytazo/Logs 下
+        /// 日志文件所在的文件夹，默认为本地应用数据目录的 Sytazo/Logs；程序启动时可改到它自己的数据文件夹
         /// </summary>
-        public static string LogFile => Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-            "Sytazo", "Logs", $"{DateTime.Now:yyyy-MM-dd}.log");
+        public static string Folder { get; set; } = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Sytazo", "Logs");
+
+        /// <summary>
+        /// 当天的日志文件，位于 <see cref="Folder"/> 下
+        /// </summary>
+        public static string LogFile => Path.Combine(Folder, $"{DateTime.Now:yyyy-MM-dd}.log");
 
         /// <summary>
         /// 日志文件夹（<see cref="LogFile"/> 所在），插件的日志也写在这里

@@ -139,6 +139,10 @@ public class ProgramPartsTests
 
         public IDiagnosisReporter Diagnosis => throw new NotSupportedException();
 
+        public Sytazo.EasiNote.EsReporter.IPerformanceReporter Performance => throw new NotSupportedException();
+
+        public Sytazo.EasiNote.EsReporter.IUIFreezingReporter UIFreezing => throw new NotSupportedException();
+
         public void Report(string source, string businessName, string code, ErrorLevel level, string message, Exception exception, IDictionary<string, string>? data) => Reported.Add(exception);
 
         public void Report(string source, string businessName, string code, ErrorLevel level, string message, StackTrace stackTrace, IDictionary<string, string>? data)
@@ -146,6 +150,14 @@ public class ProgramPartsTests
         }
 
         public void Report(string source, string businessName, Exception exception, string message, ErrorLevel level) => Reported.Add(exception);
+
+        public void Report(string category, string categoryEvent, string defaultPid, ErrorLevel level, string value = "", IDictionary<string, string>? extraInfo = null)
+        {
+        }
+
+        public void Report(Sytazo.DotNet.DataCollection.Model.LogData data)
+        {
+        }
     }
 
     [Fact]

@@ -5,28 +5,12 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
-using Sytazo.Collections.Or.Telescope;
 using Sytazo.ComponentModel;
 using Sytazo.Configurations;
-using Sytazo.EasiNote.API;
-using Sytazo.EasiNote.Configurations;
-using Sytazo.EasiNote.Core;
-using Sytazo.EasiNote.Core.System;
-using Sytazo.EasiNote.Customs.UpgradeNotice;
-using Sytazo.EasiNote.Interop;
-using Sytazo.EasiNote.Output.Repeater;
 using Sytazo.EasiNote.Startup.Core;
-using Sytazo.EasiNote.Startup.Core.Prelude;
 using Sytazo.IO;
 using Sytazo.Diagnostics.Trace;
 using Sytazo.DotNet.DataCollection.Model;
-using Sytazo.EasiNote.Core.Plugin.MSE;
-using Sytazo.EasiNote.Plugin;
-using Sytazo.Extensions;
-using Sytazo.EasiNote.Plugin.MessageCenter;
-using Sytazo.IO.PerformanceMonitor;
-using Sytazo.Platform.Storage.WindowsCustoms;
-using Sytazo.EasiNote.Core.Activation.Custom;
 
 namespace Sytazo.EasiNote.Tasks
 {

@@ -20,7 +20,7 @@ internal class AppReadyStartup : StartupTask
     {
         // Returns at once when App is null or already ready; otherwise it subscribes before
         // re-checking, so a Ready raised in between is not lost.
-        if (EN.App is not null && EN.App?.IsReady is not false)
+        if (EN.App?.IsReady is not false)
         {
             return;
         }

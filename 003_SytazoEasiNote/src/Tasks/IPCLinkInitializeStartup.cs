@@ -7,12 +7,10 @@ using Sytazo.Composition;
 using Sytazo.EasiNote.Business;
 using Sytazo.EasiNote.Business.DuplexInstance.EasiServerIpc.ClientManage;
 using Sytazo.EasiNote.Business.Foundation.IPCLinks;
-using Sytazo.EasiNote.Configuration;
 using Sytazo.EasiNote.IPCLinks;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.IO;
 
-using EasiServer.IPC.WCF.Duplex.ClientManagers;
 
 namespace Sytazo.EasiNote.Tasks
 {
@@ -20,7 +18,7 @@ namespace Sytazo.EasiNote.Tasks
     /// Shares the IPC init category with IpcInitStartup but does not need configuration file info,
     /// only basic info and the container.
     /// </summary>
-    [StartupTask(Categories = StartupCategory.ENIpcInit | StartupCategory.Essential, BeforeTasks = nameof(ENApiStartup),
+    [StartupTask(Categories = StartupCategory.ENIpcInit | StartupCategory.Essential, BeforeTasks = "ENApiStartup",
         AfterTaskList = new[] { TaskNames_ENBasicInfo, TaskNames_ContainerInit},
         CriticalLevel = StartupCriticalLevel.Exception)]
     internal sealed class IPCLinkInitializeStartup : StartupTask

@@ -11,7 +11,7 @@ namespace Sytazo.EasiNote.Tasks
     /// Runs after basic info, container and configuration file info are ready and before
     /// ENApiStartup; a failure here stops startup because the critical level is Exception.
     /// </summary>
-    [StartupTask(Categories = StartupCategory.ENIpcInit | StartupCategory.Essential, BeforeTasks = nameof(ENApiStartup),
+    [StartupTask(Categories = StartupCategory.ENIpcInit | StartupCategory.Essential, BeforeTasks = "ENApiStartup",
         AfterTaskList = new[] { TaskNames_ENBasicInfo, TaskNames_ContainerInit, TaskNames_ConfigurationFileInfo },
         CriticalLevel = StartupCriticalLevel.Exception)]
     internal sealed class IpcInitStartup : StartupTask

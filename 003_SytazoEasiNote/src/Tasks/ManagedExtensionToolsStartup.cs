@@ -12,7 +12,7 @@ namespace Sytazo.EasiNote.Tasks
     /// The Ignore critical level means a failure here does not stop startup.
     /// </summary>
     [StartupTask(Categories = StartupCategory.Extension | StartupCategory.Essential, BeforeTasks = TaskNames_UserInterface,
-        AfterTasks = nameof(LoadExtensionStartup), CriticalLevel = StartupCriticalLevel.Ignore)]
+        AfterTasks = "LoadExtensionStartup", CriticalLevel = StartupCriticalLevel.Ignore)]
     internal class ManagedExtensionToolsStartup: StartupTask
     {
         protected override Task RunAsync(IStartupContext context)

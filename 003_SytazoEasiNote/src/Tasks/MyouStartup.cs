@@ -14,7 +14,7 @@ namespace Sytazo.EasiNote.Tasks
     /// Runs after ENApiStartup because the error summary reads the EN account, document and info.
     /// </summary>
     [StartupTask(Categories = StartupCategory.Essential | StartupCategory.MyouAndAnalytics,
-    BeforeTasks = StartupTask.TaskNames_StartupCompleted, AfterTasks = nameof(ENApiStartup),
+    BeforeTasks = StartupTask.TaskNames_StartupCompleted, AfterTasks = "ENApiStartup",
         CriticalLevel = StartupCriticalLevel.Exception)]
     internal sealed class MyouStartup : StartupTask
     {

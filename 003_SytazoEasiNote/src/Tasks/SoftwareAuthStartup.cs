@@ -22,7 +22,7 @@ namespace Sytazo.EasiNote.Tasks
     /// </summary>
     [StartupTask(Categories = StartupCategory.Essential | StartupCategory.AuthorizationVerificationOnStartup,
         BeforeTasks = TaskNames_UserInterface, AfterTasks = "ENApi;AccountService",
-        AfterTaskList = new []{ nameof(ENApiStartup), nameof(AccountServiceStartup)},
+        AfterTaskList = new []{ "ENApiStartup", "AccountServiceStartup"},
         CriticalLevel = StartupCriticalLevel.Exception)]
     internal class SoftwareAuthStartup: StartupTask
     {

@@ -27,7 +27,7 @@ namespace Sytazo.EasiNote.Tasks
     /// </summary>
     [StartupTask(
         Categories = StartupCategory.StartupThird,
-        BeforeTaskList = new[] { nameof(AccountServiceStartup), nameof(AccountServiceStartup) },
+        BeforeTaskList = new[] { "AccountServiceStartup" },
         AfterTaskList = new[] { nameof(ENBasicInfoStartup), nameof(IPCLinkInitializeStartup) },
         CriticalLevel = StartupCriticalLevel.Crash)]
     class WebServiceStartup : StartupTask

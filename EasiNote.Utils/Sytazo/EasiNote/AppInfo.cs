@@ -15,6 +15,11 @@ namespace Sytazo.EasiNote
 
         private readonly Assembly? _assembly;
 
+        /// <summary>
+        /// 产品名（入口程序集的 AssemblyProduct）
+        /// </summary>
+        public string ProductName => (_assembly ?? Assembly.GetEntryAssembly())?.GetCustomAttribute<AssemblyProductAttribute>()?.Product ?? "EasiNote";
+
         public AppInfo()
         {
         }

@@ -12,6 +12,12 @@ namespace Sytazo.EasiNote
             System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Velsatec", "EasiNote5");
 
         /// <summary>
+        /// 程序的数据文件夹：配置文件 Configs.fkv 与各用户的文件夹所在
+        /// </summary>
+        public string DataFolder => System.IO.Path.Combine(
+            System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Velsatec", "EasiNote5C", "Data");
+
+        /// <summary>
         /// 随程序发布的依赖文件（插件资源包等）
         /// </summary>
         public string AppdataDependencyFolder => System.IO.Path.Combine(ApplicationDataFolder, "Dependencies");

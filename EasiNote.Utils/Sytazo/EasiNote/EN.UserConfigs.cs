@@ -1,5 +1,4 @@
 using Sytazo.Composition;
-using Sytazo.EasiNote.Configuration;
 
 namespace Sytazo.EasiNote
 {

@@ -24,6 +24,16 @@ namespace Sytazo.EasiNote
         /// 未处理异常的上报
         /// </summary>
         IUnhandledReporter UnhandledReporter { get; }
+
+        /// <summary>
+        /// 性能数据的上报
+        /// </summary>
+        EsReporter.IPerformanceReporter Performance { get; }
+
+        /// <summary>
+        /// 界面卡顿的上报
+        /// </summary>
+        EsReporter.IUIFreezingReporter UIFreezing { get; }
     }
 
     /// <summary>
@@ -47,6 +57,13 @@ namespace Sytazo.EasiNote
         void Report(string source, string businessName, string code, ErrorLevel level, string message, StackTrace stackTrace, IDictionary<string, string>? data);
 
         void Report(string source, string businessName, Exception exception, string message, ErrorLevel level);
+
+        /// <summary>
+        /// 一个业务事件：分类、事件、级别、值与附加信息
+        /// </summary>
+        void Report(string category, string categoryEvent, string defaultPid, ErrorLevel level, string value = "", IDictionary<string, string>? extraInfo = null);
+
+        void Report(LogData data);
     }
 
     /// <summary>
@@ -55,5 +72,10 @@ namespace Sytazo.EasiNote
     public interface IDiagnosisReporter
     {
         void Report(LogData data);
+
+        /// <summary>
+        /// 一条追踪：分类、事件、值与标签
+        /// </summary>
+        void Report(string category, string eventId, string value, string[] tags);
     }
 }

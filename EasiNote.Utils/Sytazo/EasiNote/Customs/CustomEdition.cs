@@ -55,5 +55,14 @@ namespace Sytazo.EasiNote.Customs
         /// 进程间通讯管道名的前缀（Cloud 单实例等）
         /// </summary>
         public string ProcessPipeName { get; } = "EasiNote5";
+
+        /// <summary>
+        /// 崩溃收集（Myou）的应用键：PC、会议平板与调试版各一个
+        /// </summary>
+        public string MyouAppKey { get; } = "<MYOU_APP_KEY>";
+
+        public string MyouIwbAppKey { get; } = "<MYOU_IWB_APP_KEY>";
+
+        public string MyouDebugAppKey { get; } = "<MYOU_DEBUG_APP_KEY>";
     }
 }

@@ -22,5 +22,29 @@ namespace Sytazo.DotNet.DataCollection.Model
         public string? Message { get; set; }
 
         public double NumberValue { get; set; }
+
+        public string? DataType7 { get; set; }
+
+        public string? Description { get; set; }
+
+        public double DoubleValue1 { get; set; }
+
+        public double DoubleValue2 { get; set; }
+
+        public double DoubleValue3 { get; set; }
+
+        public long LongValue1 { get; set; }
+
+        /// <summary>
+        /// 把同一次操作的多条日志连在一起的 Id
+        /// </summary>
+        public string? TraceId { get; set; }
+
+        /// <summary>
+        /// 标签，以逗号分隔（见 <see cref="Generators.TagGenerator"/>）
+        /// </summary>
+        public string? Tags { get; set; }
+
+        public System.Exception? Exception { get; set; }
     }
 }

@@ -3,6 +3,8 @@ using System.Globalization;
 using EasiServer.IPC.WCF.Duplex.Pipe;
 using Sytazo.EasiNote.Business.DuplexInstance.Server;
 using Sytazo.IO;
+using Sytazo.IPC.Network;
+using System.Threading.Tasks;
 
 namespace Sytazo.EasiNote.Business.DuplexInstance.Client
 {
@@ -25,6 +27,17 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Client
         /// Cloud 的进程 Id；连上 Cloud 之前为 null
         /// </summary>
         public int? ServerProcessID { get; private set; }
+
+        /// <summary>
+        /// 连接 Cloud
+        /// </summary>
+        public Task ConnectAsync() => _client.BindingServerAsync();
+
+        /// <summary>
+        /// 处理 Cloud 发来的 Id 为 <paramref name="id"/> 的通知
+        /// </summary>
+        public void AddProcessor(string id, Action<Message> processor) =>
+            _client.ClientMessageHandler.AddMessageListener(id, message => processor(new Message(message.Id, message.Data)));
 
         /// <summary>
         /// 发通知给 Cloud；<paramref name="data"/> 以 JSON 传送。未连接或发送失败时只记录日志

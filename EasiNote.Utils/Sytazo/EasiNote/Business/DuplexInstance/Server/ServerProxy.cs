@@ -4,6 +4,7 @@ using EasiServer.IPC.WCF.Message;
 using Sytazo.EasiNote.Business.CustomStartup.Ipc;
 using Sytazo.EasiNote.Customs;
 using Sytazo.IO;
+using Sytazo.IPC.Network;
 
 namespace Sytazo.EasiNote.Business.DuplexInstance.Server
 {
@@ -64,5 +65,16 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
         {
             _server.Broadcast(DuplexMessages.Create(id, data, nameof(ServerProxy)));
         }
+
+        /// <summary>
+        /// 处理 Shell 发来的 Id 为 <paramref name="id"/> 的通知
+        /// </summary>
+        public void AddProcessor(string id, Action<Message> processor) =>
+            _server.MessageHandler.AddMessageListener(id, message => processor(new Message(message.Id, message.Data)));
+
+        /// <summary>
+        /// 停止等待 Shell 连接并断开所有 Shell
+        /// </summary>
+        public void Stop() => _server.Dispose();
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Sytazo.EasiNote.Business.LifeCycle.Cloud
 {
     /// <summary>
@@ -12,7 +14,16 @@ namespace Sytazo.EasiNote.Business.LifeCycle.Cloud
         /// </summary>
         public static bool IsCurrentWholeApplicationExiting() => _isWholeApplicationExiting;
 
-        public static void SetWholeApplicationExiting() => _isWholeApplicationExiting = true;
+        public static void SetWholeApplicationExiting()
+        {
+            _isWholeApplicationExiting = true;
+            ReadyShutdown?.Invoke(null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// 整个程序开始退出时发生
+        /// </summary>
+        public static event EventHandler? ReadyShutdown;
 
         public static void ClearWholeApplicationExiting() => _isWholeApplicationExiting = false;
     }

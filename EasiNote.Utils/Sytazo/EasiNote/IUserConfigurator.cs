@@ -1,6 +1,6 @@
 using Sytazo.Configurations;
 
-namespace Sytazo.EasiNote.Configuration
+namespace Sytazo.EasiNote
 {
     /// <summary>
     /// 读写当前用户的配置
