@@ -10,7 +10,6 @@ using Sytazo.EasiNote.Customs.FeatureControllers;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.UI.AuthWatermarks;
 using Sytazo.IPC.Network;
-using Sytazo.Platform;
 
 using EasiNote.RemoteObject;
 using EasiNote.RemoteObject.Auth;

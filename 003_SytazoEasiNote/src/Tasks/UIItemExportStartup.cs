@@ -1,7 +1,7 @@
 using Sytazo.Composition;
 using Sytazo.EasiNote.Activity;
 using Sytazo.EasiNote.Business;
-using Sytazo.EasiNote.CrossUI;
+using Sytazo.EasiNote.Cloud.Tasks;
 using Sytazo.EasiNote.Extensions;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.UI;

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 
 namespace Sytazo.EasiNote
 {
@@ -11,5 +12,10 @@ namespace Sytazo.EasiNote
         /// 添加一个放在 <paramref name="attribute"/> 所说位置的入口；界面需要入口时以其所有者调用 <paramref name="factory"/>
         /// </summary>
         void Append(Func<object?, UIItem> factory, UIItemAttribute attribute);
+
+        /// <summary>
+        /// 添加这些程序集中带 <see cref="UIItemAttribute"/> 的 <see cref="UIItem"/> 类型的入口
+        /// </summary>
+        void FindFrom(Assembly[] assemblies);
     }
 }

@@ -13,3 +13,14 @@ namespace Sytazo.EasiNote.Extensions.CoursewareSlidesOperations
             Log.Info($"[CoursewareSlidesOperation] The courseware cloud is not available here: {options.CoursewareId}:{options.CoursewareVersion} is not opened.");
     }
 }
+
+namespace Sytazo.EasiNote.Extensions.CoursewareSlidesOperations
+{
+    public static class CoursewareSlidesOperationCooperationTaskFactory
+    {
+        /// <summary>
+        /// 登记课件页面操作的协作任务：服务不在此，不登记
+        /// </summary>
+        public static void Init() => Sytazo.IO.Log.Info("[RemoteCooperation] The courseware slides service is not available here.");
+    }
+}

@@ -8,6 +8,16 @@ namespace Sytazo.EasiNote.AppCenterCore.ManagedTools
         public static ManagedToolsFactory Instance { get; } = new ManagedToolsFactory();
 
         /// <summary>
+        /// 托管工具的全局消息；<see cref="SetInitialize"/> 之前为 null
+        /// </summary>
+        public AppCenter.ManagedTools.IManagedToolGlobalMessenger? Messenger { get; private set; }
+
+        /// <summary>
+        /// 托管工具的全局消息登记到容器之后调用
+        /// </summary>
+        public void SetInitialize() => Messenger = Composition.Container.Current.Get<AppCenter.ManagedTools.IManagedToolGlobalMessenger>();
+
+        /// <summary>
         /// 托管工具的可用性
         /// </summary>
         public ManagedToolsAvailableProvider AvailableProvider { get; } = new ManagedToolsAvailableProvider();

@@ -9,6 +9,11 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.RemoteCooperation
     public static class RemoteCooperationFactory
     {
         /// <summary>
+        /// 接受其它进程协作任务的一方（客户）的登记
+        /// </summary>
+        public static Customer.RemoteCooperationCustomerFactory CustomerFactory { get; } = new Customer.RemoteCooperationCustomerFactory();
+
+        /// <summary>
         /// 开始 <paramref name="producer"/> 描述的协作任务，任务结束（成功、失败或 Shell 退出）时返回
         /// </summary>
         public static async Task<RemoteCooperationResponse> StartRemoteCooperationTask(IRemoteCooperationProducer producer)

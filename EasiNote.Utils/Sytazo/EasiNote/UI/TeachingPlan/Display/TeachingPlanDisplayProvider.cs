@@ -1,0 +1,8 @@
+using Sytazo.EasiNote.Business.Cloud;
+
+namespace Sytazo.EasiNote.UI.TeachingPlan.Display
+{
+    public class TeachingPlanDisplayProvider : ITeachingPlanDisplayProvider
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Sytazo.EasiNote.Business.Cloud;
+
+namespace Sytazo.EasiNote.UI.TeachingPlan.Edit
+{
+    public class TeachingPlanEditProvider : ITeachingPlanEditProvider
+    {
+    }
+}
