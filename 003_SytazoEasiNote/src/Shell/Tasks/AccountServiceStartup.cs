@@ -28,9 +28,9 @@ namespace Sytazo.EasiNote.Shell.Tasks
         BeforeTasks = nameof(AssemblyApiStartup),
         AfterTaskList = new[]
         {
-            nameof(ENBasicInfoStartup),
-            nameof(ConfigurationStartup),
-            nameof(IPCLinkInitializeStartup),
+            "ENBasicInfoStartup",
+            "ConfigurationStartup",
+            "IPCLinkInitializeStartup",
             nameof(AppLifeCycleStartup)
         }
     )]

@@ -16,7 +16,7 @@ namespace Sytazo.EasiNote.Shell.Tasks;
 /// 配置升级任务
 /// </summary>
 [StartupTask(CriticalLevel = StartupCriticalLevel.Exception,
-    BeforeTasks = nameof(StartupCompleted),
+    BeforeTasks = "StartupCompleted",
     AfterTasks = "MainWindow")]
 internal class ConfigurationUpgradeStartup : StartupTask
 {

@@ -23,7 +23,7 @@ namespace Sytazo.EasiNote.Shell.Tasks;
 (
     Categories = StartupCategory.Domain,
     CriticalLevel = StartupCriticalLevel.Exception,
-    BeforeTasks = nameof(StartupCompleted),
+    BeforeTasks = "StartupCompleted",
     AfterTasks = "MainWindow"
 )]
 internal sealed class DebugTaskStartup : StartupTask

@@ -126,7 +126,7 @@ namespace Sytazo.EasiNote.Shell.Tasks
             // A slide change clears the property editor only in editing mode.
             EditingBoardApi.CurrentSlideChanged += (s, e) =>
             {
-                if (App.CurrentMode == AppMode.Editing)
+                if (EN.App!.CurrentMode == AppMode.Edit)
                 {
                     propertyEditor.Execute(null);
                     propertyEditor.Refresh();

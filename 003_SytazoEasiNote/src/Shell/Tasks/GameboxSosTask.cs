@@ -15,7 +15,7 @@ namespace Sytazo.EasiNote.Shell.Tasks
         {
             // Detection waits for App.Ready so it does not slow startup; the handler stays
             // attached for every Ready event.
-            App.Ready += App_Ready;
+            EN.App!.Ready += App_Ready;
             return base.RunAsync(context);
         }
 

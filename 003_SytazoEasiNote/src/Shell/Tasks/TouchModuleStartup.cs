@@ -23,7 +23,7 @@ namespace Sytazo.EasiNote.Shell.Tasks
         /// </summary>
         protected override Task RunAsync(IStartupContext context)
         {
-            var app = App;
+            var app = EN.App!;
             // The check is deferred until the app raises Ready.
             app.Ready += App_Ready;
             return CompletedTask;
@@ -37,7 +37,7 @@ namespace Sytazo.EasiNote.Shell.Tasks
         {
             // Unsubscribes first, so the check runs at most once per subscription even if Ready
             // fires again.
-            App.Ready -= App_Ready;
+            EN.App!.Ready -= App_Ready;
             // Waits five seconds after Ready before checking touch.
             await Task.Delay(TimeSpan.FromSeconds(5));
             CheckTouch();

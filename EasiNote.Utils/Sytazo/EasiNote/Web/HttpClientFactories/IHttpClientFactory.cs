@@ -1,15 +1,12 @@
 using System.Net.Http;
+using Sytazo.Net.HttpServices;
 
 namespace Sytazo.EasiNote.Web.HttpClientFactories
 {
     /// <summary>
     /// 为网络请求提供 <see cref="HttpClient"/>
     /// </summary>
-    public interface IHttpClientFactory
+    public interface IHttpClientFactory : IHttpClientProvider
     {
-        /// <summary>
-        /// 获取一个新的 <see cref="HttpClient"/>，由调用方释放
-        /// </summary>
-        HttpClient GetHttpClient();
     }
 }
