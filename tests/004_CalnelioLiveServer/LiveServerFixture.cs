@@ -77,6 +77,8 @@ public sealed class LiveServerFixture
         public string CurrentUserNickname => string.Empty;
         public bool IsAuth => true;
         public event EventHandler<LoginEventArgs>? UserLogined { add { } remove { } }
+
+        public event EventHandler? UserLogoutBefore { add { } remove { } }
     }
 }
 

@@ -48,6 +48,18 @@ namespace Sytazo.EasiNote
         /// 清空画板上的文稿
         /// </summary>
         void ClearBoard();
+
+        /// <summary>
+        /// 加入一个在白板加载、显示页面时参与的过滤器
+        /// </summary>
+        void AddFilter(IBoardFilter filter);
+    }
+
+    /// <summary>
+    /// 白板的过滤器：加载页面或显示白板时参与
+    /// </summary>
+    public interface IBoardFilter
+    {
     }
 
     /// <summary>

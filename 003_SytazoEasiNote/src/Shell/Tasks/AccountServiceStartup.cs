@@ -6,7 +6,6 @@ using Sytazo.EasiNote.Business.Shell.StateManager;
 using Sytazo.EasiNote.Development;
 using Sytazo.EasiNote.Extensions.AITools;
 using Sytazo.EasiNote.Startup.Core;
-using Sytazo.EasiNote.Storage.CrossProcessFile;
 using Sytazo.EasiNote.UI;
 using Sytazo.EasiNote.UI.ShellCore;
 using System.Threading.Tasks;

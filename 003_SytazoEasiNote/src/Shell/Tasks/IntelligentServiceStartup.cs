@@ -1,5 +1,4 @@
 using Sytazo.Composition;
-using Sytazo.EasiNote.DisplaySetting;
 using Sytazo.EasiNote.Extensions.InkBeautification;
 using Sytazo.EasiNote.Extensions.IntelligentRecognition;
 using Sytazo.EasiNote.Hardware.ComputingDevice;

@@ -1,8 +1,6 @@
 using Sytazo.EasiNote.Business;
-using Sytazo.EasiNote.Business.ElementStorage;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.Tasks;
-using Sytazo.Storage.Parser.Cache;
 using System.Threading.Tasks;
 using Sytazo.Windows.TextEditorPlus.Utils;
 

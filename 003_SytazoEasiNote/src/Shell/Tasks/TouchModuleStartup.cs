@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows;
-using Sytazo.EasiNote.Business.Touch.TouchWrongAdditions;
 using Sytazo.Configurations;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.UI.TouchWrongWindow;

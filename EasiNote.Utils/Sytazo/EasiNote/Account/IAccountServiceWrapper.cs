@@ -18,5 +18,10 @@ namespace Sytazo.EasiNote.Account
         /// 用户登录之后
         /// </summary>
         event EventHandler<LoginEventArgs> UserLogined;
+
+        /// <summary>
+        /// 用户退出登录之前
+        /// </summary>
+        event EventHandler UserLogoutBefore;
     }
 }

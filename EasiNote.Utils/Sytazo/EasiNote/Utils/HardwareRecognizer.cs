@@ -8,5 +8,10 @@ namespace Sytazo.EasiNote.Utils
         public static bool IsIwb { get; private set; }
 
         public static void SetIsIwb(bool isIwb) => IsIwb = isIwb;
+
+        /// <summary>
+        /// 是否是本公司的会议平板（识别为会议平板的设备都是）
+        /// </summary>
+        public static bool IsRealVelsatecIwb => IsIwb;
     }
 }

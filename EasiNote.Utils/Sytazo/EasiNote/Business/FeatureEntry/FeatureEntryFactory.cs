@@ -9,6 +9,22 @@ namespace Sytazo.EasiNote.Business.FeatureEntry
         /// 是否允许导入（打开）EasiNote 课件文件；版权保护时关闭
         /// </summary>
         public static FeatureEntry ImportCourseware { get; } = new FeatureEntry();
+
+        /// <summary>
+        /// 按配置（"FeatureEntry.ImportCourseware"）开关各功能入口；没有配置时保持开启
+        /// </summary>
+        public static void Init()
+        {
+            ImportCourseware.IsEnable = EN.AppConfigs.Default["FeatureEntry.ImportCourseware"] != "False";
+        }
+
+        /// <summary>
+        /// 用户登录后重新按配置开关功能入口
+        /// </summary>
+        public static void InitialBusinessListen()
+        {
+            EN.Account.UserLogined += (_, _) => Init();
+        }
     }
 
     /// <summary>
