@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Sytazo.Configurations.Core
 {
@@ -38,6 +39,20 @@ namespace Sytazo.Configurations.Core
         /// <summary>
         /// 创建读写此仓库的 <see cref="IAppConfigurator"/>
         /// </summary>
+        /// <summary>
+        /// 读取 <paramref name="key"/> 的值；没有时为 <paramref name="defaultValue"/>
+        /// </summary>
+        public Task<string> TryReadAsync(string key, string defaultValue) => Task.FromResult(GetValue(key) ?? defaultValue);
+
+        /// <summary>
+        /// 写入 <paramref name="key"/> 的值；为 null 时删除
+        /// </summary>
+        public Task WriteAsync(string key, string? value)
+        {
+            SetValue(key, value!);
+            return Task.CompletedTask;
+        }
+
         public IAppConfigurator CreateAppConfigurator() => new AppConfigurator(this);
 
         /// <summary>
