@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Calnelio.Live.Api;
+using Sytazo.EasiNote.Cloud;
+using Sytazo.EasiNote.UI.CloudClassroom.Web;
+
+namespace Sytazo.EasiNote.UI.CloudClassroom;
+
+/// <summary>
+/// Cloud 中的云课堂：网页要开课时以直播管理打开音频或视频课堂窗口，课堂的请求转给网页
+/// </summary>
+public sealed class CalnelioCloudProvider : IClassroomCloudProvider
+{
+    private readonly IWebClassroomProvider _webClassroomProvider;
+
+    public CalnelioCloudProvider(IWebClassroomProvider webClassroomProvider, ILiveRoomManager liveRoomManager)
+    {
+        _webClassroomProvider = webClassroomProvider;
+        webClassroomProvider.LiveRoomRequested += (_, e) =>
+        {
+            if (e.IsVideo)
+            {
+                liveRoomManager.OpenVideoLiveWindow(e.ClassId, e.ExtensionInfo);
+            }
+            else
+            {
+                liveRoomManager.OpenAudioLiveWindow(e.ClassId, e.ExtensionInfo);
+            }
+        };
+    }
+
+    /// <summary>
+    /// 课堂的二维码保存到“图片”文件夹
+    /// </summary>
+    public void SaveQrImage(string base64)
+    {
+        var folder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, $"Classroom QR {DateTime.Now:yyyyMMdd-HHmmss}.png"), Convert.FromBase64String(base64));
+    }
+
+    public void SwitchTabItem(SwitchTabItemInfo switchTabItemInfo) => _webClassroomProvider.SwitchTabItem(switchTabItemInfo);
+}
