@@ -1,3 +1,4 @@
+using Sytazo.EasiNote.Business.Cloud;
 using Sytazo.EasiNote.UI.Tray;
 
 namespace Sytazo.EasiNote.Cloud;
@@ -11,4 +12,9 @@ public static class CloudApi
     /// 托盘及其窗口
     /// </summary>
     public static INotifyProvider NotifyIconProvider { get; set; } = null!;
+
+    /// <summary>
+    /// 会员任务（登记在容器中）
+    /// </summary>
+    public static IVipTaskCloudProvider VipTask => Composition.Container.Current.Get<IVipTaskCloudProvider>();
 }

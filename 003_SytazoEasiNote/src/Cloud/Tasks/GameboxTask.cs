@@ -175,7 +175,7 @@ namespace Sytazo.EasiNote.Cloud.Tasks
                 path = module.Value.FullName;
                 var parameter = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
                 {
-                    { "file_name", Path.GetFileName(module.Key) },
+                    { "file_name", System.IO.Path.GetFileName(module.Key) },
                     { "file_path", module.Value.FullName }
                 };
                 CollectionEs.Business.Report(

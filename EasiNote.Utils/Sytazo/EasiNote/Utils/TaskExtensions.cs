@@ -9,5 +9,7 @@ namespace Sytazo.EasiNote.Utils
         /// 等待任务，超过 <paramref name="timeout"/> 仍未完成时抛出 <see cref="TimeoutException"/>
         /// </summary>
         public static Task<T> TimeoutAfter<T>(this Task<T> task, TimeSpan timeout) => task.WaitAsync(timeout);
+
+        public static Task TimeoutAfter(this Task task, TimeSpan timeout) => task.WaitAsync(timeout);
     }
 }
