@@ -9,5 +9,10 @@ namespace Sytazo.EasiNote.Customs.FeatureControllers
         /// 是否显示 Web 插件的工具；默认版本显示
         /// </summary>
         public bool IsShowWebTools { get; } = true;
+
+        /// <summary>
+        /// 是否可以插入 U 盘快捷登录
+        /// </summary>
+        public bool IsQuickLinkAvailable { get; } = true;
     }
 }

@@ -40,6 +40,11 @@ namespace Sytazo.EasiNote.UI.Tray
         /// 退出整个程序：各 Shell 与 Cloud
         /// </summary>
         Task ShutdownAll();
+
+        /// <summary>
+        /// 显示切换账号的窗口（插入快捷登录的 U 盘时），<paramref name="data"/> 为 U 盘中的登录信息
+        /// </summary>
+        void ShowSwitchAccountWindow(object? data);
     }
 
     /// <summary>

@@ -75,6 +75,16 @@ namespace Sytazo.EasiNote.UI.Tray
             });
         }
 
+        public void ShowSwitchAccountWindow(object? data)
+        {
+            Application.Current.Dispatcher.InvokeAsync(() => new Window
+            {
+                Title = "切换账号",
+                Content = new TextBlock { Text = "登录服务在此不可用。", Margin = new Thickness(24) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+            }.Show());
+        }
+
         public void HideIWBWindows()
         {
             Application.Current.Dispatcher.InvokeAsync(() => PcHubWindow?.Hide());

@@ -16,6 +16,16 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
         }
 
         /// <summary>
+        /// 最后连上 Cloud 的 Shell 的 Id；没有时为 null
+        /// </summary>
+        public string? NewestClient => ServerProxy.Instance.ClientIds.LastOrDefault();
+
+        /// <summary>
+        /// 以 <paramref name="mode"/> 运行的 Shell 进程
+        /// </summary>
+        public IReadOnlyList<(System.Diagnostics.Process Process, string SubMode)> GetByAppMode(AppMode mode) => ClientCreator.GetRunningClients(mode);
+
+        /// <summary>
         /// 空白板的 Shell（Cloud 不带文件启动的，如后台预先启动的那个）中已连接的一个的 Id；没有时为 null
         /// </summary>
         public Task<string?> GetEmptyClientAsync() => Task.Run(() =>
