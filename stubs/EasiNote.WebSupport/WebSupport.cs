@@ -30,7 +30,7 @@ public class ModuleUsabilityService
 /// <summary>
 /// 网页选择并上传本地文件
 /// </summary>
-public class LocalFileService
+public class LocalFileService : Sytazo.EasiNote.PublicApi.ILocalFileService
 {
     private const string Unavailable = "The file service cannot be reached.";
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Sytazo.Paint.Framework;
 using Sytazo.Paint.ResourceStorage;
@@ -53,6 +55,61 @@ namespace Sytazo.EasiNote
         /// 加入一个在白板加载、显示页面时参与的过滤器
         /// </summary>
         void AddFilter(IBoardFilter filter);
+
+        /// <summary>
+        /// 选中的元素变了
+        /// </summary>
+        event EventHandler<BoardSelectionChangedEventArgs> SelectionChanged;
+
+        /// <summary>
+        /// 在一个元素内部选中的内容变了（如表格的单元格）
+        /// </summary>
+        event EventHandler<ElementInnerSelectionChangedEventArgs> ElementInnerSelectionChanged;
+
+        /// <summary>
+        /// 当前页变了
+        /// </summary>
+        event EventHandler CurrentSlideChanged;
+    }
+
+    public class BoardSelectionChangedEventArgs : EventArgs
+    {
+        public BoardSelectionChangedEventArgs(IReadOnlyList<Element> elements)
+        {
+            Elements = elements;
+        }
+
+        /// <summary>
+        /// 现在选中的元素
+        /// </summary>
+        public IReadOnlyList<Element> Elements { get; }
+    }
+
+    public class ElementInnerSelectionChangedEventArgs : EventArgs
+    {
+        public ElementInnerSelectionChangedEventArgs(Element root, IReadOnlyList<object> items)
+        {
+            Root = root;
+            Items = items;
+        }
+
+        /// <summary>
+        /// 其内部被选中的元素
+        /// </summary>
+        public Element Root { get; }
+
+        /// <summary>
+        /// 选中的内部内容
+        /// </summary>
+        public IReadOnlyList<object> Items { get; }
+    }
+
+    public static class ElementSelectionExtensions
+    {
+        /// <summary>
+        /// 选中的元素（没有组合元素，每个元素就是它自己）
+        /// </summary>
+        public static IEnumerable<Element> EnumerateInner(this IReadOnlyList<Element> elements) => elements;
     }
 
     /// <summary>

@@ -5,5 +5,11 @@ namespace Sytazo.EasiNote.Business
     /// </summary>
     public class BusinessContainerExporter
     {
+        /// <summary>
+        /// 导出此模块的服务：它们都由 EN API 的启动任务登记，这里没有另外要导出的
+        /// </summary>
+        public void ExportDependencies()
+        {
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace Sytazo.EasiNote.Business.Modes
         /// <summary>
         /// 把画板切换到 <paramref name="mode"/>（目前只有编辑模式）
         /// </summary>
+        /// <summary>
+        /// 白板的编辑模式（第一次取时创建）
+        /// </summary>
+        public static Mode GetModes(Board board) => EditModes.GetValue(board, _ => new Mode());
+
         public static void SwitchMode(IBoardApi boardApi, ENModeEnum mode)
         {
             var board = boardApi.Board;
