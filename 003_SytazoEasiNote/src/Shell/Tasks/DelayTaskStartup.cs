@@ -27,7 +27,7 @@ namespace Sytazo.EasiNote.Shell.Tasks
             // second about four.
             StartDelayTask(new List<Action>
             {
-                BizDataCollection.SaveInfoLoaderExceptionReporter.Report,
+                Business.BizDataCollection.SaveInfoLoaderExceptionReporter.Report,
                 () => { ReportPerformanceData(); },
             });
 

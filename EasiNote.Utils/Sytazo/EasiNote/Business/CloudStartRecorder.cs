@@ -30,6 +30,13 @@ namespace Sytazo.EasiNote.Business
     public static class CloudStartRecorder
     {
         public static void Record(CloudStartRecordStep step) =>
-            Log.Info($"[CloudStart] {step} {(DateTime.Now - Process.GetCurrentProcess().StartTime).TotalMilliseconds:F0} ms");
+            Log.Info($"[CloudStart] {step} {Recorder.Record(step.ToString()):F0} ms");
+
+        /// <summary>
+        /// 记下的启动步骤
+        /// </summary>
+        public static PerformanceRecorder Recorder { get; } = new PerformanceRecorder("CloudStart");
+
+        public static void Print(bool isDllDetail = false) => Recorder.Print(isDllDetail);
     }
 }

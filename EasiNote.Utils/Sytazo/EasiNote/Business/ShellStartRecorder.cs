@@ -23,6 +23,13 @@ namespace Sytazo.EasiNote.Business
     public static class ShellStartRecorder
     {
         public static void Record(ShellStartRecordStep step) =>
-            Log.Info($"[ShellStart] {step} {(DateTime.Now - Process.GetCurrentProcess().StartTime).TotalMilliseconds:F0} ms");
+            Log.Info($"[ShellStart] {step} {Recorder.Record(step.ToString()):F0} ms");
+
+        /// <summary>
+        /// 记下的启动步骤
+        /// </summary>
+        public static PerformanceRecorder Recorder { get; } = new PerformanceRecorder("ShellStart");
+
+        public static void Print(bool isDllDetail = false) => Recorder.Print(isDllDetail);
     }
 }
