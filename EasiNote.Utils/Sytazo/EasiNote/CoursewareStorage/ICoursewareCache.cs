@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
 namespace Sytazo.EasiNote.CoursewareStorage
 {
     /// <summary>
@@ -9,6 +12,11 @@ namespace Sytazo.EasiNote.CoursewareStorage
         /// 读取一个课件的缓存记录；没有时为 null
         /// </summary>
         CoursewareCacheEntry? GetCoursewareEntry(string coursewareId);
+
+        /// <summary>
+        /// 本地缓存中的所有课件与课件组
+        /// </summary>
+        Task<IList<Models.Common.LocalCoursewareEntry>> GetCoursewareEntriesAsync();
     }
 
     /// <summary>
