@@ -39,4 +39,21 @@ namespace Sytazo.EasiNote.Business
 
         public static void Print(bool isDllDetail = false) => Recorder.Print(isDllDetail);
     }
+
+    /// <summary>
+    /// 记录 Cloud 打开编辑窗口的各步骤，延迟任务上报后停止
+    /// </summary>
+    public static class CloudEditingWindowRecorder
+    {
+        public static PerformanceRecorder Recorder { get; } = new PerformanceRecorder("CloudEditingWindow");
+
+        /// <summary>
+        /// 是否还在记录
+        /// </summary>
+        public static bool IsRecording { get; private set; } = true;
+
+        public static void StopRecord() => IsRecording = false;
+
+        public static void Print() => Recorder.Print();
+    }
 }
