@@ -10,6 +10,7 @@ using Sytazo.EasiNote.Business.Cloud.CoursewareDownload;
 using Sytazo.EasiNote.Business.Cloud.MySchool;
 using Sytazo.EasiNote.Business.Cloud.MySchool.WebInterface;
 using Sytazo.EasiNote.Business.Courseware;
+using Sytazo.EasiNote.Business.Courseware.Cloud;
 using Sytazo.EasiNote.Business.Courseware.Operations;
 using Sytazo.EasiNote.Business.Courseware.RuntimeStatus;
 using Sytazo.EasiNote.Business.CoursewareItems;
@@ -164,7 +165,9 @@ public class ENApiStartup : StartupTask
         Container.Current.Set<IConversionDownloadCloudViewModel>(() => new ConversionDownloadViewModel());
         Container.Current.Set<IConversionDownloadCloudProvider>(() => new ConversionDownloadProvider());
 
-        Container.Current.Set<ICalnelioLiveDownloadCloudViewModel>(() => new CalnelioLiveDownloadViewModel());
+        // One instance: the live server (004) subscribes to the one it gets and must see this one download.
+        var calnelioLiveDownloadViewModel = new CalnelioLiveDownloadViewModel();
+        Container.Current.Set<ICalnelioLiveDownloadCloudViewModel>(() => calnelioLiveDownloadViewModel);
         Container.Current.Set<ICalnelioLiveDownloadCloudProvider>(() => new CalnelioLiveDownloadProvider());
 
         Container.Current.Set<IHybridLiveDownloadCloudViewModel>(() => new HybridLiveDownloadViewModel());

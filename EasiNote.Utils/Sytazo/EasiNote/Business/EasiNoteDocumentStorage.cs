@@ -22,5 +22,15 @@ namespace Sytazo.EasiNote.Business
         /// 设置文档的解析器
         /// </summary>
         public static void SetupParser(SaveInfoParserManager parserManager) => ParserManager = parserManager;
+
+        /// <summary>
+        /// 旧版 enb 课件的存储
+        /// </summary>
+        public static Storage.EnStorage CreateEnbStorage() => new Storage.EnStorage("enb", false);
+
+        /// <summary>
+        /// enbx 课件的存储
+        /// </summary>
+        public static Storage.EnStorage CreateEnbxStorage() => new Storage.EnStorage("enbx", false);
     }
 }

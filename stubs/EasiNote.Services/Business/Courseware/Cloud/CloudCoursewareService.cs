@@ -7,7 +7,7 @@ namespace Sytazo.EasiNote.Business.Courseware.Cloud
     /// <summary>
     /// 课件云服务：打开、下载、分析与转换云端课件
     /// </summary>
-    public static class CloudCoursewareService
+    public class CloudCoursewareService : Sytazo.EasiNote.UI.Courseware.ICloudCoursewareService, Sytazo.EasiNote.UI.Courseware.ICloudCoursewareGroupService
     {
         public static void OpenCourseware(AppMode mode, string? coursewareId, string? version) =>
             NotAvailable($"open courseware {coursewareId}:{version} in {mode}");
