@@ -9,7 +9,12 @@ namespace dotnetCampus.Telescope
     /// </summary>
     public class __AttributedTypesExport__ : ICompileTimeAttributedTypesExporter<StartupTask, StartupTaskAttribute>
     {
-        AttributedTypeMetadata<StartupTask, StartupTaskAttribute>[] ICompileTimeAttributedTypesExporter<StartupTask, StartupTaskAttribute>.ExportAttributeTypes() => new[]
+        /// <summary>
+        /// When set, exported instead of the test tasks (the program's export with recording tasks).
+        /// </summary>
+        public static AttributedTypeMetadata<StartupTask, StartupTaskAttribute>[]? Override { get; set; }
+
+        AttributedTypeMetadata<StartupTask, StartupTaskAttribute>[] ICompileTimeAttributedTypesExporter<StartupTask, StartupTaskAttribute>.ExportAttributeTypes() => Override ?? new[]
         {
             Entry<FirstStartup>(new() { Categories = StartupCategory.AssemblyApi, CriticalLevel = StartupCriticalLevel.High, BeforeTasks = "Foundation" }),
             Entry<SecondStartup>(new() { CriticalLevel = StartupCriticalLevel.High, AfterTasks = "First", BeforeTasks = StartupTask.TaskNames_CoreUIFeature }),

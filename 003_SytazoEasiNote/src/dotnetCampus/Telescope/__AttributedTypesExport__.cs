@@ -579,7 +579,7 @@ public class __AttributedTypesExport__ : global::dotnetCampus.Telescope.ICompile
                 Categories = global::Sytazo.EasiNote.Startup.Core.StartupCategory.Api,
                 CriticalLevel = global::Sytazo.EasiNote.Startup.Core.StartupCriticalLevel.Normal
             }, () => new global::Sytazo.EasiNote.Tasks.GraphicsPerformancePreferenceTask()),
-            new(typeof(global::Sytazo.EasiNote.Tasks.IntelligentServiceStartup), new global::Sytazo.EasiNote.Startup.Core.StartupTaskAttribute()
+            new(typeof(global::Sytazo.EasiNote.Shell.Tasks.IntelligentServiceStartup), new global::Sytazo.EasiNote.Startup.Core.StartupTaskAttribute()
             {
                 // AccountServiceStartup matches two types by short name, one in Cloud.Tasks and
                 // one in Shell.Tasks.
@@ -587,7 +587,7 @@ public class __AttributedTypesExport__ : global::dotnetCampus.Telescope.ICompile
                 CriticalLevel = global::Sytazo.EasiNote.Startup.Core.StartupCriticalLevel.High,
                 BeforeTasks = "CoreUI",
                 AfterTasks = "AccountServiceStartup"
-            }, () => new global::Sytazo.EasiNote.Tasks.IntelligentServiceStartup()),
+            }, () => new global::Sytazo.EasiNote.Shell.Tasks.IntelligentServiceStartup()),
             new(typeof(global::Sytazo.EasiNote.Tasks.IpcInitStartup), new global::Sytazo.EasiNote.Startup.Core.StartupTaskAttribute()
             {
                 // Needs ConfigurationStartup in addition to the two prerequisites of
@@ -763,7 +763,6 @@ public class __AttributedTypesExport__ : global::dotnetCampus.Telescope.ICompile
                 Categories = global::Sytazo.EasiNote.Startup.Core.StartupCategory.AssemblyApi,
                 BeforeTaskList = new string[]
                 {
-                    "AccountServiceStartup",
                     "AccountServiceStartup"
                 },
                 AfterTaskList = new string[]
