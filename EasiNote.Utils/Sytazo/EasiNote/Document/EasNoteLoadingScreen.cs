@@ -5,7 +5,6 @@ namespace Sytazo.EasiNote.Document
     /// </summary>
     public interface IENLoadingScreen
     {
-        bool IsShowing { get; }
     }
 
     /// <summary>
@@ -13,7 +12,6 @@ namespace Sytazo.EasiNote.Document
     /// </summary>
     public interface IENLoadingScreenProgress
     {
-        double Progress { get; }
     }
 
     /// <summary>
@@ -21,18 +19,5 @@ namespace Sytazo.EasiNote.Document
     /// </summary>
     public class EasNoteLoadingScreen : IENLoadingScreen, IENLoadingScreenProgress
     {
-        public bool IsShowing { get; private set; }
-
-        public double Progress { get; private set; }
-
-        public void Show() => IsShowing = true;
-
-        public void Report(double progress) => Progress = progress;
-
-        public void Hide()
-        {
-            IsShowing = false;
-            Progress = 0;
-        }
     }
 }

@@ -24,22 +24,12 @@ namespace Sytazo.EasiNote.Business.Storage
     /// </summary>
     public interface IEnbxStorageProvider
     {
-        /// <summary>
-        /// 扩展名为 <paramref name="extension"/>（不含点）的存储；不支持时为 null
-        /// </summary>
-        EnStorage? GetStorage(string extension);
     }
 
     public class EnbxStorageProvider : IEnbxStorageProvider
     {
-        private readonly EnStorage[] _storages;
-
         public EnbxStorageProvider(EnStorage enbStorage, EnStorage enbxStorage, EnStorage cloakEnbxStorage)
         {
-            _storages = new[] { enbStorage, enbxStorage, cloakEnbxStorage };
         }
-
-        public EnStorage? GetStorage(string extension) =>
-            System.Array.Find(_storages, s => string.Equals(s.Extension, extension, System.StringComparison.OrdinalIgnoreCase));
     }
 }

@@ -5,6 +5,5 @@ namespace Sytazo.EasiNote.Foundation.UserPath
     /// </summary>
     public interface IENUserPath
     {
-        string UserFolder { get; }
     }
 }

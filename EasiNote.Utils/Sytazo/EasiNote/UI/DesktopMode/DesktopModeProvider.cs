@@ -5,7 +5,6 @@ namespace Sytazo.EasiNote.UI.DesktopMode
     /// </summary>
     public interface IDesktopModeProvider
     {
-        PerformanceDesktopMode Mode { get; }
     }
 
     /// <summary>
@@ -19,10 +18,7 @@ namespace Sytazo.EasiNote.UI.DesktopMode
     {
         public DesktopModeProvider(PerformanceDesktopMode mode)
         {
-            Mode = mode;
         }
-
-        public PerformanceDesktopMode Mode { get; }
     }
 
     /// <summary>
