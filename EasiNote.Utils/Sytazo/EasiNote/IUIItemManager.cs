@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 
 namespace Sytazo.EasiNote
@@ -17,5 +18,10 @@ namespace Sytazo.EasiNote
         /// 添加这些程序集中带 <see cref="UIItemAttribute"/> 的 <see cref="UIItem"/> 类型的入口
         /// </summary>
         void FindFrom(Assembly[] assemblies);
+
+        /// <summary>
+        /// 放在这些位置的入口，以 <paramref name="owner"/> 创建，按 <see cref="UIItem.SortHint"/> 排序
+        /// </summary>
+        IReadOnlyList<UIItem> GetItems(IReadOnlyCollection<string> purposes, object? owner);
     }
 }

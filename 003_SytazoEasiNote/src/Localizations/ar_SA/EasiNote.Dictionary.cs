@@ -13,6 +13,8 @@ namespace Sytazo.EasiNote.Localizations.ar_SA
                 ["Lang.Windows.OK"] = "OK",
                 ["Lang.Windows.Cancel"] = "Cancel",
                 ["Lang.Language.DisplayName"] = "Arabic",
+                ["Lang.App.EditWindowTitle"] = "Edit",
+                ["Lang.App.DisplayWindowTitle"] = "Display",
                 ["Lang.Hint.PreviewCoursewareContent"] = "You are not logged in. Preview the courseware now?",
                 ["Lang.Hint.PreviewCoursewareYes"] = "Preview",
                 ["Lang.Hint.PreviewCoursewareNo"] = "Log in again",

@@ -13,6 +13,8 @@ namespace Sytazo.EasiNote.Localizations.zh_CHS
                 ["Lang.Windows.OK"] = "确定",
                 ["Lang.Windows.Cancel"] = "取消",
                 ["Lang.Language.DisplayName"] = "简体中文",
+                ["Lang.App.EditWindowTitle"] = "备课",
+                ["Lang.App.DisplayWindowTitle"] = "授课",
                 ["Lang.Hint.PreviewCoursewareContent"] = "当前未登录，是否直接预览课件？",
                 ["Lang.Hint.PreviewCoursewareYes"] = "预览",
                 ["Lang.Hint.PreviewCoursewareNo"] = "重新登录",

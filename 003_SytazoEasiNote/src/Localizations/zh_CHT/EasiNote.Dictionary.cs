@@ -13,6 +13,8 @@ namespace Sytazo.EasiNote.Localizations.zh_CHT
                 ["Lang.Windows.OK"] = "確定",
                 ["Lang.Windows.Cancel"] = "取消",
                 ["Lang.Language.DisplayName"] = "繁體中文",
+                ["Lang.App.EditWindowTitle"] = "備課",
+                ["Lang.App.DisplayWindowTitle"] = "授課",
                 ["Lang.Hint.PreviewCoursewareContent"] = "目前未登入，是否直接預覽課件？",
                 ["Lang.Hint.PreviewCoursewareYes"] = "預覽",
                 ["Lang.Hint.PreviewCoursewareNo"] = "重新登入",

@@ -1,10 +1,12 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Sytazo.Composition;
 using Sytazo.EasiNote.Browser;
 using Sytazo.EasiNote.Business;
 using Sytazo.EasiNote.Business.ClipboardModules;
+using Sytazo.EasiNote.Business.Courseware;
 using Sytazo.EasiNote.Business.Courseware.AIGC;
 using Sytazo.EasiNote.Business.Courseware.DocumentStorage.StorageNormalizations;
 using Sytazo.EasiNote.Business.Courseware.Shell;
@@ -15,8 +17,10 @@ using Sytazo.EasiNote.Business.DuplexInstance.Client;
 using Sytazo.EasiNote.Business.EasiPlugins;
 using Sytazo.EasiNote.Business.Mirror;
 using Sytazo.EasiNote.Business.Modes;
+using Sytazo.EasiNote.Business.Storage;
 using Sytazo.EasiNote.Business.Storage.Helper;
 using Sytazo.EasiNote.Business.Text;
+using Sytazo.EasiNote.CollectiveLessonPreparation;
 using Sytazo.EasiNote.CrossProcessResourceDownload;
 using Sytazo.EasiNote.CrossProcessResourceDownload.VelsatecKLite;
 using static Sytazo.EasiNote.EN;
@@ -27,6 +31,7 @@ using Sytazo.EasiNote.PublicApi;
 using Sytazo.EasiNote.Shell.EditablePropertyRules;
 using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.UI;
+using Sytazo.EasiNote.UI.ShellCore;
 using Sytazo.EasiNote.UI.Cloud.Editing.Aigc;
 using Sytazo.EasiNote.UI.OnlineActivity;
 using Sytazo.EasiNote.Utils;
@@ -133,6 +138,19 @@ namespace Sytazo.EasiNote.Shell.Tasks
                 }
             };
             Container.Current.Set<IUIItemManager>(() => new UIItemManagerImpl());
+            // One provider holds both windows and refreshes their items when the item settings
+            // are synced.
+            var shellUIProvider = new ShellUIProvider();
+            Container.Current.Set<IShellUIProvider>(() => shellUIProvider);
+            Container.Current.Set<IUIItemSettingProvider>(() => shellUIProvider);
+
+            // As in the Cloud, one CoursewareProvider is the courseware, storage and document
+            // provider.
+            Lazy<CoursewareProvider> coursewareProvider = new Lazy<CoursewareProvider>(() => new CoursewareProvider(), LazyThreadSafetyMode.ExecutionAndPublication);
+            Container.Current.Set<ICoursewareProvider>(() => coursewareProvider.Value);
+            Container.Current.Set<IStorageProvider>(() => coursewareProvider.Value);
+            Container.Current.Set<IDocumentProvider>(() => coursewareProvider.Value);
+            Container.Current.Set<ICollectiveLessonPreparationManager>(() => new CollectiveLessonPreparationManager());
 
             // Registered as a factory method group, not a lambda; it is called by the container
             // when the key is asked for.

@@ -34,6 +34,17 @@ namespace Sytazo.EasiNote.UI
             }
         }
 
+        public IReadOnlyList<UIItem> GetItems(IReadOnlyCollection<string> purposes, object? owner)
+        {
+            lock (Items)
+            {
+                return Items.Where(i => purposes.Contains(i.Attribute.Purpose))
+                    .Select(i => i.Factory(owner))
+                    .OrderBy(item => item.SortHint)
+                    .ToList();
+            }
+        }
+
         private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
         {
             try
