@@ -2,6 +2,10 @@ using System.Collections.Concurrent;
 using Calnelio.Live.Api;
 using Calnelio.Live.Server;
 using Newtonsoft.Json;
+using Sytazo.Configurations.Core;
+using Sytazo.EasiNote;
+using Sytazo.EasiNote.Business.Cloud;
+using Sytazo.EasiNote.Business.CrossProcessResourceDownload;
 using Sytazo.EasiNote.Cloud;
 using Sytazo.EasiNote.CrossProcessResourceDownload.Base;
 using Sytazo.EasiNote.Web;
@@ -112,5 +116,29 @@ public class CalnelioLiveServerTests(LiveServerFixture fixture)
 
         Report(LiveServerFixture.CurrentUser, 2);
         Assert.Equal(1, Report("student", 1).InteractionNetworkStatus.DownstreamQuality);
+    }
+
+    [Fact]
+    public async Task TheHelperCountsAsInstalledOnlyWhileItsInstallFolderExists()
+    {
+        var provider = new CalnelioLiveDownloadProvider();
+        Assert.Equal(ResourceDownloadStatus.UpToDate, await provider.GetResourceDownloadStatus());
+
+        var cloudResource = EN.CloudResource;
+        var installInfo = Path.Combine(Path.GetTempPath(), "live-" + Guid.NewGuid().ToString("N"), "InstallInfo.ini");
+        ConfigurationFactory.FromFile(installInfo).SetValue(OnlineResourceKey.CalnelioLiveServer + ".Directory", installInfo + ".missing");
+        EN.ENStaticInfoHelper.SetCloudResource(new CloudResourceService(installInfo));
+        try
+        {
+            var viewModel = new ResourceDownloadViewModel();
+            await provider.DownloadAsync(viewModel);
+
+            Assert.Equal(ResourceDownloadStatus.DownloadFailed, await provider.GetResourceDownloadStatus());
+            Assert.Equal(DownloadState.DownloadFailed, viewModel.DownloadState);
+        }
+        finally
+        {
+            EN.ENStaticInfoHelper.SetCloudResource(cloudResource);
+        }
     }
 }

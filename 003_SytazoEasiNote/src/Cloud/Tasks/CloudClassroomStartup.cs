@@ -1,3 +1,4 @@
+using System.IO;
 using Sytazo.Composition;
 using Sytazo.EasiNote.Business;
 using Sytazo.EasiNote.Business.Cloud;
@@ -9,6 +10,8 @@ using Sytazo.EasiNote.Web.Filters;
 using Sytazo.IO;
 using Calnelio.Live.Api;
 using Calnelio.Live.Core;
+using EasiNote.IndependentUpload;
+using Sytazo.Paint.Media;
 
 namespace Sytazo.EasiNote.Cloud.Tasks
 {
@@ -36,6 +39,15 @@ namespace Sytazo.EasiNote.Cloud.Tasks
             // Factory creates a new CalnelioCloudProvider per resolve, but each shares the singletons
             // above.
             Container.Current.Set<IClassroomCloudProvider>(() => new CalnelioCloudProvider(webClassroomProvider, liveRoomManager));
+            // The page's requests open rooms through one subscription, however often the provider is built.
+            CalnelioCloudProvider.OpenLiveRoomsOnRequest(webClassroomProvider, liveRoomManager);
+
+            // What a room reads when it is built: the playback upload (one provider keeps the progress
+            // of every group) and the test sound's player.
+            IUploadProvider uploadProvider = new LocalUploadProvider(Path.Combine(EN.Path.ApplicationDataFolder, "Uploads"));
+            Container.Current.Set(() => uploadProvider);
+            Container.Current.Set(() => new PlaybackUploadWebService());
+            Container.Current.Set<IMediaProxy>(() => new SilentMediaProxy());
             return CompletedTask;
         }
     }

@@ -16,6 +16,13 @@ public sealed class CalnelioCloudProvider : IClassroomCloudProvider
     public CalnelioCloudProvider(IWebClassroomProvider webClassroomProvider, ILiveRoomManager liveRoomManager)
     {
         _webClassroomProvider = webClassroomProvider;
+    }
+
+    /// <summary>
+    /// 网页每次请求开课，以直播管理打开一个音频或视频课堂窗口。只订阅一次，与获取了几个云课堂无关
+    /// </summary>
+    public static void OpenLiveRoomsOnRequest(IWebClassroomProvider webClassroomProvider, ILiveRoomManager liveRoomManager)
+    {
         webClassroomProvider.LiveRoomRequested += (_, e) =>
         {
             if (e.IsVideo)
