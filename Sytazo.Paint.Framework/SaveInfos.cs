@@ -1,4 +1,5 @@
 // 课件文档中存储的类型：契约名写入文件，与 003 StorageStartup.GetAllSaveInfo 的登记一致；只有程序用到的成员。
+using System.Collections.Generic;
 using Sytazo.Storage;
 
 namespace Sytazo.Paint.Framework
@@ -41,8 +42,15 @@ namespace Sytazo.Paint.Framework
     {
         [SaveInfoMember("Id")]
         public string Id { get; set; }
+
+        [SaveInfoMember("Elements", Description = "页面上的元素")]
+        public List<ElementSaveInfo> Elements { get; set; } = new List<ElementSaveInfo>();
     }
 
     [SaveInfoContract("SlideCollection", Description = "页面存储集合")]
-    public class SlideSaveInfoCollection : SaveInfo { }
+    public class SlideSaveInfoCollection : SaveInfo
+    {
+        [SaveInfoMember("Slides", Description = "各页面，按页码")]
+        public List<SlideSaveInfo> Slides { get; set; } = new List<SlideSaveInfo>();
+    }
 }

@@ -301,6 +301,13 @@ namespace Sytazo.EasiNote.Shell
             //信鸽登录
             AccountLoginFactory.ShellLoginProvider.LoginWithCache(new ShellCacheAuthenticator());
 
+            // The file the Shell is started with ("<file> --Shell --StartupModes <mode>") is read
+            // into the editing board.
+            if (!string.IsNullOrWhiteSpace(EN.CommandOptions.FilePath))
+            {
+                InternalApi.Storage.OpenEnb(EN.CommandOptions.FilePath, null, false);
+            }
+
             if (CurrentMode == AppMode.Display)
             {
                 if (EN.CommandOptions.GetSubMode() == "Desktop")
@@ -346,11 +353,23 @@ namespace Sytazo.EasiNote.Shell
 
                 //准备上课的命令行参数
                 var commandLineArgs = Environment.GetCommandLineArgs();
+                // The Cloud's "--ExtensionCommand TakeSlideOfEnbx --ExtensionCommandParams <outDir>"
+                // takes the slides of the file opened above through the same -t path, without a width.
+                if (EN.CommandOptions.ExtensionCommand == "TakeSlideOfEnbx")
+                {
+                    commandLineArgs = new[] { commandLineArgs[0], "--Shell", "--Silence", "-t", EN.CommandOptions.FilePath ?? string.Empty, EN.CommandOptions.ExtensionCommandParams ?? string.Empty };
+                }
+
                 // Snapshot export expects args[3] == "-t", args[4] the file to open, args[5] the
                 // output folder, and optionally args[6] a width.
                 if (commandLineArgs.Length >= 6 && commandLineArgs[3] == "-t")
                 {
-                    InternalApi.Storage.OpenEnb(commandLineArgs[4], null, false);
+                    // A file given at launch is already open.
+                    if (commandLineArgs[4] != EN.CommandOptions.FilePath)
+                    {
+                        InternalApi.Storage.OpenEnb(commandLineArgs[4], null, false);
+                    }
+
                     // The 2 s one-shot timer gives the opened file time to load before slides are
                     // captured.
                     var timer = new DispatcherTimer

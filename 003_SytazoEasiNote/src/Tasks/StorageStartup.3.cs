@@ -14,6 +14,7 @@ using Sytazo.Paint.Framework;
 using Sytazo.Paint.Inks;
 using Sytazo.Paint.Media;
 using Sytazo.Paint.Remark;
+using Sytazo.Paint.ResourceStorage;
 using Sytazo.Paint.Table;
 using Sytazo.Paint.UI;
 using Sytazo.Storage;
@@ -111,6 +112,10 @@ internal sealed partial class StorageStartup
         SaveInfoProvider.Load(BusinessAssembly);
         SaveInfoProvider.Load(ExtensionsAssembly);
         SaveInfoProvider.Load(ActivityAssembly);
+
+        // 能保存自身的元素：画板的文稿按这些类型保存和重建元素
+        ElementStorage.Register<ChartElement, ChartSaveInfo>(element => element.GetSaveInfo(), (element, saveInfo) => element.SetSaveInfo(saveInfo));
+        ElementStorage.Register<RemarkElement, RemarkSaveInfo>(element => element.GetSaveInfo(), (element, saveInfo) => element.SetSaveInfo(saveInfo));
     }
 
     /// <summary>

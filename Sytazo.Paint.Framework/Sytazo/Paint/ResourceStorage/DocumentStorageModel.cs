@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Sytazo.Paint.Framework;
+
 namespace Sytazo.Paint.ResourceStorage
 {
     /// <summary>
@@ -5,5 +8,9 @@ namespace Sytazo.Paint.ResourceStorage
     /// </summary>
     public class DocumentStorageModel
     {
+        /// <summary>
+        /// 各页面，按页码；每页带其元素的存储信息
+        /// </summary>
+        public List<SlideSaveInfo> Slides { get; set; } = new List<SlideSaveInfo>();
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using Sytazo.Documents;
 using Sytazo.Paint.Framework;
 using Sytazo.Paint.ResourceStorage;
 
@@ -43,11 +45,50 @@ namespace Sytazo.EasiNote.Business.Courseware.Shell
 
         public void Unselect() => Board.CurrentSlide?.TryUnselect();
 
-        public BoardStorageModel GetStorageModel() => new BoardStorageModel(new DocumentStorageModel());
+        public BoardStorageModel GetStorageModel()
+        {
+            var model = new DocumentStorageModel();
+            foreach (var slide in Board.Slides)
+            {
+                // 只有登记了存储的元素（能保存自身的）写入文稿
+                model.Slides.Add(new SlideSaveInfo { Id = slide.Id, Elements = slide.Elements.Select(ElementStorage.GetSaveInfo).OfType<ElementSaveInfo>().ToList() });
+            }
 
-        public void Load(DocumentStorageModel model, int index) => GoToSlide(index);
+            return new BoardStorageModel(model);
+        }
 
-        public Task LoadAsync(DocumentStorageModel model) => Task.CompletedTask;
+        /// <summary>
+        /// 以 <paramref name="model"/> 的页面取代画板上的全部页面，各元素由其存储信息重建；文稿没有页面时留一页空白页
+        /// </summary>
+        public void Load(DocumentStorageModel model, int index)
+        {
+            Board.ClearSlides();
+            var blankSlides = Board.Slides.ToList();
+            foreach (var slideSaveInfo in model.Slides)
+            {
+                var slide = new Slide();
+                ((IIdDefinition)slide).SetId(slideSaveInfo.Id);
+                foreach (var element in slideSaveInfo.Elements.Select(ElementStorage.CreateElement).OfType<Element>())
+                {
+                    slide.Add(element);
+                }
+
+                Board.Insert(slide);
+            }
+
+            if (model.Slides.Count > 0)
+            {
+                Board.Delete(blankSlides);
+            }
+
+            GoToSlide(index);
+        }
+
+        public Task LoadAsync(DocumentStorageModel model)
+        {
+            Load(model, 0);
+            return Task.CompletedTask;
+        }
 
         public void ClearBoard() => Board.ClearSlides();
 
