@@ -18,6 +18,7 @@ namespace Sytazo.EasiNote.Localizations.ar_SA
                 ["Lang.Hint.PreviewCoursewareContent"] = "You are not logged in. Preview the courseware now?",
                 ["Lang.Hint.PreviewCoursewareYes"] = "Preview",
                 ["Lang.Hint.PreviewCoursewareNo"] = "Log in again",
+                ["Lang.Hint.OpenCoursewareFailed"] = "Cannot open the courseware: {0}",
                 ["Lang.Notification.CustomModeNotMatch"] = "Another startup mode is running, so this one is not supported now.",
                 ["Lang.Notification.RequestHigherVersion"] = "This version is too old. Please update to the latest version.",
                 ["Lang.NotSupportDueToCopyRightProtection"] = "This courseware is copyright protected and does not support this operation.",

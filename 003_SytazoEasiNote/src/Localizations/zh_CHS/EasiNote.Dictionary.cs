@@ -18,6 +18,7 @@ namespace Sytazo.EasiNote.Localizations.zh_CHS
                 ["Lang.Hint.PreviewCoursewareContent"] = "当前未登录，是否直接预览课件？",
                 ["Lang.Hint.PreviewCoursewareYes"] = "预览",
                 ["Lang.Hint.PreviewCoursewareNo"] = "重新登录",
+                ["Lang.Hint.OpenCoursewareFailed"] = "无法打开课件：{0}",
                 ["Lang.Notification.CustomModeNotMatch"] = "当前正在其它模式，不支持此启动方式",
                 ["Lang.Notification.RequestHigherVersion"] = "当前版本过低，请升级到最新版本",
                 ["Lang.NotSupportDueToCopyRightProtection"] = "该课件受版权保护，不支持此操作",

@@ -18,6 +18,7 @@ namespace Sytazo.EasiNote.Localizations.zh_CHT
                 ["Lang.Hint.PreviewCoursewareContent"] = "目前未登入，是否直接預覽課件？",
                 ["Lang.Hint.PreviewCoursewareYes"] = "預覽",
                 ["Lang.Hint.PreviewCoursewareNo"] = "重新登入",
+                ["Lang.Hint.OpenCoursewareFailed"] = "無法開啟課件：{0}",
                 ["Lang.Notification.CustomModeNotMatch"] = "目前正在其他模式，不支援此啟動方式",
                 ["Lang.Notification.RequestHigherVersion"] = "目前版本過低，請升級到最新版本",
                 ["Lang.NotSupportDueToCopyRightProtection"] = "該課件受版權保護，不支援此操作",

@@ -3,6 +3,7 @@ using System.IO;
 using Sytazo.IO;
 using Sytazo.Paint.Framework;
 using Sytazo.Storage;
+using Sytazo.Windows.Localization;
 using Sytazo.EasiNote.Business.Storage;
 using Sytazo.Paint.ResourceStorage;
 
@@ -73,7 +74,7 @@ namespace Sytazo.EasiNote.Business.Courseware
             catch (Exception e)
             {
                 Log.Error($"[CoursewareProvider] 无法读取课件 {filePath}", e);
-                EN.Notification.ShowErrorToast($"无法打开课件：{DocumentName}");
+                EN.Notification.ShowErrorToast(string.Format(Lang.Get("Lang.Hint.OpenCoursewareFailed"), DocumentName));
             }
 
             EN.EditingBoardApi.Load(model, 0);
