@@ -65,6 +65,7 @@ public class ErCiFunc : AnchorFunc
             // call time.
             UpdateFactor(point1);
             Func = x => FactorA * Math.Pow(x, 2) + FactorB * x + FactorC;
+            FuncString = FormattableString.Invariant($"{FactorA:0.###############}*x^2+({FactorB:0.###############})*x+({FactorC:0.###############})");
             NeedShow = false;
             InitPoints();
             RenderInAnimation();

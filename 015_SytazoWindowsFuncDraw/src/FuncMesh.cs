@@ -28,6 +28,7 @@ namespace Sytazo.Windows.FuncDraw
             YGraduationStep = 1;
             GraduationTagStep = new Size(5, 5);
             GraduationTagValueStep = new Size(5, 5);
+            LastGraduationTagValue = GraduationTagValueStep.Width;
             GraduationTagScale = 1;
             ShowTypes = ShowTypes.GraduationTag | ShowTypes.CoordinateAxes | ShowTypes.Mesh;
         }

@@ -79,6 +79,7 @@ namespace Sytazo.Windows.FuncDraw
                 // The intercept is recomputed first, so Func and the points use the new FactorB.
                 UpdateFactor(point1);
                 Func = (x) => FactorA * x + FactorB;
+                FuncString = FormattableString.Invariant($"{FactorA:0.###############}*x+({FactorB:0.###############})");
                 RaiseFuncMoved();
                 InitPoints();
                 RenderInAnimation();
