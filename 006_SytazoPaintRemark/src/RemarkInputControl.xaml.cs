@@ -201,6 +201,7 @@ public partial class RemarkInputControl : UserControl
     public RemarkInputControl()
     {
         InitializeComponent();
+        TextEditor.IsEditable = IsEditable;
         TextEditor.SetDefaultPasteType(PasteType.Canvas);
         TextEditor.CurrentFeature.Exclusive(Sytazo.Windows.TextEditorPlus.Features.HyperlinkReadOnlyFeature);
         // Keeps Text in step with every change to the editor's document, including changes made

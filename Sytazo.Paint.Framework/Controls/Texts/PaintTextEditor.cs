@@ -17,7 +17,7 @@ namespace Sytazo.Paint.Framework.Controls.Texts
     {
         private readonly TextBox _textBox;
 
-        private bool _isEditable = true;
+        private bool _isEditable;
 
         /// <summary>
         /// 本次编辑开始时的文本；用代码设定文本时也随之改变，所以只记录用户的编辑
@@ -32,6 +32,8 @@ namespace Sytazo.Paint.Framework.Controls.Texts
                 AcceptsReturn = true,
                 BorderThickness = new Thickness(0),
                 Background = Brushes.Transparent,
+                IsReadOnly = true,
+                IsHitTestVisible = false,
             };
             _textBox.TextChanged += (_, _) => DocumentChanged?.Invoke(this, new CharChangeRoutedEventArgs());
             Background = Brushes.Transparent;
