@@ -105,6 +105,8 @@ namespace Sytazo.Paint.Framework
 
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
+            // 宿主没有给页面大小时，页面取画板排版的大小
+            if (SlideSize.Width <= 0 || SlideSize.Height <= 0) SlideSize = arrangeBounds;
             if (CurrentSlide != null)
             {
                 var transform = new Matrix();
