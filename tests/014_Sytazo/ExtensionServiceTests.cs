@@ -76,6 +76,30 @@ public class ExtensionServiceTests
     }
 
     [Fact]
+    public async Task EntryRewriteSkipsAnEntryOutsideTheExtensionsFolderAndFixesTheNextOne()
+    {
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        Container.Current.Set<IHttpClientFactory>(() => new HttpClientFactory());
+        var folder = NewFolder();
+        var work = Directory.CreateDirectory(Path.Combine(folder, "Extensions"));
+        var current = Directory.CreateDirectory(Path.Combine(work.FullName, "Bar", "current"));
+        File.WriteAllText(Path.Combine(current.FullName, "manifest.coin"), "Id = Bar\nVersion = 1.0.0\nNetEntryPoint = Bar.dll\n");
+        File.WriteAllText(Path.Combine(current.FullName, "Bar.dll"), "bar");
+        File.WriteAllText(Path.Combine(current.FullName, "Custom.dll"), "custom");
+        var outside = Path.Combine(folder, "Outside.exe");
+        File.WriteAllText(outside, "outside");
+
+        var port = 18000 + Random.Shared.Next(2000);
+        using var server = new ExtensionStoreServer(Directory.CreateDirectory(Path.Combine(folder, "store")).FullName, $"http://127.0.0.1:{port}/");
+        server.Start();
+        var configs = Configs(folder, $"Extension.Host = http://127.0.0.1:{port}\nExtension.NetExtensions = {outside}\\r\\n{Path.Combine(current.FullName, "Custom.dll")}\n");
+
+        await new ExtensionManager(NewLogger(folder), work, configs).RunAsync();
+
+        Assert.Equal([outside, Path.Combine(current.FullName, "Bar.dll")], configs.Extension);
+    }
+
+    [Fact]
     public async Task FormatterMovesAnOldFlatPackageIntoItsVersionFolder()
     {
         var folder = NewFolder();

@@ -10,11 +10,11 @@ namespace Sytazo.Configurations.Core
         }
 
         /// <summary>
-        /// 配置值；不存在时为 null
+        /// 配置值；不存在时为空字符串
         /// </summary>
         public string this[string key]
         {
-            get => GetString(key) is { } value ? value.ToString() : null;
+            get => GetString(key)?.ToString() ?? string.Empty;
             set => SetValue(value, key);
         }
 
