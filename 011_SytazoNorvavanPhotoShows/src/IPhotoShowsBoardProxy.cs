@@ -1,6 +1,7 @@
 using Sytazo.Documents;
 using Sytazo.Paint.Framework;
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -56,6 +57,21 @@ namespace Sytazo.Norvavan.PhotoShows
         /// 等图片都下载完，给出要插入的图片：放大显示时只有那一张，否则按添加的顺序全部，各带旋转角度
         /// </summary>
         Task<IntertingPhotoDetailsInfo> GetToInsertPhotosAsync();
+
+        /// <summary>
+        /// 全部状态：模式、批注笔、放大显示的图片和每页图片的变换
+        /// </summary>
+        Task<PhotoShowsBoardState> GetAllStatesAsync();
+
+        /// <summary>
+        /// 加入 Id 为 <paramref name="photoIds"/> 的图片，每张一页、格子上一格，返回各图片的下载任务
+        /// </summary>
+        Task<IReadOnlyList<PhotoTaskInfo>> AddPhotosAsync(IEnumerable<string?> photoIds);
+
+        /// <summary>
+        /// 清除当前页的批注，记作一步可撤销的操作
+        /// </summary>
+        Task<bool> ClearAnnotationsAsync(string operationId);
 
         /// <summary>
         /// 删除全部图片、撤销记录和批注设置，回到选择模式

@@ -15,6 +15,12 @@ namespace Sytazo.Norvavan.PhotoShows
     public static class PhotoShowsBoardExtensions
     {
         /// <summary>
+        /// 创建驱动 <paramref name="board"/> 的图片展示代理，模式取该画板的 <see cref="PhotoShowsModes"/>
+        /// </summary>
+        public static IPhotoShowsBoardProxy CreatePhotoShowsBoardProxy(this Board board) =>
+            new PhotoShowsBoardProxy { Board = board, Modes = PhotoShowsModes.FromBoard(board) };
+
+        /// <summary>
         /// 添加元素到画板中间，并且可以选择性地添加撤销步骤。
         /// </summary>
         public static void AddElementToCenter(this Slide slide, IEnumerable<Element> elements, bool withUndoRedo = false, Stretch stretch = Stretch.None)
