@@ -151,6 +151,7 @@ internal sealed class AppLifeCycle
         AppMonitor.OnStarting();
         var notifyProvider = new NotifyIconService();
         CloudApi.NotifyIconProvider = notifyProvider;
+        Composition.Container.Current.Set<INotifyProvider>(() => notifyProvider);
         AppMonitor.OnNotifyIconFinished();
 
         var mode = GetAppStartMode();

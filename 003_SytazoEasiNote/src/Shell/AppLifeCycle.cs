@@ -301,6 +301,13 @@ namespace Sytazo.EasiNote.Shell
             //信鸽登录
             AccountLoginFactory.ShellLoginProvider.LoginWithCache(new ShellCacheAuthenticator());
 
+            // The Cloud pre-starts the Shell of a Display start as ControlPanel: it launches into display.
+            if (CurrentMode == AppMode.ControlPanel)
+            {
+                CurrentMode = AppMode.Display;
+                ClientProxy.Instance.Notify("AppModeChange", CurrentMode);
+            }
+
             if (CurrentMode == AppMode.Display)
             {
                 if (EN.CommandOptions.GetSubMode() == "Desktop")

@@ -108,9 +108,10 @@ namespace Sytazo.EasiNote
         public string[] OriginArgs { get; set; } = new string[0];
 
         /// <summary>
-        /// 主模式；没有指定时为 "Edit"
+        /// 主模式；没有指定或不认识时为 "Edit"（Shell 认识 <see cref="AppMode"/> 的名称，Cloud 认识 Edit、Display、CloudOnly）
         /// </summary>
-        public string GetStartMode() => StartupModes?.FirstOrDefault() ?? "Edit";
+        public string GetStartMode() => StartupModes?.FirstOrDefault() is { } mode
+            && (IsShell ? System.Enum.IsDefined(typeof(AppMode), mode) : mode is "Display" or "CloudOnly") ? mode : "Edit";
 
         /// <summary>
         /// 子模式；没有指定时为 ""
@@ -118,11 +119,11 @@ namespace Sytazo.EasiNote
         public string GetSubMode() => StartupModes?.Skip(1).FirstOrDefault() ?? string.Empty;
 
         /// <summary>
-        /// 主模式对应的启动类别（Edit 或 Display）；没有指定或不是这两者时为 <paramref name="defaultValue"/>
+        /// 主模式对应的启动类别（Edit 或 Display，ControlPanel 启动后进入授课）；没有指定或不是这些时为 <paramref name="defaultValue"/>
         /// </summary>
         public StartupCategory GetStartupCategory(StartupCategory defaultValue) =>
             StartupModes?.FirstOrDefault() is "Edit" ? StartupCategory.Edit
-            : StartupModes?.FirstOrDefault() is "Display" ? StartupCategory.Display
+            : StartupModes?.FirstOrDefault() is "Display" or "ControlPanel" ? StartupCategory.Display
             : defaultValue;
 
         public override string ToString() => string.Join(" ", OriginArgs);

@@ -9,9 +9,11 @@ namespace Sytazo.IPC.Network
     {
         /// <param name="id">通知的 Id</param>
         /// <param name="data">通知的数据（JSON）；是 JSON 字符串时 <see cref="Content"/> 为该字符串本身</param>
-        public Message(string id, string? data)
+        /// <param name="source">发通知的一方的 Id</param>
+        public Message(string id, string? data, string? source = null)
         {
             Id = id;
+            Source = source;
             Content = data is not null && data.StartsWith('"') ? JsonConvert.DeserializeObject<string>(data) : data;
         }
 
@@ -21,5 +23,10 @@ namespace Sytazo.IPC.Network
         /// 通知的内容
         /// </summary>
         public string? Content { get; }
+
+        /// <summary>
+        /// 发通知的一方的 Id（Shell 为 "Shell_进程 Id"）
+        /// </summary>
+        public string? Source { get; }
     }
 }

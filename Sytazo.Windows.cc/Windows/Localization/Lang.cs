@@ -85,11 +85,11 @@ namespace Sytazo.Windows.Localization
         }
 
         /// <summary>
-        /// 此后只允许在调用此方法的线程（主 UI 线程）上加入语言来源
+        /// 此后只允许在主 UI 线程（程序的调度器所在的线程；没有程序时为调用此方法的线程）上加入语言来源
         /// </summary>
         public static void SetMustAddLanguagesInMainUIThread()
         {
-            _mainThread = Thread.CurrentThread;
+            _mainThread = System.Windows.Application.Current?.Dispatcher.Thread ?? Thread.CurrentThread;
         }
 
         private static string? Find(CultureInfo culture, string key)

@@ -1,6 +1,13 @@
+using Sytazo.EasiNote.Business;
+using Sytazo.EasiNote.Business.DuplexInstance.Client;
 using Sytazo.EasiNote.Business.Shell.StateManager.ShellStateIPC;
 using Sytazo.EasiNote.Startup.Core;
+using Sytazo.GurnetUI.Controls;
+using Sytazo.GurnetUI.EasiNote;
+using Sytazo.Windows.Localization;
+using System;
 using System.Threading.Tasks;
+using System.Windows;
 
 namespace Sytazo.EasiNote.Shell.Tasks
 {
@@ -20,6 +27,40 @@ namespace Sytazo.EasiNote.Shell.Tasks
         {
             // The register object is created only for this call and is not kept.
             new ShellStateShellLinkRegister().Register();
+
+            // 会议平板上要显示授课窗口：授课中的 Shell 把授课窗口带到前面
+            ClientProxy.Instance.AddProcessor("NotifyDisplayWindowOnIwb", _ => Application.Current.Dispatcher.InvokeAsync(() =>
+            {
+                if (EN.App?.CurrentMode == AppMode.Display)
+                {
+                    WindowShowCloseHelper.ShowVisibly(InternalApi.UI.DisplayWindow, false);
+                }
+            }));
+            // 授课中的 Shell 提示课件受版权保护
+            ClientProxy.Instance.AddProcessor("NotifyDisplayWindowShowCopyRightProtectionHint", _ => Application.Current.Dispatcher.InvokeAsync(() =>
+            {
+                if (EN.App?.CurrentMode == AppMode.Display)
+                {
+                    EN.Notification.ShowMessageModalWindowAsync(new GurnetMessageViewModel
+                    {
+                        Title = Lang.Get("Lang.NotSupportDueToCopyRightProtection"),
+                        Layout = PromptBoxLayout.OneButton
+                    });
+                }
+            }));
+            // 投影设备的翻页键（Cloud 只发给最新的 Shell），作用于当前的画板
+            ClientProxy.Instance.AddProcessor("ProjectionCommand", message => Application.Current.Dispatcher.InvokeAsync(() =>
+            {
+                _ = Enum.TryParse(message.Content, out ProjectionCommand command);
+                if (command == ProjectionCommand.PageUp)
+                {
+                    EN.CurrentBoardApi.Board.GoToPreviousSlide();
+                }
+                else if (command == ProjectionCommand.PageDown)
+                {
+                    EN.CurrentBoardApi.Board.GoToNextSlide();
+                }
+            }));
 
             return base.RunAsync(context);
         }

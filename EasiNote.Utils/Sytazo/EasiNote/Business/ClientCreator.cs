@@ -12,7 +12,7 @@ namespace Sytazo.EasiNote.Business
     /// </summary>
     public static class ClientCreator
     {
-        private static readonly List<(Process Process, AppMode Mode, string SubMode)> Clients = new List<(Process, AppMode, string)>();
+        internal static readonly List<(Process Process, AppMode Mode, string SubMode)> Clients = new List<(Process, AppMode, string)>();
 
         /// <summary>
         /// 启动一个空白板的 Shell，启动模式为 <paramref name="mode"/> 与子模式 <paramref name="subMode"/>
@@ -81,6 +81,21 @@ namespace Sytazo.EasiNote.Business
             {
                 Clients.RemoveAll(c => c.Process.HasExited);
                 return Clients.Where(c => c.Mode == mode).Select(c => (c.Process, c.SubMode)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Id 为 <paramref name="clientId"/>（"Shell_进程 Id"）的 Shell 切换到了 <paramref name="mode"/>
+        /// </summary>
+        public static void SetMode(string? clientId, AppMode mode)
+        {
+            lock (Clients)
+            {
+                var index = Clients.FindIndex(c => $"Shell_{c.Process.Id}" == clientId);
+                if (index >= 0)
+                {
+                    Clients[index] = Clients[index] with { Mode = mode };
+                }
             }
         }
 

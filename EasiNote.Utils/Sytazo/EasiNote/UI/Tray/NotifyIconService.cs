@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Sytazo.EasiNote.Business;
 using Sytazo.EasiNote.Business.LifeCycle.Cloud;
+using Sytazo.Windows.Localization;
 using Forms = System.Windows.Forms;
 
 namespace Sytazo.EasiNote.UI.Tray
@@ -26,8 +27,8 @@ namespace Sytazo.EasiNote.UI.Tray
         public void InitTrayViewDelay()
         {
             var menu = new Forms.ContextMenuStrip();
-            menu.Items.Add("打开", null, (_, _) => _ = ShowEditingCloudWindowAsync(false));
-            menu.Items.Add("退出", null, (_, _) => _ = ShutdownAll());
+            menu.Items.Add(Lang.Get("Lang.Tray.Open"), null, (_, _) => _ = ShowEditingCloudWindowAsync(false));
+            menu.Items.Add(Lang.Get("Lang.Update.NotUse"), null, (_, _) => _ = ShutdownAll());
             _notifyIcon = new Forms.NotifyIcon
             {
                 Icon = System.Drawing.SystemIcons.Application,
@@ -45,9 +46,9 @@ namespace Sytazo.EasiNote.UI.Tray
             {
                 if (PcHubWindow == null)
                 {
-                    var newBoard = new Button { Content = "新建白板", Margin = new Thickness(24), Padding = new Thickness(16, 8, 16, 8) };
+                    var newBoard = new Button { Content = Lang.Get("Lang.Tray.NewBoard"), Margin = new Thickness(24), Padding = new Thickness(16, 8, 16, 8) };
                     newBoard.Click += (_, _) => _ = ClientCreator.WaitNewEmptyEasiNoteAsync(AppMode.Edit, false);
-                    PcHubWindow = new Window { Title = "EasiNote", Content = newBoard, SizeToContent = SizeToContent.WidthAndHeight };
+                    PcHubWindow = new Window { Title = Lang.Get("Lang.App.Title"), Content = newBoard, SizeToContent = SizeToContent.WidthAndHeight };
                     PcHubWindow.Closed += (_, _) => PcHubWindow = null;
                 }
 
@@ -62,8 +63,8 @@ namespace Sytazo.EasiNote.UI.Tray
             {
                 EditingLoginWindow = new Window
                 {
-                    Title = "登录",
-                    Content = new TextBlock { Text = "登录服务在此不可用。", Margin = new Thickness(24) },
+                    Title = Lang.Get("Lang.Update.Login"),
+                    Content = new TextBlock { Text = Lang.Get("Lang.Tray.LoginUnavailable"), Margin = new Thickness(24) },
                     SizeToContent = SizeToContent.WidthAndHeight,
                 };
                 EditingLoginWindow.Closed += (_, _) =>
@@ -79,8 +80,8 @@ namespace Sytazo.EasiNote.UI.Tray
         {
             Application.Current.Dispatcher.InvokeAsync(() => new Window
             {
-                Title = "切换账号",
-                Content = new TextBlock { Text = "登录服务在此不可用。", Margin = new Thickness(24) },
+                Title = Lang.Get("Lang.Tray.SwitchAccount"),
+                Content = new TextBlock { Text = Lang.Get("Lang.Tray.LoginUnavailable"), Margin = new Thickness(24) },
                 SizeToContent = SizeToContent.WidthAndHeight,
             }.Show());
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -15,10 +16,17 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
         {
         }
 
+        private readonly ConcurrentDictionary<string, bool> _readyClients = new ConcurrentDictionary<string, bool>();
+
         /// <summary>
-        /// 最后连上 Cloud 的 Shell 的 Id；没有时为 null
+        /// 最后连上 Cloud 且已就绪（主窗口已显示）的 Shell 的 Id；没有时为 null
         /// </summary>
-        public string? NewestClient => ServerProxy.Instance.ClientIds.LastOrDefault();
+        public string? NewestClient => ServerProxy.Instance.ClientIds.LastOrDefault(_readyClients.ContainsKey);
+
+        /// <summary>
+        /// Id 为 <paramref name="clientId"/> 的 Shell 的主窗口已显示
+        /// </summary>
+        public void SetReady(string? clientId) => _readyClients[clientId ?? string.Empty] = true;
 
         /// <summary>
         /// 以 <paramref name="mode"/> 运行的 Shell 进程

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -9,15 +10,13 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
     public static class ServerOperator
     {
         /// <summary>
-        /// 没有以 <paramref name="subMode"/> 运行的授课 Shell 时启动一个
+        /// 以 <paramref name="subMode"/> 运行的授课 Shell（或为授课预先启动的控制面板 Shell，它启动后进入授课）；
+        /// 没有时启动一个。返回这个 Shell 的进程
         /// </summary>
-        public static Task ActiveOrNewDisplay(string subMode = "") => Task.Run(() =>
-        {
-            if (ClientCreator.GetRunningClients(AppMode.Display).All(c => c.SubMode != subMode))
-            {
-                ClientCreator.StartShell(AppMode.Display, subMode, false, null);
-            }
-        });
+        public static Task<Process?> ActiveOrNewDisplay(string subMode = "") => Task.Run(() =>
+            ClientCreator.GetRunningClients(AppMode.Display).Concat(ClientCreator.GetRunningClients(AppMode.ControlPanel))
+                .FirstOrDefault(c => c.SubMode == subMode).Process
+            ?? ClientCreator.StartShell(AppMode.Display, subMode, false, null));
 
         /// <summary>
         /// 以桌面子模式启动授课 Shell（不创建白板，最小化到桌面工具）

@@ -70,7 +70,7 @@ namespace Sytazo.EasiNote.Business.DuplexInstance.Server
         /// 处理 Shell 发来的 Id 为 <paramref name="id"/> 的通知
         /// </summary>
         public void AddProcessor(string id, Action<Message> processor) =>
-            _server.MessageHandler.AddMessageListener(id, message => processor(new Message(message.Id, message.Data)));
+            _server.MessageHandler.AddMessageListener(id, message => processor(new Message(message.Id, message.Data, message.Source)));
 
         /// <summary>
         /// 停止等待 Shell 连接并断开所有 Shell
