@@ -38,4 +38,12 @@ public class OptionBuilderTests
         Assert.Equal(StartupCategory.Edit, options.GetStartupCategory(defaultValue: StartupCategory.Edit));
         Assert.Equal("lesson.enbx --StartupModes CloudOnly", options.ToString());
     }
+
+    [Fact]
+    public void AnUnknownModeStartsAsEdit()
+    {
+        Assert.Equal("Edit", OptionBuilder.Build(new[] { "--StartupModes", "Teach" }).GetStartMode());
+        Assert.Equal("Edit", OptionBuilder.Build(new[] { "--StartupModes", "ControlPanel" }).GetStartMode());
+        Assert.Equal("ControlPanel", OptionBuilder.Build(new[] { "--Shell", "--StartupModes", "ControlPanel" }).GetStartMode());
+    }
 }
