@@ -308,6 +308,13 @@ namespace Sytazo.EasiNote.Shell
                 InternalApi.Storage.OpenEnb(EN.CommandOptions.FilePath, null, false);
             }
 
+            // The Cloud pre-starts the Shell of a Display start as ControlPanel: it launches into display.
+            if (CurrentMode == AppMode.ControlPanel)
+            {
+                CurrentMode = AppMode.Display;
+                ClientProxy.Instance.Notify("AppModeChange", CurrentMode);
+            }
+
             if (CurrentMode == AppMode.Display)
             {
                 if (EN.CommandOptions.GetSubMode() == "Desktop")
