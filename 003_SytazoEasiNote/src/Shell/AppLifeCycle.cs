@@ -171,13 +171,11 @@ namespace Sytazo.EasiNote.Shell
 
 
             var editingBoard = EN.EditingBoardApi;
-            var editingBoardSettings = editingBoard.Board.BoardSettings;
 
             //准备授课窗口
             var displayWindow = InternalApi.UI.DisplayWindow;
 
             var displayingBoard = EN.DisplayingBoardApi;
-            var displayingBoardSettings = displayingBoard.Board.BoardSettings;
 
             //切换到授课模式按钮是否可用
             RaiseDisplayStarting();
@@ -188,22 +186,8 @@ namespace Sytazo.EasiNote.Shell
             //切换授课模式
             Application.Current.MainWindow = displayWindow;
 
-            //准备授课黑板
-            InternalApi.Storage.DisplayingOriginalModel = null;
-            // The courseware is synced before its model is read, so the display board loads the
-            // latest edits.
-            InternalApi.Courseware.Sync(SyncTrigger.Unknown);
-            //获取文稿
-            var model = editingBoard.GetStorageModel().Model;
-
             Console.WriteLine(displayWindow.GetHashCode());
-            //更新黑板设置
-            displayingBoardSettings.UpdateBoardSettings(editingBoardSettings);
-            //加载文稿
-            Log.Info($"[AppLifeCycle] [Display] Load Editing Model.");
-            // Settings are copied before Load so the slides are laid out with the editing board's
-            // settings.
-            displayingBoard.Load(model, index);
+            LoadDisplayingBoard(index);
 
             //内部记录标记
             CurrentMode = AppMode.Display;
@@ -248,6 +232,34 @@ namespace Sytazo.EasiNote.Shell
                     displayWindow.Focus();
                 }
             });
+        }
+
+        /// <summary>
+        /// 把编辑黑板的文稿和设置加载到授课黑板
+        /// </summary>
+        private static void LoadDisplayingBoard(int index)
+        {
+            var editingBoard = EN.EditingBoardApi;
+            var editingBoardSettings = editingBoard.Board.BoardSettings;
+
+            var displayingBoard = EN.DisplayingBoardApi;
+            var displayingBoardSettings = displayingBoard.Board.BoardSettings;
+
+            //准备授课黑板
+            InternalApi.Storage.DisplayingOriginalModel = null;
+            // The courseware is synced before its model is read, so the display board loads the
+            // latest edits.
+            InternalApi.Courseware.Sync(SyncTrigger.Unknown);
+            //获取文稿
+            var model = editingBoard.GetStorageModel().Model;
+
+            //更新黑板设置
+            displayingBoardSettings.UpdateBoardSettings(editingBoardSettings);
+            //加载文稿
+            Log.Info($"[AppLifeCycle] [Display] Load Editing Model.");
+            // Settings are copied before Load so the slides are laid out with the editing board's
+            // settings.
+            displayingBoard.Load(model, index);
         }
 
         /// <summary>
@@ -317,6 +329,9 @@ namespace Sytazo.EasiNote.Shell
 
             if (CurrentMode == AppMode.Display)
             {
+                // The display board shows the file opened above, as entering display from editing does.
+                LoadDisplayingBoard(0);
+
                 if (EN.CommandOptions.GetSubMode() == "Desktop")
                 {
                     Log.Info($"[AppLifeCycle.Launch] Desktop");
