@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Interop;
 using System.Windows.Threading;
 
 namespace Sytazo.EasiNote
@@ -31,12 +30,21 @@ namespace Sytazo.EasiNote
         }
 
         /// <summary>
-        /// 窗口创建好（有句柄）但不可见；已显示的窗口被隐藏
+        /// 窗口显示并渲染但看不见：从未显示过的窗口最小化显示、不激活（用户可从任务栏还原）；已显示的窗口被隐藏
         /// </summary>
         public static Task ShowInvisibly(Window window)
         {
-            new WindowInteropHelper(window).EnsureHandle();
-            window.Hide();
+            if (window.IsLoaded)
+            {
+                window.Hide();
+            }
+            else
+            {
+                window.ShowActivated = false;
+                window.WindowState = WindowState.Minimized;
+                window.Show();
+            }
+
             return window.Dispatcher.InvokeAsync(() => { }, DispatcherPriority.Loaded).Task;
         }
     }

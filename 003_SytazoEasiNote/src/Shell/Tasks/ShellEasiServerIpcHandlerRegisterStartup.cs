@@ -61,6 +61,13 @@ namespace Sytazo.EasiNote.Shell.Tasks
                     EN.CurrentBoardApi.Board.GoToNextSlide();
                 }
             }));
+            // Cloud 请 Shell 同步课件并关闭（如插件文件更新后关闭空 Shell）：主窗口走正常的关闭流程，此流程不询问用户，
+            // 所以 ShellCoursewareSavingCloseDto.IsCloseDirectly 无需另行处理
+            ClientProxy.Instance.AddProcessor("SyncCoursewareAndClose", _ => Application.Current.Dispatcher.InvokeAsync(() =>
+            {
+                InternalApi.Courseware.Sync(SyncTrigger.Unknown);
+                Application.Current.MainWindow.Close();
+            }));
 
             return base.RunAsync(context);
         }
