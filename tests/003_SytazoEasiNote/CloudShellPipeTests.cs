@@ -4,6 +4,7 @@ using Sytazo.EasiNote.Business;
 using Sytazo.EasiNote.Business.DuplexInstance.Client;
 using Sytazo.EasiNote.Business.DuplexInstance.Server;
 using Sytazo.EasiNote.Cloud.Tasks;
+using Sytazo.EasiNote.Extensions.EasiNote5C;
 
 namespace Tests.Startup;
 
@@ -36,6 +37,30 @@ public class CloudShellPipeTests
             Assert.Null(ClientManager.Instance.NewestClient);
             ClientProxy.Instance.Notify(ClientToCloudNotifyId.SetAppReady);
             await WaitUntil(() => ClientManager.Instance.NewestClient == $"Shell_{self.Id}");
+        }
+        finally
+        {
+            lock (ClientCreator.Clients) ClientCreator.Clients.RemoveAll(c => c.Process.Id == self.Id);
+        }
+    }
+
+    [Fact]
+    public async Task APushAndPullBlackboardStartKeepsTheOneShellOfThatSubMode()
+    {
+        var self = Process.GetCurrentProcess();
+        lock (ClientCreator.Clients) ClientCreator.Clients.Add((self, AppMode.ControlPanel, "PushAndPullBlackboard"));
+        try
+        {
+            await new CloudEasiServerIpcHandlerRegisterStartup().RunTaskAsync(null!);
+            await ClientProxy.Instance.ConnectAsync();
+            ClientProxy.Instance.Notify("AppModeChange", AppMode.Display);
+            await WaitUntil(() => ClientCreator.GetRunningClients(AppMode.Display).Count == 1);
+
+            // The first launch, then a second one with the same command line.
+            await EasiNote5CCloudModeHandler.HandleSubmode("PushAndPullBlackboard", "monitor");
+            await EasiNote5CCloudModeHandler.HandleSubmode("PushAndPullBlackboard", "monitor");
+
+            lock (ClientCreator.Clients) Assert.Single(ClientCreator.Clients, c => c.SubMode == "PushAndPullBlackboard");
         }
         finally
         {

@@ -295,7 +295,7 @@ internal sealed class AppLifeCycle
         // CloudOnly above.
         if (mode == "CloudOnly")
         {
-            EasiNote5CCloudModeHandler.HandleSubmode(EN.CommandOptions.GetSubMode(), EN.CommandOptions.DisplayWindowInitMonitorInfo);
+            await EasiNote5CCloudModeHandler.HandleSubmode(EN.CommandOptions.GetSubMode(), EN.CommandOptions.DisplayWindowInitMonitorInfo);
         }
         SplashWindowHelper.HideSplashWindow();
         Log.Info($"[StartArgs]{EN.CommandOptions}");
@@ -661,7 +661,7 @@ internal sealed class AppLifeCycle
                 case "CloudOnly":
                     var subMode = options.GetSubMode();
                     MultiScreensCloudStartup.HandleSubMode(subMode);
-                    EasiNote5CCloudModeHandler.HandleSubmode(subMode, options.DisplayWindowInitMonitorInfo);
+                    await EasiNote5CCloudModeHandler.HandleSubmode(subMode, options.DisplayWindowInitMonitorInfo);
                     break;
             }
         }
