@@ -106,4 +106,16 @@ public class StartupTasksTests
         Assert.Equal(new[] { plugin, other }, files);
         Assert.Equal(new[] { typeof(Sytazo.EasiNote.Extensions.AssemblyProvider).Assembly }, EasiPluginLoader.Collect(files));
     }
+
+    [Fact]
+    public void AProxySettingWithoutAUrlLeavesTheDefaultProxy()
+    {
+        var repo = ConfigurationFactory.FromFile(Path.Combine(NewFolder(), "c.fkv"));
+        repo.SetValue("WebProxy.EnableDynamicHttpWindowsProxy", "False");
+        var proxy = HttpClient.DefaultProxy;
+
+        new WebServiceStartup().RunTaskAsync(new StartupContext(repo)).Wait();
+
+        Assert.Same(proxy, HttpClient.DefaultProxy);
+    }
 }

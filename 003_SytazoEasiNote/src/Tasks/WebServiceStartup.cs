@@ -40,7 +40,7 @@ namespace Sytazo.EasiNote.Tasks
             {
                 var proxyUrl = context.Configs.Default[ "WebProxy.ProxyUrl" ];
                 // With no configured URL the default proxy is left unchanged.
-                if (proxyUrl is not null)
+                if (proxyUrl is not "")
                 {
                     HttpClient.DefaultProxy = new WebProxy(new Uri(proxyUrl));
                 }
