@@ -1,32 +1,47 @@
 using Calnelio.Live.Api;
 using Sytazo.Composition;
+using Sytazo.Configurations.Core;
+using Sytazo.EasiNote;
+using Sytazo.EasiNote.Account;
 using Sytazo.EasiNote.Cloud;
-using Sytazo.EasiNote.UI.CloudClassroom;
+using Sytazo.EasiNote.Cloud.Tasks;
+using Sytazo.EasiNote.Startup.Core;
 using Sytazo.EasiNote.UI.CloudClassroom.Web;
 
 namespace Tests.CloudClassroom;
 
 /// <summary>
-/// The cloud page's room requests, joined as CloudClassroomStartup joins them (the room manager is the test's, as
-/// the real one opens windows).
+/// The cloud page's room requests, joined by CloudClassroomStartup as the startup manager runs it (the room manager
+/// is then the test's, as the real one opens windows). The account and the room manager are the process's, so this
+/// runs in the collection of the live server's tests, which set them too.
 /// </summary>
+[Collection(nameof(LiveReporter))]
 public class CloudClassroomTests
 {
     [Fact]
     public void ARequestOpensOneRoomHoweverOftenTheCloudProviderIsLookedUp()
     {
-        var web = new WebClassroomProvider();
-        var rooms = new CountingRoomManager();
-        var container = new Container();
-        container.Set<IClassroomCloudProvider>(() => new CalnelioCloudProvider(web, rooms));
-        CalnelioCloudProvider.OpenLiveRoomsOnRequest(web, rooms);
+        var account = EN.Account;
+        EN.ENStaticInfoHelper.SetAccount(new AccountServiceWrapper());
+        try
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            new CloudClassroomStartup().RunTaskAsync(new StartupContext(ConfigurationFactory.FromFile(Path.Combine(folder, "c.fkv")))).Wait();
+            var rooms = new CountingRoomManager();
+            Container.Current.Set<ILiveRoomManager>(() => rooms);
+            var web = (WebClassroomProvider) Container.Current.Get<IWebClassroomProvider>();
 
-        web.RequestLiveRoom("class-1", true, new LiveExtensionInfo());
-        container.Get<IClassroomCloudProvider>();
-        container.Get<IClassroomCloudProvider>();
-        web.RequestLiveRoom("class-2", false, new LiveExtensionInfo());
+            web.RequestLiveRoom("class-1", true, new LiveExtensionInfo());
+            Container.Current.Get<IClassroomCloudProvider>();
+            Container.Current.Get<IClassroomCloudProvider>();
+            web.RequestLiveRoom("class-2", false, new LiveExtensionInfo());
 
-        Assert.Equal(["video class-1", "audio class-2"], rooms.Opened);
+            Assert.Equal(["video class-1", "audio class-2"], rooms.Opened);
+        }
+        finally
+        {
+            EN.ENStaticInfoHelper.SetAccount(account);
+        }
     }
 
     private sealed class CountingRoomManager : ILiveRoomManager

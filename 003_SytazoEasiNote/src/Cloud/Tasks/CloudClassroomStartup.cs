@@ -40,7 +40,7 @@ namespace Sytazo.EasiNote.Cloud.Tasks
             // above.
             Container.Current.Set<IClassroomCloudProvider>(() => new CalnelioCloudProvider(webClassroomProvider, liveRoomManager));
             // The page's requests open rooms through one subscription, however often the provider is built.
-            CalnelioCloudProvider.OpenLiveRoomsOnRequest(webClassroomProvider, liveRoomManager);
+            CalnelioCloudProvider.OpenLiveRoomsOnRequest(webClassroomProvider);
 
             // What a room reads when it is built: the playback upload (one provider keeps the progress
             // of every group) and the test sound's player.

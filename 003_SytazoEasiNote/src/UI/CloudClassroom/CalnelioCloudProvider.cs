@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Calnelio.Live.Api;
+using Sytazo.Composition;
 using Sytazo.EasiNote.Cloud;
 using Sytazo.EasiNote.UI.CloudClassroom.Web;
 
@@ -19,12 +20,13 @@ public sealed class CalnelioCloudProvider : IClassroomCloudProvider
     }
 
     /// <summary>
-    /// 网页每次请求开课，以直播管理打开一个音频或视频课堂窗口。只订阅一次，与获取了几个云课堂无关
+    /// 网页每次请求开课，以容器中的直播管理打开一个音频或视频课堂窗口。只订阅一次，与获取了几个云课堂无关
     /// </summary>
-    public static void OpenLiveRoomsOnRequest(IWebClassroomProvider webClassroomProvider, ILiveRoomManager liveRoomManager)
+    public static void OpenLiveRoomsOnRequest(IWebClassroomProvider webClassroomProvider)
     {
         webClassroomProvider.LiveRoomRequested += (_, e) =>
         {
+            var liveRoomManager = Container.Current.Get<ILiveRoomManager>();
             if (e.IsVideo)
             {
                 liveRoomManager.OpenVideoLiveWindow(e.ClassId, e.ExtensionInfo);
