@@ -34,16 +34,18 @@ namespace Sytazo.Paint.Chart
             // 1), bars sit 5 apart and groups 20 apart.
             double groupInterstice = itemHeight * info.InterticeScale.Item2;
             TagBlocks = new List<ChartTextBlock>();
+            double precedingHeight = 0;
             for (int i = 0; i < groupCount; i++)
             {
                 var data = datas[i];
                 int itemCount = data.Values.Count;
                 // A group of 3 bars at height 20 with a 5 gap is 20*3 + 5*2 = 70 tall; a group
-                // with no values gets a negative height.
-                double groupHeight = itemHeight * itemCount + itemInterstice * (itemCount - 1);
+                // with no values gets a height of zero.
+                double groupHeight = Math.Max(0, itemHeight * itemCount + itemInterstice * (itemCount - 1));
                 // One group gap precedes every group, including the first, so group 0 starts at
                 // one gap rather than at the top edge.
-                double yoffset = groupInterstice * (i + 1) + groupHeight * i;
+                double yoffset = groupInterstice * (i + 1) + precedingHeight;
+                precedingHeight += groupHeight;
                 ChartGrid itemG = ChartService.CreateItemGrid(g =>
                 {
                     g.Margin = new Thickness(0, yoffset, 0, 0);

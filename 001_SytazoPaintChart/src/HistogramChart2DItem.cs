@@ -30,14 +30,16 @@ namespace Sytazo.Paint.Chart
             double itemWidth = ChartService.GetChartItemWidth(totalCount, datas.Count, info.InterticeScale, info.ItemWidth);
             double groupInterstice = itemWidth * info.InterticeScale.Item2;
             double itemInterstice = itemWidth * info.InterticeScale.Item1;
+            double precedingWidth = 0;
             for (int i = 0; i < groupCount; i++)
             {
                 ChartData data = datas[i];
                 int itemCount = data.Values.Count;
-                double groupWidth = itemCount * itemWidth + (itemCount - 1) * itemInterstice;
+                double groupWidth = Math.Max(0, itemCount * itemWidth + (itemCount - 1) * itemInterstice);
                 // One group gap precedes every group, including the first, so group 0 starts one
                 // gap in from the left.
-                double xoffset = groupWidth * i + groupInterstice * (i + 1);
+                double xoffset = precedingWidth + groupInterstice * (i + 1);
+                precedingWidth += groupWidth;
                 ChartGrid itemG = ChartService.CreateItemGrid(g =>
                 {
                     g.Margin = new Thickness(xoffset, 0, 0, 0);
