@@ -203,7 +203,7 @@ namespace Sytazo.Paint.Chart
                     {
                         var cellValue = table.TableCells[i][j].Text;
                         var match = r.Match(cellValue);
-                        chartItem.Values.Add(match.Success && double.TryParse(match.Value, out var value) ? value : 0);
+                        chartItem.Values.Add(match.Success && double.TryParse(match.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var value) ? value : 0);
                     }
                     data.Add(chartItem);
                 }
@@ -227,7 +227,7 @@ namespace Sytazo.Paint.Chart
                     {
                         var cellValue = table.TableCells[i][j].Text;
                         var match = r.Match(cellValue);
-                        chartItem.Values.Add(match.Success && double.TryParse(match.Value, out var value) ? value : 0);
+                        chartItem.Values.Add(match.Success && double.TryParse(match.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var value) ? value : 0);
                     }
                     data.Add(chartItem);
                 }
