@@ -292,7 +292,7 @@ public partial class ChartLegend : UserControl
 
     private void ChartLegend_OnPreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
     {
-        if (Selected)
+        if (Selected && !_resizing)
         {
             Mouse.Capture(null);
             var endInfo = this.GetLegendSaveInfo();
