@@ -25,9 +25,9 @@ namespace Sytazo.Paint.Chart
             var total = GetNumOfMax(maxDataNum);
             if (total.Item1 - (int)total.Item1 > 0)
             {
-                if (maxDataNum < 100)
+                if (maxDataNum >= 1 && maxDataNum < 100)
                 {
-                    // Below 100 the whole-number maximum is spread over the intervals and 1 is
+                    // From 1 up to 100 the whole-number maximum is spread over the intervals and 1 is
                     // added, so the top tag lands just above the maximum. For example, 47 over 5
                     // tags gives 47 / 4 + 1 = 12.
                     return (int)maxDataNum / tagCount + 1;

@@ -8,6 +8,7 @@ public class ChartServiceTests
     [InlineData(47, 5, 12)]      // below 100: whole maximum over the intervals, plus 1
     [InlineData(347, 5, 87.5)]   // 3.47e2 rounds up to 350 over 4 intervals
     [InlineData(300, 5, 75)]     // an exact mantissa divides as it is
+    [InlineData(0.45, 5, 0.115)] // below 1: 4.5e-1 rounds up to 0.46 over 4 intervals
     public void AxisStepCoversTheMaximum(double maximum, int tagCount, double step)
     {
         Assert.Equal(step, ChartService.GetRatio(maximum, tagCount), 9);
