@@ -330,7 +330,7 @@ public partial class Coordinate2DSystem : UserControl
             PerLength = _perLength,
             Ratio = _ratio,
             ItemPosition2D = temp,
-            ItemWidth = chartSize.Width
+            ItemWidth = _type.IsBar() ? chartSize.Height : chartSize.Width
         };
         // For bar-type charts SetInterstice also repositions the category tags through
         // UpdateCoordinateTagWhenSizeChanged.
