@@ -126,9 +126,8 @@ namespace Sytazo.Paint.Chart
         /// <param name="vertical"></param>
         private void CreateSystem3D(double maxDataNum, bool vertical)
         {
-            // A new Model is created here. Callers holding the old Model won't see the rebuilt
-            // grid, and RefreshData's Clear only empties the old one.
-            Model = new ModelVisual3D();
+            // The Model is created once and reused, so callers holding it see the rebuilt grid.
+            Model = Model ?? new ModelVisual3D();
             //500/5 = 100
             Ratio = ChartService.GetRatio(maxDataNum, _lineNum);
             //渲染上的高度或者宽度
