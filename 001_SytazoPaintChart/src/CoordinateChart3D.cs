@@ -139,6 +139,7 @@ namespace Sytazo.Paint.Chart {
             // The whole scene is rebuilt from the stored data; earlier SetMaterials changes
             // persist only because _materials was replaced.
             Model.Children.Clear();
+            _isColorWhite = false;
             CreateChart3DModel(_datas, _type, _xTitles, coordinateBrush);
         }
 
