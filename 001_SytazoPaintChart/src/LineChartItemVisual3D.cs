@@ -49,6 +49,9 @@ namespace Sytazo.Paint.Chart {
 
             //得到点列表
             List<List<Point3D>> Points = GetPoints(Positions).Select(x => GetRoundPoints(x[0], x[1], x[3], x[2])).ToList();
+            if (Points.Count == 0) {
+                return null;
+            }
             //两种方式创建面。
             builder.AddRoundFace(Points.First(), _chartInfo.ItemWidth, front: false);
             builder.AddRoundFace(Points.Last(), _chartInfo.ItemWidth, front: true);
@@ -97,7 +100,7 @@ namespace Sytazo.Paint.Chart {
                     Points.Add(GetPointsFromVector(positions[i], yAxi, v3Axi * length));
                 } 
                 // The last point gets its own perpendicular outline. A single value yields no
-                // outlines, and First throws.
+                // outlines, and no mesh is built.
                 if (i == positions.Count - 2) {
                     Vector3D vector3D = positions[i] - positions[i + 1];
                     Vector3D rotatedVector3D = RotateAtYAxis(vector3D, 90d) * Height / 2;
