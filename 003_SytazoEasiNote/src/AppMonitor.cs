@@ -256,7 +256,7 @@ internal static class AppMonitor
         // A failure while creating a temp file name is matched by the exception text. Clearing the
         // temp path before shutdown gives the next start room for new temp files.
         if (CommandOptions.IsShell
-            && ex!.ToString().Contains("System.IO.Path.InternalGetTempFileName"))
+            && ex?.ToString().Contains("System.IO.Path.InternalGetTempFileName") == true)
         {
             PathUtility.ClearTempPath(1000);
         }
@@ -286,10 +286,13 @@ internal static class AppMonitor
         }
         catch (Exception ex)
         {
-            TryToExcute(() =>
+            try
             {
                 Log.Error("Initialize Failed.", ex);
-            });
+            }
+            catch (Exception)
+            {
+            }
         }
     }
 }

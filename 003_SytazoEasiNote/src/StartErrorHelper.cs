@@ -217,7 +217,7 @@ internal static class StartErrorHelper
             return true;
         }
 
-        if (exception.InnerException != null)
+        if (exception?.InnerException != null)
         {
             return IsDllError(exception.InnerException, out errorDll);
         }
