@@ -614,6 +614,7 @@ internal sealed class AppLifeCycle
             if (options.SafeExit)
             {
                 await CloudApi.NotifyIconProvider.ShutdownAll().ConfigureAwait(false);
+                return;
             }
             FileOpenContext.AnalyzeOptions(options);
             await StartupMode.StartupModeHandlerFactory.HandleAsync(options).ConfigureAwait(true);
