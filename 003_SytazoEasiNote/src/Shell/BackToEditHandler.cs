@@ -52,7 +52,7 @@ namespace Sytazo.EasiNote.Shell {
             var model = InternalApi.Storage.DisplayingOriginalModel;
             if (model != null) {
                 // Runs as async void, so the rest of this method goes on before loading has
-                // finished.
+                // finished; slide navigation runs once loading is done.
                 LoadAndBuildModel(model);
             }
 
@@ -84,6 +84,12 @@ namespace Sytazo.EasiNote.Shell {
                 }
             }
 
+            if (model == null) {
+                GoToDisplayingSlide();
+            }
+        }
+
+        private void GoToDisplayingSlide() {
             var index = EN.DisplayingBoardApi.CurrentSlideIndex;
             // The displaying board may hold more slides than the editing board; an index past the
             // editing board's end falls back to slide 0.
@@ -152,6 +158,7 @@ namespace Sytazo.EasiNote.Shell {
                 // ConfigureAwait(true) keeps the reset on the UI thread.
                 await EN.EditingBoardApi.LoadAsync(model).ConfigureAwait(true);
                 InternalApi.Storage.ResetDeltaSyncState(model, modelId);
+                GoToDisplayingSlide();
             }
             catch (System.Exception ex) {
                 EN.CollectionEs.UnhandledReporter.ReportAsyncVoidException(ex, nameof(LoadAndBuildModel));
