@@ -128,7 +128,9 @@ namespace Sytazo.EasiNote.StartupMode.Handlers
             }
 
             // 如果之前打开的模式不在 互斥名单里面，则判断当前模式是否在互斥名单里面
-            return IsMutexCustomMode();
+            return newMode.IsEqualIgnoreCase("BravalioEditing")
+                   || newMode.IsEqualIgnoreCase("BravalioCourseEditing")
+                   || newMode.IsEqualIgnoreCase("BravalioDisplay");
         }
 
         /// <summary>
