@@ -105,8 +105,8 @@ namespace Sytazo.EasiNote
             {
                 if (arg.StartsWith("--"))
                 {
-                    // An unknown "--name" yields null here, and the next line then throws
-                    // NullReferenceException.
+                    // An unknown "--name" yields the empty default item here, whose actions are null, so
+                    // it is skipped.
                     commandItem = PrecompiledOptions.FirstOrDefault(
                         x => arg.Equals(x.LongName, StringComparison.InvariantCultureIgnoreCase));
                     commandItem.WhenFound?.Invoke(options);
@@ -120,7 +120,7 @@ namespace Sytazo.EasiNote
                 }
                 else
                 {
-                    // An unknown "-x" before a bare value leaves commandItem null and throws here.
+                    // After an unknown "-x" the empty default item has no AppendValue, so the value is ignored.
                     // Repeated values for one option overwrite each other, so the last one wins.
                     commandItem.AppendValue?.Invoke(options, arg);
                 }
