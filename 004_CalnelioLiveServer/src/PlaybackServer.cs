@@ -562,6 +562,7 @@ public class PlaybackServer : ServerBase, IPlaybackServer
 		{
 			Log.Error(ex);
 			LiveReportDataFactory.GetClientReportData(classId, ex.Message, "合并回放文件失败！", nameof(MergePlaybackFileAsync)).ReportPlaybackLog();
+			throw;
 		}
 
 		return playbackFile;

@@ -78,4 +78,23 @@ public class PlaybackServerTests
         Assert.Equal(new byte[] { 1, 2, 3 }, await File.ReadAllBytesAsync(file.FilePath));
         Assert.Equal(["42", "40", "0", "1"], file.Fields.Select(x => x.Value));
     }
+
+    [Fact]
+    public async Task AFailedMergeUploadsNothingAndIsRebuiltOnRetry()
+    {
+        var folder = NewFolder();
+        await File.WriteAllBytesAsync(Path.Combine(folder, "1700000000000.aac"), [1, 2]);
+        await File.WriteAllBytesAsync(Path.Combine(folder, "1700000001000.aac"), [3]);
+        // A folder where the merged file goes makes the merge fail, as a locked output file does.
+        var blocked = Directory.CreateDirectory(Path.Combine(folder, "Merge", "merged.aac"));
+        var uploads = new FailingOnce();
+        var server = NewServer(folder, uploads);
+
+        var failed = await server.StartUploadPlaybackAsync(new LivePlaybackArgsData { CapsuleId = 42 });
+        blocked.Delete();
+        await server.StartUploadPlaybackAsync(new LivePlaybackArgsData { CapsuleId = 42 });
+
+        Assert.Equal(LiveTaskResultCode.InvokeError, failed.ResultCode);
+        Assert.Equal(new byte[] { 1, 2, 3 }, await File.ReadAllBytesAsync(uploads.Uploads.Single().File.FilePath));
+    }
 }
