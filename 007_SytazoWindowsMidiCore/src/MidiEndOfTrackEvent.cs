@@ -12,9 +12,9 @@ namespace Sytazo.Windows.MidiCore
         /// <param name="absoluteStartTicks">当前实例在当前音轨上自 0 时间点开始的相对开始时间点</param>
         internal MidiEndOfTrackEvent(MidiTrackChunk ownerMidiTrackChunk, int absoluteStartTicks) : base(ownerMidiTrackChunk, absoluteStartTicks, MidiMetaMessage.MidiMetaEndTrackMessage)
         {
-            // The position always starts at tick 1, whatever argument is passed.
+            // The position starts at the tick passed in.
             // MidiTrackChunk.Insert then moves it forward.
-            AbsoluteStartTicks = 1;
+            AbsoluteStartTicks = absoluteStartTicks;
         }
         
         /// <summary>
