@@ -5,7 +5,7 @@ namespace Sytazo.Windows.MidiCore
 {
     /// <summary>
     /// One timed event in a track's doubly linked event list; equality compares start ticks and
-    /// message but not owner, while the hash code also mixes in the owner.
+    /// message but not owner, and the hash code likewise leaves out the owner.
     /// </summary>
     public class MidiEvent
     {
@@ -130,9 +130,8 @@ namespace Sytazo.Windows.MidiCore
         /// <returns>当前<see cref="T:System.Object" />的哈希代码。</returns>
         public override int GetHashCode()
         {
-            // Two equal events with different owners can get different hash codes, because Equals
-            // ignores the owner.
-            return this.MidiEventOwner.GetHashCode() ^ this.MidiMessage.GetHashCode() ^ this.AbsoluteStartTicks;
+            // The owner is left out, because Equals ignores the owner.
+            return this.MidiMessage.GetHashCode() ^ this.AbsoluteStartTicks;
         }
 
         #endregion
