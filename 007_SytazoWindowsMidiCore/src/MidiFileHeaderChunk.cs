@@ -24,7 +24,7 @@ namespace Sytazo.Windows.MidiCore
         /// </summary>
         public MidiFileHeaderChunk() : base(_midiFileHeaderChunkLabel)
         {
-            // 120 passes both checks: bit 0x80 is clear and 120 is a multiple of 24. This replaces
+            // 120 passes both checks: bit 0x8000 is clear and 120 is a multiple of 24. This replaces
             // the 0x18 field default.
             SetQuarterNoteDeltaTime(120);
         }
@@ -66,8 +66,8 @@ namespace Sytazo.Windows.MidiCore
             get => _midiTrackSum;
             set
             {
-                // Only 0 to 15 tracks are accepted.
-                if (value < 0 || value > 0x0F) throw new ArgumentOutOfRangeException("value 必须在 0x00 ~ 0x0F 之间");
+                // Only 0 to 65535 tracks are accepted.
+                if (value < 0 || value > 0xFFFF) throw new ArgumentOutOfRangeException("value 必须在 0x0000 ~ 0xFFFF 之间");
                 if (_midiFormat == MidiFormatType.SingleTrackChunk && value > 1) throw new InvalidOperationException("单音轨 MIDI 文件只能设置 1 条音轨");
                 _midiTrackSum = value;
             }
@@ -125,9 +125,9 @@ namespace Sytazo.Windows.MidiCore
         /// <param name="deltaTime">表示时间偏移值（Delta Time）的详细信息</param>
         public void SetQuarterNoteDeltaTime(int deltaTime)
         {
-            // Values with bit 0x80 set are rejected. For example, 120 is accepted and 200 (0xC8)
+            // Values with bit 0x8000 set are rejected. For example, 960 is accepted and 40000 (0x9C40)
             // is not.
-            if ((deltaTime & 0x80) > 0) throw new ArgumentOutOfRangeException(nameof(deltaTime));
+            if ((deltaTime & 0x8000) != 0) throw new ArgumentOutOfRangeException(nameof(deltaTime));
             MidiTick = deltaTime;
         }
 

@@ -65,6 +65,18 @@ public class MidiFileTests
     }
 
     [Fact]
+    public void ReadsAFileWithSixteenTracks()
+    {
+        byte[] emptyTrack = [.. "MTrk"u8, 0, 0, 0, 4, 0x00, 0xFF, 0x2F, 0x00];
+        byte[] bytes = [.. "MThd"u8, 0, 0, 0, 6, 0, 1, 0, 16, 0, 0x60, .. Enumerable.Repeat(emptyTrack, 16).SelectMany(t => t)];
+
+        var file = new MidiFile(WriteTemp(bytes));
+
+        Assert.Equal(16, file.MidiHeaderChunkInfo.MidiTrackSum);
+        Assert.Equal(16, file.MidiTrackChunkList.Count);
+    }
+
+    [Fact]
     public void WrittenFileReadsBackToTheSameEvents()
     {
         var file = new MidiFile(WriteTemp(TestMidi));
@@ -113,6 +125,6 @@ public class MidiFileTests
 
         var header = new MidiFileHeaderChunk();
         Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTick = 100);
-        Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTrackSum = 16);
+        Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTrackSum = 0x10000);
     }
 }
