@@ -51,7 +51,7 @@ namespace Sytazo.Windows.MidiCore
             foreach (var item in this.MidiTrackChunkList)
             {
                 var tempMidiNotes = new List<MidiNote>();
-                int noteCount = 0;
+                var openMidiNotes = new List<MidiNote>();
                 MidiEvent tempMidiEvent = null;
                 // Walks the linked list starting from FirstMidiEvent; the bound is MidiEventSum
                 // minus one, so the final event of a track is never visited.
@@ -70,21 +70,24 @@ namespace Sytazo.Windows.MidiCore
                             tempMidiNote.StartTicks = currentMidiEvent.AbsoluteStartTicks;
                             tempMidiNote.Note = iMidiMessage.Data1;
                             tempMidiNotes.Add(tempMidiNote);
+                            openMidiNotes.Add(tempMidiNote);
                             break;
 
                         // A NoteOn with velocity 0 is a release, as in MidiChannelStopper.
                         case MidiNoteCommandType.NoteOn:
                         case MidiNoteCommandType.NoteOff:
-                            // Each NoteOff closes the oldest still-open note, in order, whatever
-                            // its pitch or channel. A NoteOff with no open note left is ignored.
-                            if (tempMidiNotes.Count > noteCount)
+                            // Each NoteOff closes the oldest still-open note with the same pitch and
+                            // channel. A NoteOff with no matching open note is ignored.
+                            var openMidiNote = openMidiNotes.Find(n =>
+                                n.Note == iMidiMessage.Data1 && n.Channel == iMidiMessage.MidiChannel);
+                            if (openMidiNote != null)
                             {
                                 // For a note starting at 480 and a NoteOff at 960, the duration is
                                 // 480 ticks.
-                                tempMidiNotes[noteCount].Duration =
-                                    currentMidiEvent.AbsoluteStartTicks - tempMidiNotes[noteCount].StartTicks;
+                                openMidiNote.Duration =
+                                    currentMidiEvent.AbsoluteStartTicks - openMidiNote.StartTicks;
 
-                                noteCount++;
+                                openMidiNotes.Remove(openMidiNote);
                             }
                             break;
                     }

@@ -65,6 +65,26 @@ public class MidiFileTests
     }
 
     [Fact]
+    public void NoteOffEndsTheNoteOfItsOwnPitch()
+    {
+        byte[] bytes =
+        [
+            .. "MThd"u8, 0, 0, 0, 6, 0, 0, 0, 1, 0, 0x60,
+            .. "MTrk"u8, 0, 0, 0, 20,
+            0x00, 0x90, 0x3C, 0x64,
+            0x00, 0x90, 0x40, 0x64,
+            0x30, 0x80, 0x40, 0x40,
+            0x30, 0x80, 0x3C, 0x40,
+            0x00, 0xFF, 0x2F, 0x00,
+        ];
+
+        var notes = Assert.Single(new MidiFile(WriteTemp(bytes)).MidiNoteList);
+
+        Assert.Equal(["通道：0, 音符：60, 开始时间：0, 持续时间：96", "通道：0, 音符：64, 开始时间：0, 持续时间：48"],
+            notes.Select(n => n.ToString()));
+    }
+
+    [Fact]
     public void ReadsAFileWithSixteenTracks()
     {
         byte[] emptyTrack = [.. "MTrk"u8, 0, 0, 0, 4, 0x00, 0xFF, 0x2F, 0x00];
