@@ -46,7 +46,7 @@ namespace Sytazo.Windows.MidiCore
                 var directory = Path.GetDirectoryName(this.FilePath);
                 // GetDirectoryName returns null for a root path, and that is reported as failure.
                 if (directory == null) return false;
-                if (!Directory.Exists(directory))
+                if (directory.Length > 0 && !Directory.Exists(directory))
                 {
                     try
                     {
