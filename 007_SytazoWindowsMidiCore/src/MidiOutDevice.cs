@@ -18,10 +18,10 @@ namespace Sytazo.Windows.MidiCore
         protected static extern int midiOutOpen(out IntPtr handle, uint deviceID, int proc, int instance, int flags);
 
         [DllImport(@"winmm.dll", EntryPoint = "midiOutGetVolume", SetLastError = false)]
-        protected static extern int midiOutGetVolume(IntPtr handle, out ushort volume);
+        protected static extern int midiOutGetVolume(IntPtr handle, out uint volume);
 
         [DllImport(@"winmm.dll", EntryPoint = "midiOutSetVolume", SetLastError = false)]
-        protected static extern int midiOutSetVolume(IntPtr handle, ushort volume);
+        protected static extern int midiOutSetVolume(IntPtr handle, uint volume);
 
         [DllImport(@"winmm.dll", EntryPoint = "midiOutClose", SetLastError = false)]
         protected static extern int midiOutClose(IntPtr handle);
@@ -50,9 +50,9 @@ namespace Sytazo.Windows.MidiCore
                 // The current volume is read only for the log.
                 result = midiOutGetVolume(HandleIntPtr, out var vol);
                 Log.Info($"midiOutGetVolume {vol}, result: {result}");
-                // 0xFFFF is the highest value the 16-bit parameter can take. A failure is only
-                // logged and construction continues.
-                result = midiOutSetVolume(HandleIntPtr, 0xFFFF);
+                // 0xFFFFFFFF sets both the left (low word) and right (high word) channels to full.
+                // A failure is only logged and construction continues.
+                result = midiOutSetVolume(HandleIntPtr, 0xFFFFFFFF);
                 if (result != DeviceException.MmSysErr_NoError)
                 {
                     Log.Warn($"midiOutSetVolume Error, {result}");
