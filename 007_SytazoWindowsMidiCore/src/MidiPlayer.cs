@@ -261,6 +261,7 @@ namespace Sytazo.Windows.MidiCore
         {
             lock (_operaLock)
             {
+                Stop();
                 MidiOutDevice.Close();
             }
         }
@@ -366,6 +367,7 @@ namespace Sytazo.Windows.MidiCore
             {
                 Stop();
                 _internalClock.Dispose();
+                _midiOutDevice.Close();
                 _isDisposed = true;
                 GC.SuppressFinalize(this);
             }
