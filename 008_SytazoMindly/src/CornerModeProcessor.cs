@@ -83,7 +83,6 @@ internal class CornerModeProcessor
 
         // 根据这个插入的位置，调整其他节点的变化
         // 首先确定插入点的角度
-        Vector startVector = new();
         var changedNodeIndex = _visibleNodes.IndexOf(changedNode);
         var pendingChangedElements = new List<(IMindlyNode, Point)>();
         for (int i = 0; i < _visibleNodes.Count; i++)
@@ -93,12 +92,6 @@ internal class CornerModeProcessor
             // 当前节点的目标位置
             var nodePosition = (changedVect.GetRotateVector(i < changedNodeIndex ? -diffAngle : diffAngle))
                                + _theLayer.CenterPoint;
-
-            // The target of the first visible node becomes the start for the add buttons.
-            if (i == 0)
-            {
-                startVector = nodePosition - _theLayer.CenterPoint;
-            }
 
             // The inserted node already sits at the button position.
             if (i == changedNodeIndex)
@@ -111,6 +104,11 @@ internal class CornerModeProcessor
         }
 
         SetNodeLayoutByPositionInfo(pendingChangedElements);
+        // The add buttons start from the target of the first node still visible after the move.
+        var firstRemaining = _visibleNodes[0];
+        var startVector = firstRemaining == changedNode
+            ? changedVect
+            : pendingChangedElements.First(e => e.Item1 == firstRemaining).Item2 - _theLayer.CenterPoint;
 
         UpdateAddButtonsLayout(_visibleNodes, _theLayer.AddButtonList, startVector);
     }
@@ -221,6 +219,10 @@ internal class CornerModeProcessor
             int startIndex = _theLayer.CenterNode.ChildrenNodes.IndexOf(firstVisibleNode);
             startIndex = startIndex == 0 ? _theLayer.CenterNode.ChildrenNodes.Count - 1 : startIndex - 1;
             var newNode = _theLayer.CenterNode.ChildrenNodes[startIndex];
+            if (_visibleNodes.Contains(newNode))
+            {
+                return;
+            }
 
             // One gap before the leading node, computed in parent space and converted back to the
             // child layer's coordinates.
@@ -258,6 +260,10 @@ internal class CornerModeProcessor
             int endIndex = _theLayer.CenterNode.ChildrenNodes.IndexOf(lastVisibleNode);
             endIndex = endIndex == _theLayer.CenterNode.ChildrenNodes.Count - 1 ? 0 : endIndex + 1;
             var newNode = _theLayer.CenterNode.ChildrenNodes[endIndex];
+            if (_visibleNodes.Contains(newNode))
+            {
+                return;
+            }
 
             // One gap after the trailing node, mapped into the child layer.
             var addDistance = Sytazo.Paint.Framework.ShapeElementHelper.GetRotateVector(lastPositionVector, _gapAngle) + _theLayer.CenterPoint;
