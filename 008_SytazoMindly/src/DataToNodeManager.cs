@@ -62,7 +62,10 @@ public static class DataToNodeManager
             index = i;
         }
 
-        index = SetChildren(nodeData, datas, counts, index);
+        if (datas.Length > 0)
+        {
+            index = SetChildren(nodeData, datas, counts, index);
+        }
         return nodeData;
     }
 

@@ -34,4 +34,11 @@ public class DataToNodeManagerTests
         Assert.Equal("A", root.Text);
         Assert.Equal("B", Assert.Single(root.Children).Text);
     }
+    [Fact]
+    public void AnEmptyTextGivesARootWithoutChildren()
+    {
+        var root = DataToNodeManager.ToNode("");
+
+        Assert.Empty(root.Children);
+    }
 }
