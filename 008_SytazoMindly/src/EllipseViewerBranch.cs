@@ -105,6 +105,10 @@ namespace Sytazo.Mindly
                 // A span over 180 degrees needs the large-arc flag, or the arc would take the
                 // short way round.
                 double angle = Vector.AngleBetween(p1 - rootNode.CenterPosition, p2 - rootNode.CenterPosition);
+                if (angle < 0)
+                {
+                    angle += 360;
+                }
                 context.ArcTo(
                     node.ChildrenNodes.Last().CenterPosition,
                     new Size(radiusList[level], radiusList[level]),
