@@ -100,7 +100,7 @@ namespace Sytazo.Mindly
             var correctBounds = Node.GetNodeCorrectSize();
             // Texture centre of the disc in the node's pixel space, shifted by the top-left offset
             // of its measured bounds.
-            var center = new Point(Node.Width / 2 - correctBounds.Left, correctBounds.Height / 2 - correctBounds.Top);
+            var center = new Point(Node.Width / 2 - correctBounds.Left, Node.Height / 2 - correctBounds.Top);
             this.uvs = GetEllipsePoints(center, Node.Width/2, correctBounds.Size);
 
             CreateEllipseSurface(builder, points, uvs, Position, new Point(center.X / correctBounds.Width, center.Y / correctBounds.Height));
