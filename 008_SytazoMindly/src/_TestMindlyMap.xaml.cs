@@ -56,10 +56,9 @@ namespace Sytazo.Mindly
             _nodeLayerMargin = new Thickness(center.X - width / 2, center.Y - height / 2, 0, 0);
 
             // Scales the offset from the 1000-wide reference layer to the new layer width. It
-            // multiplies the current field, so each call compounds the scale; the result only
-            // matches the reference once, on the first call.
-            _centerPositionToCornerNode = new Vector(_centerPositionToCornerNode.X * _nodeLayerSize.Width / 1000,
-                _centerPositionToCornerNode.Y * _nodeLayerSize.Width / 1000);
+            // starts from the reference offset, so repeated calls give the same result.
+            _centerPositionToCornerNode = new Vector(CornerOffsetReference.X * _nodeLayerSize.Width / 1000,
+                CornerOffsetReference.Y * _nodeLayerSize.Width / 1000);
 
         }
 
@@ -171,6 +170,7 @@ namespace Sytazo.Mindly
 
         //角节点时的偏移
         private Vector _centerPositionToCornerNode = new Vector(0, -148);
+        private static readonly Vector CornerOffsetReference = new Vector(0, -148);
 
         public void SwitchToNodeLayer(MindlyNode node)
         {
@@ -496,8 +496,12 @@ namespace Sytazo.Mindly
             var toCenterInfo = GetCenterNodeChangedInfo(parentNode, childNode);
             var thickness = (parentNode.AtCornerMode) ? _nodeLayerMargin : new Thickness();
 
-            // Returning here leaves the parent container collapsed until the next center change.
-            if (!AnimationVisible) return;
+            // With animation off, the parent container and add grid are shown again here.
+            if (!AnimationVisible)
+            {
+                SetContentVisible(NodeLayer.CenterNode, null, true, false, true);
+                return;
+            }
             var childTParentBoard = (Storyboard)Resources["ChildToParentBoard"];
             var thicknessAnimation = (ThicknessAnimation)childTParentBoard.Children[0];
 
