@@ -109,7 +109,7 @@ namespace Sytazo.EasiPlugins.IO.Registry
                     TypeName = ProgramTypeName ?? "EasiNote Extension",
                     FriendlyTypeName = ProgramFriendlyTypeName ?? "白板插件",
                     Operation = "open",
-                    Command = _extensionPath + " -f %1"
+                    Command = "\"" + _extensionPath + "\" -f \"%1\""
                 };
                 registerProgram.WriteToCurrentUser();
             }
