@@ -14,7 +14,8 @@ public static class VersionalPackageExtensions
 
     public static string GetVersionString(this IVersionalPackage package)
     {
-        return package.GetVersion().ToString(3);
+        var version = package.GetVersion();
+        return new Version(version.Major, version.Minor, Math.Max(version.Build, 0)).ToString(3);
     }
 
     public static void SetVersion(this IVersionalPackage package, Version version)
