@@ -198,11 +198,12 @@ class SingleWebToolManager
                 var ret = await _web.DownloadAsync(urlOrKey, actualDownloadingFilePath, fileSize, fileMd5).ConfigureAwait(false);
                 if (ret)
                 {
-                    _logger.Trace($"[{_id}] 下载成功，将其重命名，从 {actualDownloadingFilePath} 到 {expectedFilePath}");
+                    var finalFilePath = actualDownloadingFilePath.Substring(0, actualDownloadingFilePath.Length - ".download".Length);
+                    _logger.Trace($"[{_id}] 下载成功，将其重命名，从 {actualDownloadingFilePath} 到 {finalFilePath}");
                     // The file gets its final name only after the size and MD5 check passes, so a
                     // ".download" file never counts as a finished package.
-                    File.Move(actualDownloadingFilePath, expectedFilePath);
-                    return expectedFilePath;
+                    File.Move(actualDownloadingFilePath, finalFilePath);
+                    return finalFilePath;
                 }
 
                 _logger.Trace($"[{_id}] 下载失败，再次尝试删除可能被占用的文件名称 {expectedDownloadingFilePath}");

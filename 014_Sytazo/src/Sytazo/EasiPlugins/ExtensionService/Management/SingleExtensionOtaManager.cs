@@ -175,9 +175,10 @@ internal class SingleExtensionOtaManager
                     .ConfigureAwait(false);
                 if (result)
                 {
-                    _logger.Trace($"[{_id}] 下载成功，将其重命名，从 {actualDownloadingFilePath} 到 {expectedFilePath}");
-                    File.Move(actualDownloadingFilePath, expectedFilePath);
-                    return expectedFilePath;
+                    var finalFilePath = actualDownloadingFilePath.Substring(0, actualDownloadingFilePath.Length - ".download".Length);
+                    _logger.Trace($"[{_id}] 下载成功，将其重命名，从 {actualDownloadingFilePath} 到 {finalFilePath}");
+                    File.Move(actualDownloadingFilePath, finalFilePath);
+                    return finalFilePath;
                 }
 
                 _logger.Trace($"[{_id}] 下载失败，再次尝试删除可能被占用的文件名称 {expectedDownloadingFilePath}");
