@@ -257,6 +257,7 @@ namespace Sytazo.EasiPlugins.WebTools.Shell
                     "10" => IeMajorVersion.IE10,
                     "11" => IeMajorVersion.IE11,
                     "12" => IeMajorVersion.IE12,
+                    _ => IeMajorVersion.IE12,
                 };
             }
             return IeMajorVersion.IE12;
