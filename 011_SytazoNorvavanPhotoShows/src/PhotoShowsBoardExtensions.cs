@@ -28,6 +28,7 @@ namespace Sytazo.Norvavan.PhotoShows
             // Clearing the selection first keeps earlier selection handles off the newly placed
             // elements.
             slide.TryUnselect();
+            elements = elements as IReadOnlyList<Element> ?? elements.ToList();
             foreach (var element in elements)
             {
                 // Each element is fitted before it joins the slide, so it never appears at its old
@@ -115,7 +116,7 @@ namespace Sytazo.Norvavan.PhotoShows
             {
                 // Moving the existing elements and adding the new ones are combined so that one
                 // undo reverts both.
-                slide.FindUndoRedoProvider().Insert(new CombinationOperation(operation, new AddElementsOperation(slide, elements)));
+                slide.FindUndoRedoProvider().Insert(new CombinationOperation(operation, new AddElementsOperation(slide, enumerable)));
             }
         }
 
@@ -138,7 +139,7 @@ namespace Sytazo.Norvavan.PhotoShows
                     _ => stretch switch
                     {
                         Stretch.Fill => gridBounds,
-                        Stretch.Uniform => CalculateStretchSizeInCenter(gridBounds, element.Bounds.Size, stretch),
+                        Stretch.Uniform => CalculateStretchSizeInCenter(gridBounds, GetElementRotatedBounds(element).Size, stretch),
                         _ => throw new NotSupportedException("暂不支持除 Fill/Uniform 之外的其他拉伸方式。"),
                     },
                 };
