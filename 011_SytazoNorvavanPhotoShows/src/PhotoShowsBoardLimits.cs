@@ -36,7 +36,7 @@ namespace Sytazo.Norvavan.PhotoShows
                 {
                     // The left edge lies inside the slide, so the shift is at least -l. This pulls
                     // the edge back to 0.
-                    newDeltaTranslationX = Math.Min(translationX, -l);
+                    newDeltaTranslationX = Math.Max(Math.Min(translationX, -l), slideWidth - l - elementBounds.Width);
                 }
                 else
                 {
@@ -69,7 +69,7 @@ namespace Sytazo.Norvavan.PhotoShows
                 var t = elementTarBounds.Y;
                 if (t > 0)
                 {
-                    newDeltaTranslationY = Math.Min(translationY, -t);
+                    newDeltaTranslationY = Math.Max(Math.Min(translationY, -t), slideHeight - t - elementBounds.Height);
                 }
                 else
                 {
