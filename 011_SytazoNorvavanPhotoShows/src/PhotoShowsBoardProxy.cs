@@ -331,11 +331,15 @@ namespace Sytazo.Norvavan.PhotoShows
             _currentPhotos = photos;
             PhotoCount = photos.Count;
 
-            // Needs at least one added photo, because First throws on an empty grid. All tiles
-            // share the first tile's size for out-of-tree bitmap scaling.
-            Size unitSize = Board.Slides[0].Elements.OfType<PhotoShowElement>().First().Bounds.Size;
-            FlexibleImage.SetRenderingMode(Board, BitmapRenderingMode.OutOfTreeResizing);
-            FlexibleImage.SetOutOfTreeSize(Board, unitSize);
+            // Only applies when at least one photo was added, since an empty grid has no tile. All
+            // tiles share the first tile's size for out-of-tree bitmap scaling.
+            PhotoShowElement? firstTile = Board.Slides[0].Elements.OfType<PhotoShowElement>().FirstOrDefault();
+            if (firstTile is not null)
+            {
+                Size unitSize = firstTile.Bounds.Size;
+                FlexibleImage.SetRenderingMode(Board, BitmapRenderingMode.OutOfTreeResizing);
+                FlexibleImage.SetOutOfTreeSize(Board, unitSize);
+            }
 
             // With one photo the grid is skipped and its slide, the last one, opens directly.
             if (PhotoCount <= 1)
@@ -605,7 +609,7 @@ namespace Sytazo.Norvavan.PhotoShows
                 // reported state shows no zoom.
                 if (smallerScale == 1)
                 {
-                    photoState = PhotoTransformState.FromElementUnits(
+                    photoState = PhotoTransformState.FromSlideUnits(
                         slide: slide,
                         mainElement,
                         mainElement.Rotation,
