@@ -8,29 +8,23 @@ namespace Calnelio.Live.Api;
 public class LiveTimeHelper
 {
     /// <summary>
-    /// The Unspecified-kind epoch is treated as UTC and converted, so the local epoch already
-    /// carries the machine's UTC offset.
-    /// </summary>
-    private static DateTime _localTime1970 = new DateTime(1970, 1, 1).ToLocalTime();
-    
-    /// <summary>
     /// 获取当前时间戳
     /// </summary>
     /// <returns></returns>
     public static long GetTimeStamp()
     {
         DateTime time = DateTime.Now;
-        time = time.ToLocalTime();
-        // Both values are local, so the offset cancels and the result is Unix milliseconds; 10,000
+        time = time.ToUniversalTime();
+        // Both values are UTC, so no offset enters and the result is Unix milliseconds; 10,000
         // ticks make one millisecond, so 15,000,000 ticks give 1,500 ms.
-        return (time.Ticks - _localTime1970.Ticks) / 10000;
+        return (time.Ticks - DateTime.UnixEpoch.Ticks) / 10000;
     }
 
     /// <summary>
-    /// Expects a local-time DateTime; a UTC value comes out shifted by the machine's offset.
+    /// A DateTime of Unspecified kind is taken as local time.
     /// </summary>
     public static long GetTimeStamp(DateTime dateTime)
     {
-        return (dateTime.Ticks - _localTime1970.Ticks) / 10000;
+        return (dateTime.ToUniversalTime().Ticks - DateTime.UnixEpoch.Ticks) / 10000;
     }
 }
