@@ -106,6 +106,7 @@ namespace Calnelio.Live.UI
         public void Dispose()
         {
             CloseAllInteractiveWindow();
+            Container.Current.Get<ILiveRoomManager>().Current.LiveService.CalnelioLiveServer.StitchStreamChanged -= OnStitchStreamChanged;
             SystemEvents.DisplaySettingsChanged -= SystemEventsOnDisplaySettingsChanged;
             _liveWindow.Self.LocationChanged -= LiveWindowOnLocationChanged;
             _liveWindow.Self.StateChanged -= LiveWindowOnStateChanged;
