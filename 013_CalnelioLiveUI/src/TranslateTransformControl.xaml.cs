@@ -41,7 +41,7 @@ namespace Calnelio.Live.UI
         public event EventHandler TranslateTransformDoubleClick;
 
         /// <summary>
-        /// A delta is forwarded only when both the horizontal and the vertical change reach this
+        /// A delta is forwarded only when the horizontal or the vertical change reaches this
         /// size.
         /// </summary>
         private const double MinChange = 0.1;
@@ -56,7 +56,7 @@ namespace Calnelio.Live.UI
             var x = e.HorizontalChange;
             var y = e.VerticalChange;
 
-            if (Math.Abs(x) < MinChange || Math.Abs(y) < MinChange)
+            if (Math.Abs(x) < MinChange && Math.Abs(y) < MinChange)
             {
                 return;
             }
