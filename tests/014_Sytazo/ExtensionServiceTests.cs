@@ -129,6 +129,7 @@ public class ExtensionServiceTests
 
         var extension = ConfigurationFactory.FromFile(Path.Combine(folder, "manifest.coin")).CreateAppConfigurator().Of<Extension>();
         Assert.False(extension.Id.HasValue);
+        Assert.Null(extension.RawVersion);
         extension.RawVersion = new Version(2, 3, 4, 5);
         Assert.Equal(new Version(2, 3, 4), extension.RawVersion);
     }

@@ -69,7 +69,7 @@ namespace Sytazo.EasiPlugins.ExtensionService.Models
         /// </summary>
         public Version? RawVersion
         {
-            get => GetString(nameof(Version)) is { } value && Version.TryParse(value, out var version) ? version : new Version("1.0.0");
+            get => GetString(nameof(Version)) is { } value && Version.TryParse(value, out var version) ? version : null;
             // The same three-part rule as Version applies here, on the key the getter reads.
             set => SetValue(value?.ToString(3) ?? "1.0.0", nameof(Version));
         }
