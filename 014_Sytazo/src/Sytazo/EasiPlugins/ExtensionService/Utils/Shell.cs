@@ -40,7 +40,7 @@ namespace Sytazo.EasiPlugins.ExtensionService.Utils
                     var programPath = Path.Combine(workingDirectory, program);
                     Process process;
                     // A file that exists is started directly with its arguments re-joined.
-                    // Otherwise the whole original command line is handed to the shell.
+                    // Otherwise the program and its re-joined arguments are handed to the shell.
                     if (File.Exists(programPath))
                     {
                         process = Process.Start(new ProcessStartInfo(programPath, string.Join(" ", arguments.Select(FormatCommandLineArg)))
@@ -50,7 +50,7 @@ namespace Sytazo.EasiPlugins.ExtensionService.Utils
                     }
                     else
                     {
-                        process = Process.Start(new ProcessStartInfo(commandLine)
+                        process = Process.Start(new ProcessStartInfo(program, string.Join(" ", arguments.Select(FormatCommandLineArg)))
                         {
                             UseShellExecute = true,
                         });
