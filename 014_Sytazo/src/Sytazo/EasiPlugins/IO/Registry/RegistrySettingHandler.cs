@@ -102,7 +102,7 @@ namespace Sytazo.EasiPlugins.IO.Registry
                     // 此处写入值为注册表文件描述字段
                     FriendlyTypeName = ProgramFriendlyTypeName ?? "希沃白板插件",
                     Operation = "open",
-                    Command = _extensionPath + " -f %1",
+                    Command = "\"" + _extensionPath + "\" -f \"%1\"",
                 };
                 programHandler.WriteToCurrentUser();
             }
