@@ -141,6 +141,7 @@ public class ExtensionServiceTests
         Assert.Equal("?version=5.2.0", QueryStringSerializer.Serialize(new ListClientRequestModel("5.2.0")));
         Assert.Equal(new Version(0, 0, 0, 0), new ExtensionPackageModel { Version = "abc" }.GetVersion());
         Assert.Equal("1.2.3", new ExtensionPackageModel { Version = "1.2.3.4" }.GetVersionString());
+        Assert.Equal("1.2.0", new ExtensionPackageModel { Version = "1.2" }.GetVersionString());
         Assert.Equal("1.0-2", new ExtensionPackageModel { Version = "1.0/2" }.GetSafeVersionalFileSystemName());
         var root = Path.Combine(Path.GetTempPath(), "Foo");
         Assert.Equal(Path.Combine("1.0.2", "Foo.exe"), root.MakeRelativePath(Path.Combine(root, "1.0.2", "Foo.exe")));

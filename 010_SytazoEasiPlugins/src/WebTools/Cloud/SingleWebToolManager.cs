@@ -112,7 +112,7 @@ class SingleWebToolManager
         }
 
         var version = package.GetVersion();
-        var versionString = version.ToString(3);
+        var versionString = package.GetVersionString();
         // Equal or older versions skip the update; comparison uses the full Version while logs
         // show three parts, e.g. 1.2.3.
         if (version <= _currentVersion)

@@ -36,7 +36,8 @@ namespace Sytazo.EasiPlugins.Models
         /// </summary>
         public static string GetVersionString(this IVersionalPackage package)
         {
-            return package.GetVersion().ToString(3);
+            var version = package.GetVersion();
+            return new Version(version.Major, version.Minor, Math.Max(version.Build, 0)).ToString(3);
         }
 
         /// <summary>

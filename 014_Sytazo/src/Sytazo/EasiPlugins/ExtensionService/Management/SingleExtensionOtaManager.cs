@@ -85,7 +85,7 @@ internal class SingleExtensionOtaManager
         }
 
         var version = package.GetVersion();
-        var versionString = version.ToString(3);
+        var versionString = package.GetVersionString();
 
         if (version <= _currentVersion)
         {
