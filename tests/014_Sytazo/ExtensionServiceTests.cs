@@ -73,6 +73,7 @@ public class ExtensionServiceTests
         Assert.True(await web.DownloadAsync(package.PackageFileKey!, download, package.PackageFileSize, package.PackageFileMd5!));
         Assert.False(await web.DownloadAsync(package.PackageFileKey!, download, package.PackageFileSize, "00000000000000000000000000000000"));
         Assert.Null(await web.GetAsync<ExtensionPackageModel>("/open/api/v1/plugins/extension/Missing"));
+        Assert.False(await web.DownloadAsync($"http://127.0.0.1:{port}/missing.zip", download, 1, ""));
     }
 
     [Fact]

@@ -55,8 +55,6 @@ class PreinstalledWebToolManagement
         }
         catch (HttpRequestException ex)
         {
-            // Only connection failures are caught here; other exceptions reach the caller of
-            // InstallAsync.
             _logger.Warning($"拉取 Web 预装插件列表失败，因为无法连接到 <{_web.Host}/open/api/v1/plugins/webtool/preInstall/list>");
             _logger.Warning($"{ex.GetType().FullName}: {ex.Message}");
             return new List<WebToolModel>();

@@ -51,7 +51,7 @@ namespace Sytazo.EasiPlugins.Web
             try
             {
                 _logger.Trace(route);
-                return GetAsyncCore<TResult>(route, query);
+                return CatchAsync(GetAsyncCore<TResult>(route, query), "请求访问网络时出现异常。", default);
             }
             catch (Exception ex)
             {
@@ -72,7 +72,7 @@ namespace Sytazo.EasiPlugins.Web
             try
             {
                 _logger.Trace(route + " request=" + request.GetType().ToString());
-                return PostAsyncCore(route, request);
+                return CatchAsync(PostAsyncCore(route, request), "请求访问网络时出现异常。", false);
             }
             catch (Exception ex)
             {
@@ -95,7 +95,7 @@ namespace Sytazo.EasiPlugins.Web
             try
             {
                 _logger.Trace(route + " request=" + request.GetType().ToString());
-                return PostAsyncCore<TResult>(route, request);
+                return CatchAsync(PostAsyncCore<TResult>(route, request), "请求访问网络时出现异常。", default);
             }
             catch (Exception ex)
             {
@@ -223,7 +223,7 @@ namespace Sytazo.EasiPlugins.Web
             try
             {
                 _logger.Trace($"downloadingUrl=<{downloadingUrl}> downloadingFileName={downloadingFileName} {nameof(size)}={size.ToString(CultureInfo.InvariantCulture)} {nameof(md5)}={md5}");
-                return DownloadCoreAsync(downloadingUrl, downloadingFileName, size, md5);
+                return CatchAsync(DownloadCoreAsync(downloadingUrl, downloadingFileName, size, md5), "下载过程中出现异常。", false);
             }
             catch (Exception ex)
             {
@@ -288,6 +288,22 @@ namespace Sytazo.EasiPlugins.Web
                 return routeOrUrl;
             else
                 return Host + routeOrUrl;
+        }
+
+        /// <summary>
+        /// 等待任务完成；出现异常时记录日志并返回默认结果。
+        /// </summary>
+        private async Task<T> CatchAsync<T>(Task<T> task, string message, T fallback)
+        {
+            try
+            {
+                return await task.ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, message);
+                return fallback;
+            }
         }
 
         #endregion
