@@ -39,20 +39,20 @@ namespace Sytazo.EasiPlugins.Web
         /// </summary>
         /// <typeparam name="TResult"></typeparam>
         /// <param name="route">要访问的路径。</param>
-        public Task<TResult> GetAsync<TResult>(string route) where TResult : class
+        public async Task<TResult> GetAsync<TResult>(string route) where TResult : class
         {
             if (route is null) throw new ArgumentNullException(nameof(route));
 
             try
             {
                 _logger.Trace(route);
-                return GetAsyncCore<TResult>(route);
+                return await GetAsyncCore<TResult>(route).ConfigureAwait(false);
             }
             catch (Exception e)
             {
                 _logger.Error(e, "请求访问网络时出现异常。");
                 // 未在网络可用时，查到服务器上是否有更新对我们的插件提供的预期用处不大，因此查不到也应该是无所谓的。
-                return Task.FromResult<TResult>(null);
+                return null;
             }
         }
 
@@ -62,7 +62,7 @@ namespace Sytazo.EasiPlugins.Web
         /// <typeparam name="TResult"></typeparam>
         /// <param name="route">要访问的路径。</param>
         /// <param name="request">访问时的请求数据。</param>
-        public Task<TResult> PostAsync<TResult>(string route, object request) where TResult : class
+        public async Task<TResult> PostAsync<TResult>(string route, object request) where TResult : class
         {
             if (route is null) throw new ArgumentNullException(nameof(route));
             if (request is null) throw new ArgumentNullException(nameof(request));
@@ -70,28 +70,28 @@ namespace Sytazo.EasiPlugins.Web
             try
             {
                 _logger.Trace($"{route} request={request.GetType().ToString()}");
-                return PostAsyncCore<TResult>(route, request);
+                return await PostAsyncCore<TResult>(route, request).ConfigureAwait(false);
             }
             catch (Exception e)
             {
                 _logger.Error(e, "请求访问网络时出现异常。");
                 // 未在网络可用时，查到服务器上是否有更新对我们的插件提供的预期用处不大，因此查不到也应该是无所谓的。
-                return Task.FromResult<TResult>(null);
+                return null;
             }
         }
 
-        public Task<bool> DownloadAsync(string downloadingUrl, string downloadingFileName, long size, string md5)
+        public async Task<bool> DownloadAsync(string downloadingUrl, string downloadingFileName, long size, string md5)
         {
             try
             {
                 _logger.Trace(
                     $"downloadingUrl=<{downloadingUrl}> downloadingFileName={downloadingFileName} size={size.ToString(CultureInfo.InvariantCulture)} md5={md5}");
-                return DownloadCoreAsync(downloadingUrl, downloadingFileName, size, md5);
+                return await DownloadCoreAsync(downloadingUrl, downloadingFileName, size, md5).ConfigureAwait(false);
             }
             catch (Exception e)
             {
                 _logger.Error(e, "下载过程中出现异常。");
-                return Task.FromResult(false);
+                return false;
             }
         }
 
