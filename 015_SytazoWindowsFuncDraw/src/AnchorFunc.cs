@@ -96,11 +96,11 @@ namespace Sytazo.Windows.FuncDraw
              if (ApplyAdsorb)
             {
                 Point newPoint = new Point(Anchor.Position.X + e.HorizontalChange, Anchor.Position.Y + e.VerticalChange);
-                // Remainder from the nearest grid line toward the centre; the sign follows the
-                // offset, so subtracting it always moves to the line nearer the centre.
-                var xShift = (newPoint.X - BoardSize.Width / 2) % Mesh.BasicSize.Width;
+                // Signed offset from the nearest grid line on either side; subtracting it always
+                // moves onto that nearest line.
+                var xShift = Math.IEEERemainder(newPoint.X - BoardSize.Width / 2, Mesh.BasicSize.Width);
 
-                var yShift = (BoardSize.Height / 2 - newPoint.Y) % Mesh.BasicSize.Height;
+                var yShift = Math.IEEERemainder(BoardSize.Height / 2 - newPoint.Y, Mesh.BasicSize.Height);
 
                 // Snap only when both axes are within 10 px of a grid line, so the anchor lands on
                 // grid points, not single lines.
