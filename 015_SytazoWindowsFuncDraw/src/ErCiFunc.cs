@@ -52,10 +52,10 @@ public class ErCiFunc : AnchorFunc
         double k = FactorB / 2 / FactorA;
         double b = (4 * FactorA * FactorC - Math.Pow(FactorB, 2)) / 4 / FactorA;
         // A negative number already prints its own minus sign, so a plus is added only for
-        // positive values, and zero prints as "+0"-free "0".
-        string seprator = k > 0 ? "+" : string.Empty;
-        string seprator1 = b > 0 ? "+" : string.Empty;
-        return $"(x{seprator}{k})^2{seprator1}{b}";
+        // positive values and zero.
+        string seprator = k >= 0 ? "+" : string.Empty;
+        string seprator1 = b >= 0 ? "+" : string.Empty;
+        return $"(x{seprator}{k + 0.0})^2{seprator1}{b + 0.0}";
     }
     private void AnchorOnPositionChanged(Point point, Point point1)
     {
@@ -95,7 +95,7 @@ public class ErCiFunc : AnchorFunc
     private void ShowCenterLine()
     {
         //中线公式:x=-b/2a
-        double centerX = -FactorB /2 / FactorA * Mesh.BasicSize.Width + BoardSize.Width / 2;
+        double centerX = -FactorB /2 / FactorA / Mesh.GraduationTagScale * Mesh.BasicSize.Width + BoardSize.Width / 2;
         LineGeometry geometry = new LineGeometry(new Point(centerX,0), new Point(centerX,BoardSize.Height));
         AttachingContainer.AttachShapes(geometry);
     }
