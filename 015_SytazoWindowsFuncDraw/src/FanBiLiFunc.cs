@@ -22,8 +22,8 @@ public class FanBiLiFunc : AnchorFunc
     private void InitFunc(Anchor anchor)
     {
         FunctionType = FunctionType.FanBiLi;
-        // Assumes more than 100 points past the middle sample; a shorter list throws.
-        Anchor.Position = AllPoints[AllPoints.Count / 2 + 100];
+        // Places the anchor 100 points past the middle sample, or at the last sample if the list is shorter.
+        Anchor.Position = AllPoints[Math.Min(AllPoints.Count / 2 + 100, AllPoints.Count - 1)];
         // Detaching first keeps the handler from being registered twice.
         Anchor.DragDelta -= AnchorOnDragDelta;
         Anchor.DragDelta += AnchorOnDragDelta;
