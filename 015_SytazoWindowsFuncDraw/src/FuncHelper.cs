@@ -110,7 +110,8 @@ public static class FuncHelper
 				{
 					var pos = r.NextDouble() * length + leftPoint.X;
 					// Returns true at the first sample where the value or slope is not near zero;
-					// ten flat samples in a row mean no crossing.
+					// ten flat samples in a row mean the curve touches zero here, unless both ends
+					// lie exactly on zero, as on y = 0 or two equal curves, which have no single root.
 					if (NearCoordinateZero(func(pos)) && NearCoordinateZero(dFunc(pos))) number--;
 					else
 					{
@@ -118,7 +119,7 @@ public static class FuncHelper
 					}
 				}
 
-				return false;
+				return leftPoint.Y != 0 || rightPoint.Y != 0;
 			}
 
 			//两点异号
