@@ -128,7 +128,7 @@ namespace Sytazo.Windows.FuncDraw
             var validateLocation = Checker.GetValidatedPosition(left, top);
             _rootGrid.SetValue(Canvas.LeftProperty, validateLocation.X);
             _rootGrid.SetValue(Canvas.TopProperty, validateLocation.Y);
-            FuncMesh.VisualBounds = new Rect(-lastPoint.X - offset.X, -lastPoint.Y - offset.Y, ActualWidth,
+            FuncMesh.VisualBounds = new Rect(-validateLocation.X, -validateLocation.Y, ActualWidth,
                 ActualHeight);
         }
 
@@ -273,9 +273,9 @@ namespace Sytazo.Windows.FuncDraw
             // Tag values move through a 1-2-5 series. A value of the form 5×10^n zooms in to
             // 2×10^n (×0.4) and out to 10^(n+1) (×2), for example 5 → 2 and 5 → 10.
             var simpleLogValue = Math.Log10(currentTagValue / 5);
-            // Math.Truncate on the logarithm tests for an integer exponent. The tolerance absorbs
+            // Math.Round on the logarithm tests for an integer exponent. The tolerance absorbs
             // floating-point error in Log10 and in the products above.
-            if (Math.Abs(simpleLogValue - Math.Truncate(simpleLogValue)) < 0.000000001)
+            if (Math.Abs(simpleLogValue - Math.Round(simpleLogValue)) < 0.000000001)
             {
                 if (scale)
                 {
@@ -290,7 +290,7 @@ namespace Sytazo.Windows.FuncDraw
             // A value of the form 2×10^n zooms in to 10^n (×0.5) and out to 5×10^n (×2.5), for
             // example 2 → 1 and 2 → 5.
             var log = Math.Log10(currentTagValue / 2);
-            if (Math.Abs(log - Math.Truncate(log)) < 0.000000001)
+            if (Math.Abs(log - Math.Round(log)) < 0.000000001)
             {
                 if (scale)
                 {
@@ -306,7 +306,7 @@ namespace Sytazo.Windows.FuncDraw
             // 20. The checks do not overlap for exact series values. A value outside the series
             // falls through and returns 1, which puts the series back on track.
             var logValue = Math.Log10(currentTagValue);
-            if (Math.Abs(logValue - Math.Truncate(logValue)) < 0.000000001)
+            if (Math.Abs(logValue - Math.Round(logValue)) < 0.000000001)
             {
                 // 现在的刻度是10的幂
                 if (scale)
