@@ -15,6 +15,8 @@ public class FuncParserTests
     [InlineData("2(x+1)", 1, 4)]
     [InlineData("2sin(x)", Math.PI / 2, 2)]
     [InlineData("|x-3|", 1, 2)]
+    [InlineData("-|x|", 3, -3)]
+    [InlineData("2|x|", -3, 6)]
     [InlineData("log(8,2)", 0, 3)]
     [InlineData("root(2,x)", 9, 3)]
     [InlineData("x^(1/3)", -8, -2)]

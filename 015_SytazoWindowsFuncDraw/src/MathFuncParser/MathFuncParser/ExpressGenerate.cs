@@ -29,13 +29,15 @@ internal class ExpressGenerate
             AreAbs
         };
 
-        // The character after a unary sign must start an operand: a digit, a letter, '(' or '|'.
+        // The character after a unary sign must start an operand: a digit, a letter, '(' or '|',
+        // or the space that begins an inserted " abs(".
         _negativePositiveMinusAreaTwo = new List<Func<char, bool>>
         {
             char.IsDigit,
             char.IsLetter,
             c => c == '(',
-            c => c == '|'
+            c => c == '|',
+            c => c == ' '
         };
     }
 
@@ -209,7 +211,7 @@ internal class ExpressGenerate
         // still present at this point, such as the one before "abs(".
         if (i > 1)
             if (Express[i - 1] == ' ')
-                if (char.IsLetter(Express[i - 2]))
+                if (char.IsLetterOrDigit(Express[i - 2]) || Express[i - 2] == MathParserContext.RightBracketString[0])
                     MathAparts.Add("*");
 
         FuncBuffer.Append(ch);
