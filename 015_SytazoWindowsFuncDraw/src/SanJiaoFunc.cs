@@ -85,9 +85,9 @@ namespace Sytazo.Windows.FuncDraw
                         || AllPoints[i + 1].Y >= BoardSize.Height)
                         continue;
 
-                    // Pixel Y grows downward, yet a rising Y is collected here. A run is flushed
-                    // when Y stops rising.
-                    if (AllPoints[i].Y < AllPoints[i + 1].Y)
+                    // Pixel Y grows downward, so a falling pixel Y (a rising curve) is collected
+                    // here. A run is flushed when pixel Y stops falling.
+                    if (AllPoints[i].Y > AllPoints[i + 1].Y)
                     {
                         pts.Add(AllPoints[i]);
                     }
