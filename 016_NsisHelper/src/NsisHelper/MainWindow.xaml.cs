@@ -115,13 +115,13 @@ namespace NsisHelper
             };
             _timer.Tick += OnTimer;
             _timer.Start();
-            await Task.Run(() =>
+            var succeeded = await Task.Run(() =>
             {
                 // A missing or empty uninstaller path skips all work, so the bar stops at 80 and
                 // the finish page still follows.
                 if (string.IsNullOrEmpty(_filePath) || !File.Exists(_filePath))
                 {
-                    return;
+                    return true;
                 }
                 try
                 {
@@ -153,7 +153,7 @@ namespace NsisHelper
                 }
                 catch (Exception)
                 {
-                    return;
+                    return false;
                 }
                 new AfterUninstall().Run();
                 Thread.Sleep(3000);
@@ -168,7 +168,20 @@ namespace NsisHelper
                 {
                     Thread.Sleep(1000);
                 }
+                return true;
             });
+            if (!succeeded)
+            {
+                // The uninstaller could not be run: stop the bar and go back to the first page,
+                // where the uninstall can be started again.
+                _timer?.Stop();
+                _progressbarValue = 0;
+                UninstallProcess.ProgressBarUninstall.Value = 0;
+                Selector.BtnUninstall.IsEnabled = true;
+                Selector.BtnCommitUninstall.IsEnabled = true;
+                StoryboardProvider.StartTranslateX(UniformGrid, TimeSpan.FromMilliseconds(300), 0);
+                return;
+            }
             EventReporter.ReportEvent(EventIdCollection.SoftwareUninstallComplete);
             //向左滑动
             StoryboardProvider.StartTranslateX(UniformGrid, TimeSpan.FromMilliseconds(300), -1200);
