@@ -76,8 +76,8 @@ namespace BoardService.DebugView
             ushort w = (ushort)(size?.Width ?? 0);
             ushort h = (ushort)(size?.Height ?? 0);
 
-            // The first event is sent as UP, not as a down event.
-            DebugInputConnector.FakeInput(new TouchEventArgs(start.X, start.Y, w, h, TouchRegion.NONE, id, TouchStatus.UP));
+            // The first event is sent as DOWN to start the contact.
+            DebugInputConnector.FakeInput(new TouchEventArgs(start.X, start.Y, w, h, TouchRegion.NONE, id, TouchStatus.DOWN));
             await Task.Delay(stepDelay);
             for (int i = 0; i < step; i++)
             {
