@@ -65,6 +65,38 @@ public class MidiFileTests
     }
 
     [Fact]
+    public void NoteOffEndsTheNoteOfItsOwnPitch()
+    {
+        byte[] bytes =
+        [
+            .. "MThd"u8, 0, 0, 0, 6, 0, 0, 0, 1, 0, 0x60,
+            .. "MTrk"u8, 0, 0, 0, 20,
+            0x00, 0x90, 0x3C, 0x64,
+            0x00, 0x90, 0x40, 0x64,
+            0x30, 0x80, 0x40, 0x40,
+            0x30, 0x80, 0x3C, 0x40,
+            0x00, 0xFF, 0x2F, 0x00,
+        ];
+
+        var notes = Assert.Single(new MidiFile(WriteTemp(bytes)).MidiNoteList);
+
+        Assert.Equal(["通道：0, 音符：60, 开始时间：0, 持续时间：96", "通道：0, 音符：64, 开始时间：0, 持续时间：48"],
+            notes.Select(n => n.ToString()));
+    }
+
+    [Fact]
+    public void ReadsAFileWithSixteenTracks()
+    {
+        byte[] emptyTrack = [.. "MTrk"u8, 0, 0, 0, 4, 0x00, 0xFF, 0x2F, 0x00];
+        byte[] bytes = [.. "MThd"u8, 0, 0, 0, 6, 0, 1, 0, 16, 0, 0x60, .. Enumerable.Repeat(emptyTrack, 16).SelectMany(t => t)];
+
+        var file = new MidiFile(WriteTemp(bytes));
+
+        Assert.Equal(16, file.MidiHeaderChunkInfo.MidiTrackSum);
+        Assert.Equal(16, file.MidiTrackChunkList.Count);
+    }
+
+    [Fact]
     public void WrittenFileReadsBackToTheSameEvents()
     {
         var file = new MidiFile(WriteTemp(TestMidi));
@@ -113,6 +145,6 @@ public class MidiFileTests
 
         var header = new MidiFileHeaderChunk();
         Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTick = 100);
-        Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTrackSum = 16);
+        Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTrackSum = 0x10000);
     }
 }

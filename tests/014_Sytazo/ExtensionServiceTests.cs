@@ -73,6 +73,7 @@ public class ExtensionServiceTests
         Assert.True(await web.DownloadAsync(package.PackageFileKey!, download, package.PackageFileSize, package.PackageFileMd5!));
         Assert.False(await web.DownloadAsync(package.PackageFileKey!, download, package.PackageFileSize, "00000000000000000000000000000000"));
         Assert.Null(await web.GetAsync<ExtensionPackageModel>("/open/api/v1/plugins/extension/Missing"));
+        Assert.False(await web.DownloadAsync($"http://127.0.0.1:{port}/missing.zip", download, 1, ""));
     }
 
     [Fact]
@@ -129,6 +130,7 @@ public class ExtensionServiceTests
 
         var extension = ConfigurationFactory.FromFile(Path.Combine(folder, "manifest.coin")).CreateAppConfigurator().Of<Extension>();
         Assert.False(extension.Id.HasValue);
+        Assert.Null(extension.RawVersion);
         extension.RawVersion = new Version(2, 3, 4, 5);
         Assert.Equal(new Version(2, 3, 4), extension.RawVersion);
     }
@@ -140,6 +142,7 @@ public class ExtensionServiceTests
         Assert.Equal("?version=5.2.0", QueryStringSerializer.Serialize(new ListClientRequestModel("5.2.0")));
         Assert.Equal(new Version(0, 0, 0, 0), new ExtensionPackageModel { Version = "abc" }.GetVersion());
         Assert.Equal("1.2.3", new ExtensionPackageModel { Version = "1.2.3.4" }.GetVersionString());
+        Assert.Equal("1.2.0", new ExtensionPackageModel { Version = "1.2" }.GetVersionString());
         Assert.Equal("1.0-2", new ExtensionPackageModel { Version = "1.0/2" }.GetSafeVersionalFileSystemName());
         var root = Path.Combine(Path.GetTempPath(), "Foo");
         Assert.Equal(Path.Combine("1.0.2", "Foo.exe"), root.MakeRelativePath(Path.Combine(root, "1.0.2", "Foo.exe")));
