@@ -10,7 +10,7 @@ using Sytazo.Storage.Core;
 namespace Tests.Storage;
 
 /// <summary>
-/// The document's storage registration (StorageStartup.2/.3) without the paint setup, whose anchors are WPF elements.
+/// The document's storage registration (StorageStartup.SaveInfoTypes/.Setup) without the paint setup, whose anchors are WPF elements.
 /// </summary>
 [Collection(nameof(EasiNoteDocumentStorage))]
 public class StorageStartupTests
