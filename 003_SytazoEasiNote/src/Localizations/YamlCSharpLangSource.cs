@@ -5,10 +5,10 @@ using Sytazo.EasiNote.Localizations.zh_CHT;
 using Sytazo.Windows.Localization;
 using System.Collections.Generic;
 using System.Globalization;
-using EasiNoteENLang = Sytazo.EasiNote.Localizations.ar_SA.EasiNote;
-using EasiNoteENUi = Sytazo.EasiNote.Localizations.ar_SA.EasiUI;
-using EasiNoteENLang2 = Sytazo.EasiNote.Localizations.en.EasiNote;
-using EasiNoteENUi2 = Sytazo.EasiNote.Localizations.en.EasiUI;
+using EasiNoteARLang = Sytazo.EasiNote.Localizations.ar_SA.EasiNote;
+using EasiNoteARUi = Sytazo.EasiNote.Localizations.ar_SA.EasiUI;
+using EasiNoteENLang = Sytazo.EasiNote.Localizations.en.EasiNote;
+using EasiNoteENUi = Sytazo.EasiNote.Localizations.en.EasiUI;
 using EasiNoteCHSLang = Sytazo.EasiNote.Localizations.zh_CHS.EasiNote;
 using EasiNoteCHSUi = Sytazo.EasiNote.Localizations.zh_CHS.EasiUI;
 using EasiNoteCHTLang = Sytazo.EasiNote.Localizations.zh_CHT.EasiNote;
@@ -31,11 +31,11 @@ namespace Sytazo.EasiNote.Localizations
             // both ar-SA entries use types from ar_SA.
             var languages = new[]
             {
-                new Language(new CultureInfo("ar-SA"), new YamlCSharpLangReader(new EasiNoteENLang() )),
-                new Language(new CultureInfo("ar-SA"), new YamlCSharpLangReader(new EasiNoteENUi() )),
+                new Language(new CultureInfo("ar-SA"), new YamlCSharpLangReader(new EasiNoteARLang() )),
+                new Language(new CultureInfo("ar-SA"), new YamlCSharpLangReader(new EasiNoteARUi() )),
 
-                new Language(new CultureInfo("en"), new YamlCSharpLangReader(new EasiNoteENLang2() )),
-                new Language(new CultureInfo("en"), new YamlCSharpLangReader(new EasiNoteENUi2() )),
+                new Language(new CultureInfo("en"), new YamlCSharpLangReader(new EasiNoteENLang() )),
+                new Language(new CultureInfo("en"), new YamlCSharpLangReader(new EasiNoteENUi() )),
 
                 new Language(new CultureInfo("zh-CHS"), new YamlCSharpLangReader(new EasiNoteCHSLang() )),
                 new Language(new CultureInfo("zh-CHS"), new YamlCSharpLangReader(new EasiNoteCHSUi() )),
