@@ -45,27 +45,27 @@ namespace Sytazo.Windows.MidiCore
             {
                 // This is a lock-free subscribe: if another thread replaced _error between the
                 // read and the write, the merge is retried with the newer delegate.
-                EventHandler<ErrorEventArgs> eventHandler = _error;
-                EventHandler<ErrorEventArgs> eventHandler2;
+                EventHandler<ErrorEventArgs> current = _error;
+                EventHandler<ErrorEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ErrorEventArgs> value2 = (EventHandler<ErrorEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange(ref _error, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ErrorEventArgs> updated = (EventHandler<ErrorEventArgs>)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange(ref _error, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
             remove
             {
-                EventHandler<ErrorEventArgs> eventHandler = _error;
-                EventHandler<ErrorEventArgs> eventHandler2;
+                EventHandler<ErrorEventArgs> current = _error;
+                EventHandler<ErrorEventArgs> expected;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<ErrorEventArgs> value2 = (EventHandler<ErrorEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = Interlocked.CompareExchange(ref _error, value2, eventHandler2);
+                    expected = current;
+                    EventHandler<ErrorEventArgs> updated = (EventHandler<ErrorEventArgs>)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange(ref _error, updated, expected);
                 }
-                while (eventHandler != eventHandler2);
+                while (current != expected);
             }
         }
 

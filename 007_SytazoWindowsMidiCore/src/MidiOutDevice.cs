@@ -68,29 +68,29 @@ namespace Sytazo.Windows.MidiCore
             add
             {
                 // This uses the same lock-free compare-and-swap subscribe loop as Device.Error.
-                var midiNoteMessageSent = _midiNoteMessageSent;
-                EventHandler<MidiNoteMessageArgs> midiNoteMessageSent2;
+                var current = _midiNoteMessageSent;
+                EventHandler<MidiNoteMessageArgs> expected;
                 do
                 {
-                    midiNoteMessageSent2 = midiNoteMessageSent;
-                    var value2 = (EventHandler<MidiNoteMessageArgs>) Delegate.Combine(midiNoteMessageSent2, value);
-                    midiNoteMessageSent =
-                        System.Threading.Interlocked.CompareExchange(ref _midiNoteMessageSent, value2,
-                            midiNoteMessageSent2);
-                } while (midiNoteMessageSent != midiNoteMessageSent2);
+                    expected = current;
+                    var updated = (EventHandler<MidiNoteMessageArgs>) Delegate.Combine(expected, value);
+                    current =
+                        System.Threading.Interlocked.CompareExchange(ref _midiNoteMessageSent, updated,
+                            expected);
+                } while (current != expected);
             }
             remove
             {
-                var midiNoteMessageSent = _midiNoteMessageSent;
-                EventHandler<MidiNoteMessageArgs> midiNoteMessageSent2;
+                var current = _midiNoteMessageSent;
+                EventHandler<MidiNoteMessageArgs> expected;
                 do
                 {
-                    midiNoteMessageSent2 = midiNoteMessageSent;
-                    var value2 = (EventHandler<MidiNoteMessageArgs>) Delegate.Remove(midiNoteMessageSent2, value);
-                    midiNoteMessageSent =
-                        System.Threading.Interlocked.CompareExchange(ref _midiNoteMessageSent, value2,
-                            midiNoteMessageSent2);
-                } while (midiNoteMessageSent != midiNoteMessageSent2);
+                    expected = current;
+                    var updated = (EventHandler<MidiNoteMessageArgs>) Delegate.Remove(expected, value);
+                    current =
+                        System.Threading.Interlocked.CompareExchange(ref _midiNoteMessageSent, updated,
+                            expected);
+                } while (current != expected);
             }
         }
 
