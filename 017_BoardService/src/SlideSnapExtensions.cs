@@ -43,12 +43,11 @@ namespace BoardService
             var slideBounds = new Rect(new Point(), new Point(slide.Width, slide.Height));
             // Union of every element's outer bounds; it is empty when the slide has no elements.
             var contentBounds = Geometry2D.UnionRect(slide.Elements.Select(temp => temp.Outline.GetExternalBounds(true)));
-            var padding = size;
-            var temp1 = slideBounds;
-            temp1.Inflate(new Size(5, 5));
+            var slideBoundsWithTolerance = slideBounds;
+            slideBoundsWithTolerance.Inflate(new Size(5, 5));
             // Content that stays within 5 units of the slide edge, or no content at all, uses the
             // whole slide as the view.
-            if (temp1.Contains(contentBounds) || contentBounds.IsEmpty)
+            if (slideBoundsWithTolerance.Contains(contentBounds) || contentBounds.IsEmpty)
             {
                 contentBounds = slideBounds;
             }
@@ -75,14 +74,14 @@ namespace BoardService
             };
             var background = new Border
             {
-                Child = new Rectangle { Fill = brush, Width = padding.Width, Height = padding.Height },
+                Child = new Rectangle { Fill = brush, Width = size.Width, Height = size.Height },
                 Background = new SolidColorBrush(color),
             };
             // The border is laid out at the output size only so it can be rendered; it is never
             // put in a window.
-            background.Arrange(new Rect(padding));
+            background.Arrange(new Rect(size));
             // At 96 DPI one unit is one pixel, so the image is exactly size in pixels.
-            var bitmap = new RenderTargetBitmap((int)padding.Width, (int)padding.Height, 96, 96, PixelFormats.Pbgra32);
+            var bitmap = new RenderTargetBitmap((int)size.Width, (int)size.Height, 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(background);
             bitmap.SaveToFile(format, path, true);
             TriggerGc();
