@@ -398,7 +398,7 @@ namespace Calnelio.Live.Core
                 }
                 //拿到增益信息后并赋值给返回的结果
                 settingInfo.EnhanceInfo = result.BusinessData?.EnhanceInfo;
-                settingInfo.EnhanceSupported = (bool)(result.BusinessData?.EnhanceSupported ?? false);
+                settingInfo.EnhanceSupported = result.BusinessData?.EnhanceSupported ?? false;
                 return new LiveTaskResult<LiveDeviceSettingInfo>(LiveTaskResultCode.Successful)
                 {
                     BusinessData = settingInfo

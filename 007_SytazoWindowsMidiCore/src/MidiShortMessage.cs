@@ -66,7 +66,7 @@ namespace Sytazo.Windows.MidiCore
 
         public sealed override byte[] GetHeadByteArray()
         {
-            return new[] { (byte) GetStatusCode(IntMessage)};
+            return new[] { GetStatusCode(IntMessage)};
         }
 
         public sealed override byte[] GetBodyByteArray()

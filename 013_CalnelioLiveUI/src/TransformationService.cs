@@ -239,7 +239,7 @@ namespace Calnelio.Live.UI
                 var interactiveWindow = item.Key;
 
                 Point startPoint = interactiveWindow.PointToScreen(new Point(0, 0));
-                var point = ((Visual)owner.Self).PointFromScreen(startPoint);
+                var point = owner.Self.PointFromScreen(startPoint);
                 // Moves the point so it is relative to TransformationArea's top-left.
                 point.Offset(-TransformationArea.Left, -TransformationArea.Top); //平移
 
