@@ -115,13 +115,13 @@ namespace Sytazo.Windows.MidiCore
         {
             // A snapshot is taken so that an unsubscribe between the null check and the call
             // cannot leave a null handler.
-            var e2 = _error;
-            if (e2 == null) return;
+            var handler = _error;
+            if (handler == null) return;
 
             // 避免有程序在使用异常处理的时候去调用 MIDI 的 Close() 方法后触发了该事件，因此使用异步
             SynchronizationContext.Post(d =>
             {
-                e2(this, e);
+                handler(this, e);
             }, null);
         }
 

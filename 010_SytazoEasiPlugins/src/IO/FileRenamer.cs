@@ -171,7 +171,7 @@ public class FileRenamer
     /// </summary>
     internal static string DeleteFileOrGetRenamedFilePath(string file, ILogger logger)
     {
-        var resultantFilePath1 = file;
+        var resultantFilePath = file;
         var useAnotherFilePath = false;
 
         for (var chanceIndex = 0; chanceIndex < 255; chanceIndex++)
@@ -182,16 +182,16 @@ public class FileRenamer
                 if (useAnotherFilePath)
                 {
                     // The index comes from the attempt after the failure, so ".0" is never used.
-                    resultantFilePath1 = file + $".{chanceIndex}";
-                    logger.Trace("文件被占用过，于是不打算删除文件了，而是改用新名字 " + resultantFilePath1,
+                    resultantFilePath = file + $".{chanceIndex}";
+                    logger.Trace("文件被占用过，于是不打算删除文件了，而是改用新名字 " + resultantFilePath,
                         nameof(DeleteFileOrGetRenamedFilePath));
                 }
 
-                if (File.Exists(resultantFilePath1))
+                if (File.Exists(resultantFilePath))
                 {
-                    logger.Trace("发现新名字的文件是存在的，于是将其删除 " + resultantFilePath1,
+                    logger.Trace("发现新名字的文件是存在的，于是将其删除 " + resultantFilePath,
                         nameof(DeleteFileOrGetRenamedFilePath));
-                    File.Delete(resultantFilePath1);
+                    File.Delete(resultantFilePath);
                     logger.Trace("新名字的文件删除成功，于是就决定使用这个名字了。", nameof(DeleteFileOrGetRenamedFilePath));
                 }
                 else
@@ -201,7 +201,7 @@ public class FileRenamer
                 }
 
                 useAnotherFilePath = false;
-                return resultantFilePath1;
+                return resultantFilePath;
             }
             catch (IOException ex)
             {
@@ -224,6 +224,6 @@ public class FileRenamer
 
         // After 255 failures the last candidate, file.254, is returned without having been
         // cleared.
-        return resultantFilePath1;
+        return resultantFilePath;
     }
 }
