@@ -276,8 +276,8 @@ namespace Sytazo.Windows.MidiCore
             // in bits 8-15, and 8323072 = 127 << 16 is velocity 127. Example: note 60 gives
             // 0x7F3C90. The note is not range-checked, so values above 127 spill into the velocity
             // byte.
-            var msg1 = (uint)(8323072 + (note << 8) + 144);
-            MidiOutDevice.Send(new MidiNoteMessage(msg1));
+            var message = (uint)(8323072 + (note << 8) + 144);
+            MidiOutDevice.Send(new MidiNoteMessage(message));
         }
 
         /// <summary>
@@ -287,8 +287,8 @@ namespace Sytazo.Windows.MidiCore
         public void HandleKeyUpMsg(int note)
         {
             // Same layout with status 128 (0x80), note-off on channel 0, velocity 127.
-            var msg1 = (uint)(8323072 + (note << 8) + 128);
-            MidiOutDevice.Send(new MidiNoteMessage(msg1));
+            var message = (uint)(8323072 + (note << 8) + 128);
+            MidiOutDevice.Send(new MidiNoteMessage(message));
         }
 
 

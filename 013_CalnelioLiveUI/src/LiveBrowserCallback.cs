@@ -61,8 +61,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
         // Each logged exchange writes two entries with the same description: the raw request
         // before dispatch and the serialized response after it. Both carry the room's ClassId,
         // read at logging time. An exception from the dispatch skips the second entry.
-        var reportData1 = GetFromWebReportData(jsonRequest, "获取客户端的功能兼容性");
-        reportData1.ReportInfoLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "获取客户端的功能兼容性");
+        fromWebReportData.ReportInfoLog();
 
         // The generic overload takes the JSON request and a target type, and the lambda receives
         // the typed argument. The handlers without a type argument ignore jsonRequest for the call
@@ -72,8 +72,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
             return await _liveRoomProxy.GetClientModulesUsabilityAsync(argument);
         });
 
-        var reportData2 = GetToWebReportData(response, "获取客户端的功能兼容性");
-        reportData2.ReportInfoLog();
+        var toWebReportData = GetToWebReportData(response, "获取客户端的功能兼容性");
+        toWebReportData.ReportInfoLog();
 
         return response;
     }
@@ -127,8 +127,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// <param name="jsonRequest">请求参数。</param>
     public async Task<string?> SaveQrImage(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "存储二维码");
-        reportData1.ReportInfoLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "存储二维码");
+        fromWebReportData.ReportInfoLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<Base64>(jsonRequest, async argument =>
         {
@@ -137,8 +137,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
             return await LiveRoomHelper.SaveQrImageAsync(argument, _liveRoomProxy);
         });
 
-        var reportData2 = GetToWebReportData(response, "存储二维码");
-        reportData2.ReportInfoLog();
+        var toWebReportData = GetToWebReportData(response, "存储二维码");
+        toWebReportData.ReportInfoLog();
 
         return response;
     }
@@ -166,16 +166,16 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> GetEnvironmentDeployedStatusAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "获取客户端推流环境部署状态");
-        reportData1.ReportInfoLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "获取客户端推流环境部署状态");
+        fromWebReportData.ReportInfoLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
         {
             return await _liveRoomProxy.GetEnvironmentDeployedStatusAsync();
         });
 
-        var reportData2 = GetToWebReportData(response, "获取客户端推流环境部署状态");
-        reportData2.ReportInfoLog();
+        var toWebReportData = GetToWebReportData(response, "获取客户端推流环境部署状态");
+        toWebReportData.ReportInfoLog();
 
         return response;
     }
@@ -234,16 +234,16 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> StopLiveAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "停止直播");
-        reportData1.ReportInfoLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "停止直播");
+        fromWebReportData.ReportInfoLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync(async () =>
         {
             return await _liveRoomProxy.StopLiveAsync();
         });
 
-        var reportData2 = GetToWebReportData(response, "停止直播");
-        reportData2.ReportInfoLog();
+        var toWebReportData = GetToWebReportData(response, "停止直播");
+        toWebReportData.ReportInfoLog();
 
         return response;
     }
@@ -335,18 +335,18 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
 
     public async Task<string?> GetDeviceListAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "获取设备列表");
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "获取设备列表");
         // Device exchanges go to the device log instead of the info log. The interaction and
         // playback regions likewise use their own report channels.
-        reportData1.ReportDeviceLog();
+        fromWebReportData.ReportDeviceLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<GetDeviceListArgument>(jsonRequest, async argument =>
         {
             return await _liveRoomProxy.GetDeviceListAsync(argument);
         });
 
-        var reportData2 = GetToWebReportData(response, "获取设备列表");
-        reportData2.ReportDeviceLog();
+        var toWebReportData = GetToWebReportData(response, "获取设备列表");
+        toWebReportData.ReportDeviceLog();
 
         return response;
     }
@@ -363,32 +363,32 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
 
     public async Task<string?> CheckDeviceAvailabilityAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "检测设备可用性");
-        reportData1.ReportDeviceLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "检测设备可用性");
+        fromWebReportData.ReportDeviceLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<GeneralDeviceArgument>(jsonRequest, async argument =>
         {
             return await _liveRoomProxy.CheckDeviceAvailabilityAsync(argument);
         });
 
-        var reportData2 = GetToWebReportData(response, "检测设备可用性");
-        reportData2.ReportDeviceLog();
+        var toWebReportData = GetToWebReportData(response, "检测设备可用性");
+        toWebReportData.ReportDeviceLog();
 
         return response;
     }
 
     public async Task<string?> GetDeviceSettingAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "获取设备设置信息");
-        reportData1.ReportDeviceLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "获取设备设置信息");
+        fromWebReportData.ReportDeviceLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<GeneralDeviceArgument>(jsonRequest, async argument =>
         {
             return await _liveRoomProxy.GetDeviceSettingAsync(argument);
         });
 
-        var reportData2 = GetToWebReportData(response, "获取设备设置信息");
-        reportData2.ReportDeviceLog();
+        var toWebReportData = GetToWebReportData(response, "获取设备设置信息");
+        toWebReportData.ReportDeviceLog();
 
         return response;
     }
@@ -473,8 +473,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> UpdateInteractionUsersAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "通知用户进出频道");
-        reportData1.ReportInteractionLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "通知用户进出频道");
+        fromWebReportData.ReportInteractionLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<InteractionUserChangedInfo>(jsonRequest, async data =>
         {
@@ -483,8 +483,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
 
         // Unlike the other logged calls, this reports the incoming jsonRequest as the to-web
         // payload, not the response, so the outgoing log entry repeats the request text.
-        var reportData2 = GetToWebReportData(jsonRequest, "通知用户进出频道");
-        reportData2.ReportInteractionLog();
+        var toWebReportData = GetToWebReportData(jsonRequest, "通知用户进出频道");
+        toWebReportData.ReportInteractionLog();
 
         return response;
     }
@@ -522,8 +522,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> StartUploadPlaybackAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "开启上传回放");
-        reportData1.ReportPlaybackLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "开启上传回放");
+        fromWebReportData.ReportPlaybackLog();
 
         // Playback start is logged on both sides because it begins a long upload. Cancel and
         // progress are not logged at info level.
@@ -532,8 +532,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
             return await _liveRoomProxy.StartUploadPlaybackAsync(data);
         });
 
-        var reportData2 = GetToWebReportData(response, "开启上传回放");
-        reportData2.ReportPlaybackLog();
+        var toWebReportData = GetToWebReportData(response, "开启上传回放");
+        toWebReportData.ReportPlaybackLog();
 
         return response;
     }
@@ -580,8 +580,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> OpenFileDialogAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "打开文件选择窗口");
-        reportData1.ReportInfoLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "打开文件选择窗口");
+        fromWebReportData.ReportInfoLog();
 
         // The file dialog is opened through the app dispatcher, so it is created on the UI thread.
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<OpenLocalFileDialogArgument>(jsonRequest, async argument =>
@@ -589,8 +589,8 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
             return await _liveRoomProxy.OpenFileDialogAsync(argument);
         });
 
-        var reportData2 = GetToWebReportData(response, "打开文件选择窗口");
-        reportData2.ReportInfoLog();
+        var toWebReportData = GetToWebReportData(response, "打开文件选择窗口");
+        toWebReportData.ReportInfoLog();
 
         return response;
     }
@@ -600,16 +600,16 @@ public class LiveBrowserCallback : BrowserCallback, ILiveBrowserCallback
     /// </summary>
     public async Task<string?> UploadFileAsync(string jsonRequest)
     {
-        var reportData1 = GetFromWebReportData(jsonRequest, "通知客户端上传文件");
-        reportData1.ReportInfoLog();
+        var fromWebReportData = GetFromWebReportData(jsonRequest, "通知客户端上传文件");
+        fromWebReportData.ReportInfoLog();
 
         var response = await LiveBrowserCallbackHelper.AppDispatcherInvokeAsync<LocalFileUploadArgument>(jsonRequest, async argument =>
         {
             return await _liveRoomProxy.UploadFileAsync(argument);
         });
 
-        var reportData2 = GetToWebReportData(response, "通知客户端上传文件");
-        reportData2.ReportInfoLog();
+        var toWebReportData = GetToWebReportData(response, "通知客户端上传文件");
+        toWebReportData.ReportInfoLog();
 
         return response;
     }

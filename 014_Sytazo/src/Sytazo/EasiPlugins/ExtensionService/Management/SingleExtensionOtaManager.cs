@@ -146,13 +146,13 @@ internal class SingleExtensionOtaManager
 
     private async Task<string?> DownloadAsync(string urlOrKey, string fileName, long fileSize, string? fileMd5)
     {
-        var fileName2 = string.IsNullOrWhiteSpace(fileName) ? _id + ".zip" : Path.GetFileName(fileName);
-        if (string.IsNullOrWhiteSpace(fileName2) || fileName2 == "." || fileName2 == "..")
+        var packageFileName = string.IsNullOrWhiteSpace(fileName) ? _id + ".zip" : Path.GetFileName(fileName);
+        if (string.IsNullOrWhiteSpace(packageFileName) || packageFileName == "." || packageFileName == "..")
         {
-            fileName2 = _id + ".zip";
+            packageFileName = _id + ".zip";
         }
-        var expectedFilePath = Path.Combine(_tempDirectory, fileName2);
-        var expectedDownloadingFilePath = Path.Combine(_tempDirectory, fileName2 + ".download");
+        var expectedFilePath = Path.Combine(_tempDirectory, packageFileName);
+        var expectedDownloadingFilePath = Path.Combine(_tempDirectory, packageFileName + ".download");
         _logger.Trace($"[{_id}] 期望插件包的文件路径：{expectedFilePath}");
         _logger.Trace($"[{_id}] 为了确保能够用上这个名字，尝试删除 {expectedDownloadingFilePath}");
         var actualDownloadingFilePath =
