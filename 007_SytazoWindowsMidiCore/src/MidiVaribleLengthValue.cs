@@ -30,7 +30,7 @@ namespace Sytazo.Windows.MidiCore
                 //最后新增的将不作128处理
                 if (tmp.Count != 0)
                 {
-                    tmp1 = tmp1 | 128;
+                    tmp1 = tmp1 | BitFlagOfMultipleByte;
                 }
 
                 tmp.Add((byte) tmp1);
@@ -60,7 +60,7 @@ namespace Sytazo.Windows.MidiCore
                 startOffset++;
                 tmp = (tmp << 7) | (byteTemp & 127);
             }
-            while ((byteTemp & 128) > 0);
+            while ((byteTemp & BitFlagOfMultipleByte) > 0);
             return tmp;
         }
     }
