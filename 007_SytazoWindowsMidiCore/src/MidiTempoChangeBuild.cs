@@ -82,7 +82,7 @@ namespace Sytazo.Windows.MidiCore
 
             // Exactly TempoMessageBodyLength bytes. Bits above the low 24 are dropped, so values
             // over 0xFFFFFF do not come back unchanged.
-            byte[] bodyByteArray = new byte[3];
+            byte[] bodyByteArray = new byte[MidiMetaMessage.TempoMessageBodyLength];
             // 低字节在前
             if (BitConverter.IsLittleEndian)
             {
