@@ -194,17 +194,17 @@ internal static class StartErrorHelper
 
         // ReflectionTypeLoadException does not derive from TypeLoadException, so it needs its own
         // branch. LoaderExceptions may contain nulls.
-        if (exception is ReflectionTypeLoadException typeLoadException1) //找不到类
+        if (exception is ReflectionTypeLoadException reflectionTypeLoadException) //找不到类
         {
             var sb = new StringBuilder();
             sb.Append("异常文件为：");
-            foreach (var exception1 in typeLoadException1.LoaderExceptions)
+            foreach (var loaderException in reflectionTypeLoadException.LoaderExceptions)
             {
-                if (exception1 != null)
+                if (loaderException != null)
                 {
                     try
                     {
-                        sb.Append(" " + exception1.Message);
+                        sb.Append(" " + loaderException.Message);
                     }
                     catch (Exception)
                     {

@@ -432,13 +432,13 @@ namespace Sytazo.EasiNote.Tasks
                 }
                 else
                 {
-                    foreach (var window2 in windows)
+                    foreach (var remainingWindow in windows)
                     {
-                        window2.Activated -= Window_Activated;
-                        window2.Deactivated -= Window_Deactivated;
-                        window2.Closed -= Window_Closed;
-                        window2.Activated += Window_Activated;
-                        window2.Closed += Window_Closed;
+                        remainingWindow.Activated -= Window_Activated;
+                        remainingWindow.Deactivated -= Window_Deactivated;
+                        remainingWindow.Closed -= Window_Closed;
+                        remainingWindow.Activated += Window_Activated;
+                        remainingWindow.Closed += Window_Closed;
                     }
                 }
             }

@@ -68,9 +68,9 @@ internal class AssemblyResolveHelper
             // Editions other than CommonVelsatec try the application directory first, before any
             // runtime folder, and on every call without the duplicate guard.
             if (TryLoadFromFile(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, context,
-                    assemblyName, out Assembly assembly2))
+                    assemblyName, out Assembly applicationBaseAssembly))
             {
-                return assembly2;
+                return applicationBaseAssembly;
             }
         }
 

@@ -11,9 +11,8 @@ public static class SaveInfoExporter
 {
     public static void ExportToCode(DirectoryInfo assemblyFolder, DirectoryInfo saveInfoCodeOutputFolder)
     {
-        var saveInfoCodeOutputFolder1 = saveInfoCodeOutputFolder;
         Console.WriteLine($"程序集文件夹 {assemblyFolder}");
-        Console.WriteLine("输出文件夹 " + saveInfoCodeOutputFolder1.FullName);
+        Console.WriteLine("输出文件夹 " + saveInfoCodeOutputFolder.FullName);
         // LoadFile does not resolve dependencies by itself; this handler looks for name.dll and
         // then name.exe in the top folder only, not in subfolders.
         AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
@@ -78,7 +77,7 @@ public static class SaveInfoExporter
             {
                 new AssemblySaveInfoProvider()
                 {
-                    CodeFolder = saveInfoCodeOutputFolder1
+                    CodeFolder = saveInfoCodeOutputFolder
                 }.TryWriteAssemblyToCode(assembly);
             }
         }
