@@ -169,7 +169,7 @@ namespace Sytazo.Mindly
         private Thickness _nodeLayerMargin = new Thickness(400, 100, 0, 0);
 
         //角节点时的偏移
-        private Vector _centerPositionToCornerNode = new Vector(0, -148);
+        private Vector _centerPositionToCornerNode = CornerOffsetReference;
         private static readonly Vector CornerOffsetReference = new Vector(0, -148);
 
         public void SwitchToNodeLayer(MindlyNode node)
