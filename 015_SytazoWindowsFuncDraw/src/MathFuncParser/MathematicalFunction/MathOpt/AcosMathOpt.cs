@@ -25,6 +25,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string oo = "arccos";
+        private const string Acos = "arccos";
     }
 }

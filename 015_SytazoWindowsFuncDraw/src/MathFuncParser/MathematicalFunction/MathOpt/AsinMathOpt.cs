@@ -25,6 +25,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string oq = "arcsin";
+        private const string Asin = "arcsin";
     }
 }

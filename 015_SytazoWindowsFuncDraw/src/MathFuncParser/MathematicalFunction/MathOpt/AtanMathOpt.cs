@@ -25,6 +25,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string ot = "arctan";
+        private const string Atan = "arctan";
     }
 }

@@ -24,6 +24,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string ox = "cot";
+        private const string Cot = "cot";
     }
 }

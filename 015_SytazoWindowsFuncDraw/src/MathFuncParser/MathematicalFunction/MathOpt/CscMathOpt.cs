@@ -24,6 +24,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string oz = "csc";
+        private const string Csc = "csc";
     }
 }

@@ -27,6 +27,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             return l * r;
         }
 
-        private const string nu = "*";
+        private const string Mul = "*";
     }
 }

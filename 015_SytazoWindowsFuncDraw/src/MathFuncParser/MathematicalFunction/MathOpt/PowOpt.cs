@@ -36,6 +36,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             }
         }
 
-        private const string nw = "^";
+        private const string Power = "^";
     }
 }

@@ -24,6 +24,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string pb = "sec";
+        private const string Sec = "sec";
     }
 }

@@ -25,6 +25,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string pd = "sin";
+        private const string Sin = "sin";
     }
 }

@@ -23,6 +23,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string oc = "sqrt";
+        private const string Sqrt = "sqrt";
     }
 }

@@ -25,6 +25,6 @@ namespace Sytazo.Windows.FuncDraw.MathFuncParser.MathematicalFunction.MathOpt
             };
         }
 
-        private const string pf = "tan";
+        private const string Tan = "tan";
     }
 }
