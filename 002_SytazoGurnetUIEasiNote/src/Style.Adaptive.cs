@@ -18,7 +18,7 @@ namespace Sytazo.GurnetUI.EasiNote
 
         public static readonly Size Xga = new Size(XgaWidth, 0);
 
-        public static readonly Size Wxga = new Size(1100, 618);
+        public static readonly Size Wxga = new Size(WxgaWidth, 618);
 
         public static readonly Size Hd = new Size(HdWidth, 0);
 
