@@ -68,18 +68,18 @@ public class PowExtension
         // Up to ten million tries; if none is close enough, the best fraction seen is used.
         for (int i = 1; i < 10000000; i++)
         {
-            double i2 = i;
-            double i1 = i2 * n;
-            double i3 = Math.Round(i1);
-            double i4 = Math.Abs(i3 - i1);
-            if (i4 < min)
+            double denominator = i;
+            double scaled = denominator * n;
+            double numerator = Math.Round(scaled);
+            double error = Math.Abs(numerator - scaled);
+            if (error < min)
             {
-                rational = (Rational)i3;
-                rational /= (Rational)i2;
+                rational = (Rational)numerator;
+                rational /= (Rational)denominator;
                 rational += (Rational)integer;
                 rational *= (Rational)sign;
-                min = i4;
-                if (i4 < tolerance)
+                min = error;
+                if (error < tolerance)
                 {
                     _beforelResult = rational;
                     return rational;
