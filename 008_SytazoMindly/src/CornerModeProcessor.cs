@@ -38,7 +38,7 @@ internal class CornerModeProcessor
         _gapAngle = gapAngle;
         _startVector = startVector;
         // The visible arc in degrees. Nodes beyond it are left out of the tree.
-        double visibleAngle = 150;
+        double visibleAngle = StandardData.CornerVisibleAngle;
         int count = _theLayer.CenterNode.ChildrenNodes.Count;
         var relativeVector = new Vector(startVector.X, startVector.Y);
         // Starts two children before the dependency index and wraps. With 8 children and index 1
@@ -141,7 +141,7 @@ internal class CornerModeProcessor
             // Nodes outside the arc plus tolerance leave the list and the tree, but still receive
             // the animation call.
             if (angle < -AngleThreshold
-                || angle > 150 + AngleThreshold)
+                || angle > StandardData.CornerVisibleAngle + AngleThreshold)
             {
                 _visibleNodes.Remove(node);
                 _theLayer.ChildNodeLayer.Children.Remove((FrameworkElement) node);
@@ -206,7 +206,7 @@ internal class CornerModeProcessor
 
         var lastPositionVector = GetNodePositionVector(lastVisibleNode);
         // The trailing node has passed the far edge plus tolerance.
-        if (Vector.AngleBetween(_startVector, lastPositionVector) >= 150 + AngleThreshold)
+        if (Vector.AngleBetween(_startVector, lastPositionVector) >= StandardData.CornerVisibleAngle + AngleThreshold)
         {
             _visibleNodes.Remove(lastVisibleNode);
             _theLayer.ChildNodeLayer.Children.Remove((FrameworkElement) lastVisibleNode);
@@ -254,7 +254,7 @@ internal class CornerModeProcessor
         
         // The trailing node is more than half a gap inside the far edge, so its successor is
         // brought in, wrapping from the last child to the first.
-        if (lastAngle < 150 - AngleThreshold)
+        if (lastAngle < StandardData.CornerVisibleAngle - AngleThreshold)
         {
             // 找到右侧的第一个节点
             int endIndex = _theLayer.CenterNode.ChildrenNodes.IndexOf(lastVisibleNode);
