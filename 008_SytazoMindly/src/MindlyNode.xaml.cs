@@ -62,7 +62,7 @@ namespace Sytazo.Mindly
         /// <summary>
         /// With eight or more children the layout switches to corner mode.
         /// </summary>
-        public bool AtCornerMode => ChildrenNodes.Count >= 8;
+        public bool AtCornerMode => ChildrenNodes.Count >= NodeDatas.CornerThreshold;
 
 
         private readonly List<MediaItem> _medias = new();

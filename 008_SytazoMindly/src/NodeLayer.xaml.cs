@@ -219,7 +219,7 @@ public partial class NodeLayer : INodeLayer, INotifyPropertyChanged
         InsertChildToNode(CenterNode!, newChildNode, CenterPoint);
         // This is checked after insertion. The eighth child gets no entry animation because the
         // mode switch rebuilds the layout.
-        bool isNeedAnimation = CenterNode!.ChildrenNodes.Count != 8;
+        bool isNeedAnimation = CenterNode!.ChildrenNodes.Count != NodeDatas.CornerThreshold;
         NodeGrid.Children.Add(newChildNode);
         if (isNeedAnimation)
         {
@@ -231,7 +231,7 @@ public partial class NodeLayer : INodeLayer, INotifyPropertyChanged
  
         // Exactly eight triggers the switch. Later additions fall through to the corner processor
         // once AtCornerMode is set.
-        if (CenterNode.ChildrenNodes.Count == 8)
+        if (CenterNode.ChildrenNodes.Count == NodeDatas.CornerThreshold)
         {
             OnSwitchToCornerMode(insertIndex);
             return;

@@ -150,7 +150,7 @@ namespace Sytazo.Mindly
                 var v = changedNode.CenterPosition - centerPoint;
                 var sumAngle = 360.0 / childCount;
                 // Animation is turned off only when there are exactly 8 children.
-                var hasAni = !(centerNode.ChildrenNodes.Count == 8);
+                var hasAni = !(centerNode.ChildrenNodes.Count == NodeDatas.CornerThreshold);
                 for (var i = 0; i < childCount; i++)
                 {
                     var angle = Math.Abs(i - childIndex) * sumAngle;
