@@ -451,9 +451,9 @@ namespace Sytazo.Windows.FuncDraw
             // The number of stored points is capped near 40000. The filter compares each index
             // with AllPoints.Count * rate, which is evaluated while AddRange consumes the
             // sequence.
-            if (pointlist.Count > 40000) //储存点数量线性压缩
+            if (pointlist.Count > FuncContext.MaxFuncPointNum) //储存点数量线性压缩
             {
-                var rate = pointlist.Count * 1.0 / 40000;
+                var rate = pointlist.Count * 1.0 / FuncContext.MaxFuncPointNum;
                 AllPoints.AddRange(pointlist.Where((point, i) => i > AllPoints.Count * rate));//抽稀
             }
             else

@@ -150,9 +150,9 @@ namespace Sytazo.Windows.FuncDraw
             // The list is thinned once it holds more than 40000 points. For example, 80000 points
             // gives a rate of 2. The filter reads AllPoints.Count while AddRange is enumerating,
             // so the count it sees is the one from before the add.
-            if (linkedList.Count > 40000)
+            if (linkedList.Count > FuncContext.MaxFuncPointNum)
             {
-                double rate = linkedList.Count * 1.0 / 40000;
+                double rate = linkedList.Count * 1.0 / FuncContext.MaxFuncPointNum;
                 AllPoints.AddRange(linkedList.Where((point, i) => i > AllPoints.Count * rate));
             }
             else
@@ -215,9 +215,9 @@ namespace Sytazo.Windows.FuncDraw
             }
 
             // Markers are capped in the same way as the samples, here at 400.
-            if (crossPoints.Count > 400)
+            if (crossPoints.Count > FuncContext.MaxCrossNum)
             {
-                double rate = crossPoints.Count * 1.0 / 400;
+                double rate = crossPoints.Count * 1.0 / FuncContext.MaxCrossNum;
                 List<Point> tempPoints = new List<Point>();
                 tempPoints.AddRange(crossPoints.Where((point, i) => i > tempPoints.Count * rate));
                 crossPoints = tempPoints;
