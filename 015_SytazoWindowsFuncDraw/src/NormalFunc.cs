@@ -594,14 +594,14 @@ namespace Sytazo.Windows.FuncDraw
                 // The stored point is clamped to -1000..3000 so the geometry coordinates stay
                 // bounded. This also changes the entry in AllPoints, because the list is passed in
                 // by reference.
-                if (points[i].Y < -1000)
+                if (points[i].Y < FuncContext.MinValidY)
                 {
-                    points[i] = new Point(points[i].X, -1000);
+                    points[i] = new Point(points[i].X, FuncContext.MinValidY);
                 }
 
-                if (points[i].Y > 3000)
+                if (points[i].Y > FuncContext.MaxValidY)
                 {
-                    points[i] = new Point(points[i].X, 3000);
+                    points[i] = new Point(points[i].X, FuncContext.MaxValidY);
                 }
                 Point location = PixelToCoordinateConverter.ConverPoint(points[i], Mesh);
                 // Where the function is undefined, the current figure is closed and the point is
@@ -638,13 +638,13 @@ namespace Sytazo.Windows.FuncDraw
                     //增加辅助点
                     if (double.IsInfinity(inifinityPoint.Item2))
                     {
-                        polyLineSegment.Points.Add(new Point(CoordinateToPixelConverter.ConvertX(inifinityPoint.Item1, Mesh), double.IsPositiveInfinity(inifinityPoint.Item2) ? -1000 : 3000));
+                        polyLineSegment.Points.Add(new Point(CoordinateToPixelConverter.ConvertX(inifinityPoint.Item1, Mesh), double.IsPositiveInfinity(inifinityPoint.Item2) ? FuncContext.MinValidY : FuncContext.MaxValidY));
                     }
                     pathGeometry.Figures.Add(new PathFigure(polyLineSegment.Points.First(), new[] { polyLineSegment }, false));
                     polyLineSegment = new PolyLineSegment();
                     if (double.IsInfinity(inifinityPoint.Item3))
                     {
-                        polyLineSegment.Points.Add(new Point(CoordinateToPixelConverter.ConvertX(inifinityPoint.Item1, Mesh), double.IsPositiveInfinity(inifinityPoint.Item3) ? -1000 : 3000));
+                        polyLineSegment.Points.Add(new Point(CoordinateToPixelConverter.ConvertX(inifinityPoint.Item1, Mesh), double.IsPositiveInfinity(inifinityPoint.Item3) ? FuncContext.MinValidY : FuncContext.MaxValidY));
                     }
                 }
                 else
