@@ -215,7 +215,7 @@ namespace Sytazo.Windows.FuncDraw
             // tag step then divides it: step 1 to 2 makes 1.5 / 2 = 0.75. OldValue.Height of zero
             // gives an infinite or NaN ratio.
             var ratio = e.NewValue.Height / e.OldValue.Height;
-            if (Math.Abs(_funcMesh.LastGraduationTagValue - _funcMesh.GraduationTagValueStep.Width) > 0.000000001)
+            if (Math.Abs(_funcMesh.LastGraduationTagValue - _funcMesh.GraduationTagValueStep.Width) > FuncContext.Epsilon)
             {
                 ratio /= _funcMesh.GraduationTagValueStep.Width / _funcMesh.LastGraduationTagValue;
             }

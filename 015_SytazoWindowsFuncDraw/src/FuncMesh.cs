@@ -497,10 +497,10 @@ namespace Sytazo.Windows.FuncDraw
                 var value = Math.Abs((leftX - BoardSize.Width / 2) / BasicSize.Width / GraduationTagStep.Width);
 
                 // The 1e-9 tolerance absorbs floating-point drift from repeated subtraction.
-                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < 1e-9 ? _graduationTagLinePen : _meshPen, new Point(leftX, 0), new Point(leftX, BoardSize.Height));
+                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < FuncContext.Epsilon ? _graduationTagLinePen : _meshPen, new Point(leftX, 0), new Point(leftX, BoardSize.Height));
 
                 value = Math.Abs((rightX - BoardSize.Width / 2) / BasicSize.Width / GraduationTagStep.Width);
-                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < 1e-9 ? _graduationTagLinePen : _meshPen, new Point(rightX, 0), new Point(rightX, BoardSize.Height));
+                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < FuncContext.Epsilon ? _graduationTagLinePen : _meshPen, new Point(rightX, 0), new Point(rightX, BoardSize.Height));
 
 
                 leftX -= _width;
@@ -519,10 +519,10 @@ namespace Sytazo.Windows.FuncDraw
                 // irrelevant here anyway.
                 var value = Math.Abs((upY - BoardSize.Height / 2) / -BasicSize.Height / GraduationTagStep.Height);
 
-                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < 1e-9 ? _graduationTagLinePen : _meshPen, new Point(0, upY), new Point(BoardSize.Width, upY));
+                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < FuncContext.Epsilon ? _graduationTagLinePen : _meshPen, new Point(0, upY), new Point(BoardSize.Width, upY));
 
                 value = Math.Abs((downY - BoardSize.Height / 2) / -BasicSize.Height / GraduationTagStep.Height);
-                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < 1e-9 ? _graduationTagLinePen : _meshPen, new Point(0, downY), new Point(BoardSize.Width, downY));
+                dc.DrawLine(Math.Abs(Math.Truncate(value) - value) < FuncContext.Epsilon ? _graduationTagLinePen : _meshPen, new Point(0, downY), new Point(BoardSize.Width, downY));
 
 
                 upY -= _height;
@@ -552,11 +552,11 @@ namespace Sytazo.Windows.FuncDraw
                 // multiple of _graduationTagScale cells are drawn.
                 if (BasicSize.Width <= GraduationTagWidth)
                 {
-                    if (Math.Abs(((leftX - x) / BasicSize.Width) % _graduationTagScale) < 1e-9)
+                    if (Math.Abs(((leftX - x) / BasicSize.Width) % _graduationTagScale) < FuncContext.Epsilon)
                     {
                         dc.DrawLine(_coordinateAxesPen, new Point(leftX, top), new Point(leftX, bottom));
                     }
-                    if (Math.Abs(((rightX - x) / BasicSize.Width) % _graduationTagScale) < 1e-9)
+                    if (Math.Abs(((rightX - x) / BasicSize.Width) % _graduationTagScale) < FuncContext.Epsilon)
                         dc.DrawLine(_coordinateAxesPen, new Point(rightX, top), new Point(rightX, bottom));
 
                 }
@@ -588,11 +588,11 @@ namespace Sytazo.Windows.FuncDraw
             {
                 if (BasicSize.Height <= GraduationTagWidth)
                 {
-                    if (Math.Abs(((upY - y) / BasicSize.Height) % _graduationTagScale) < 1e-9)
+                    if (Math.Abs(((upY - y) / BasicSize.Height) % _graduationTagScale) < FuncContext.Epsilon)
                     {
                         dc.DrawLine(_coordinateAxesPen, new Point(right, upY), new Point(left, upY));
                     }
-                    if (Math.Abs(((downY - y) / BasicSize.Height) % _graduationTagScale) < 1e-9)
+                    if (Math.Abs(((downY - y) / BasicSize.Height) % _graduationTagScale) < FuncContext.Epsilon)
                         if (downY < BoardSize.Height)
                             dc.DrawLine(_coordinateAxesPen, new Point(right, downY), new Point(left, downY));
                 }
@@ -638,7 +638,7 @@ namespace Sytazo.Windows.FuncDraw
 
                 // The zero label is pushed further left so it clears the vertical axis line at the
                 // origin.
-                var x1 = Math.Abs(value) < 1e-9 ? leftX - text.Width * 1.5 : leftX - text.Width / 2;
+                var x1 = Math.Abs(value) < FuncContext.Epsilon ? leftX - text.Width * 1.5 : leftX - text.Width / 2;
 
                 // A white box behind the text hides grid lines under the label.
                 dc.DrawRectangle(Brushes.White, null, new Rect(x1, top, text.Width, text.Height));

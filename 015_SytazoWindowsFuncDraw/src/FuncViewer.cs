@@ -275,7 +275,7 @@ namespace Sytazo.Windows.FuncDraw
             var simpleLogValue = Math.Log10(currentTagValue / 5);
             // Math.Round on the logarithm tests for an integer exponent. The tolerance absorbs
             // floating-point error in Log10 and in the products above.
-            if (Math.Abs(simpleLogValue - Math.Round(simpleLogValue)) < 0.000000001)
+            if (Math.Abs(simpleLogValue - Math.Round(simpleLogValue)) < FuncContext.Epsilon)
             {
                 if (scale)
                 {
@@ -290,7 +290,7 @@ namespace Sytazo.Windows.FuncDraw
             // A value of the form 2×10^n zooms in to 10^n (×0.5) and out to 5×10^n (×2.5), for
             // example 2 → 1 and 2 → 5.
             var log = Math.Log10(currentTagValue / 2);
-            if (Math.Abs(log - Math.Round(log)) < 0.000000001)
+            if (Math.Abs(log - Math.Round(log)) < FuncContext.Epsilon)
             {
                 if (scale)
                 {
@@ -306,7 +306,7 @@ namespace Sytazo.Windows.FuncDraw
             // 20. The checks do not overlap for exact series values. A value outside the series
             // falls through and returns 1, which puts the series back on track.
             var logValue = Math.Log10(currentTagValue);
-            if (Math.Abs(logValue - Math.Round(logValue)) < 0.000000001)
+            if (Math.Abs(logValue - Math.Round(logValue)) < FuncContext.Epsilon)
             {
                 // 现在的刻度是10的幂
                 if (scale)
@@ -735,8 +735,8 @@ namespace Sytazo.Windows.FuncDraw
             // tolerance. Only a centred view resets the mesh scale, so a first call pans and a
             // second call resets the zoom.
             var center = Geometry2D.Center(FuncMesh.VisualBounds);
-            if (Math.Abs(center.X - FuncMesh.BoardSize.Width / 2) > 0.000000001 ||
-                Math.Abs(center.Y - FuncMesh.BoardSize.Height / 2) > 0.000000001)
+            if (Math.Abs(center.X - FuncMesh.BoardSize.Width / 2) > FuncContext.Epsilon ||
+                Math.Abs(center.Y - FuncMesh.BoardSize.Height / 2) > FuncContext.Epsilon)
             {
                 TranslateView(new Vector(center.X - FuncMesh.BoardSize.Width / 2,
                     center.Y - FuncMesh.BoardSize.Height / 2));
