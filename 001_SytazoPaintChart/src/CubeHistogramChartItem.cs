@@ -12,7 +12,7 @@ namespace Sytazo.Paint.Chart {
             ModelVisual3D modelVisual3D = new ModelVisual3D();
             //单个柱子的宽度最大为2.86
             double eachWidth = GetPerWidth(data, info);
-            eachWidth = (eachWidth > 2.86) ? 2.86 : eachWidth;
+            eachWidth = (eachWidth > BoxInfo.MaxRenderValue) ? BoxInfo.MaxRenderValue : eachWidth;
             int count = data.Values.Count;
             // Boxes are laid out towards negative x from the right edge of a group centred on the
             // item position.
@@ -26,7 +26,7 @@ namespace Sytazo.Paint.Chart {
                 //柱型图
                 //柱子底部位于坐标系的z坐标，柱型图的高度为height, 因此中心点为z+height/2
                 Point3D boxCenter = new Point3D(position.X, position.Y, position.Z + height / 2);
-                ChartBoxVisual3D boxModel = new ChartBoxVisual3D { Center = boxCenter, Width = 0.8, Length = eachWidth, Height = height, Material = MaterialService.GetBrushFromMaterial(materials, j).ToMaterial() };
+                ChartBoxVisual3D boxModel = new ChartBoxVisual3D { Center = boxCenter, Width = BoxInfo.RenderYValue, Length = eachWidth, Height = height, Material = MaterialService.GetBrushFromMaterial(materials, j).ToMaterial() };
                 // The label sits one unit above the top of the box.
                 Point3D textPos = new Point3D(boxCenter.X, boxCenter.Y, boxCenter.Z + height / 2 + 1);
                 _tagDetails.Add(ChartService.CreateTagDetail(textPos, data.Values[j].ToString(CultureInfo.InvariantCulture), null));

@@ -11,7 +11,7 @@ namespace Sytazo.Paint.Chart {
             ModelVisual3D modelVisual3D = new ModelVisual3D();
             //单个柱子的宽度最大为2.86
             double eachWidth = info.ItemWidth;
-            eachWidth = (eachWidth > 2.86) ? 2.86 : eachWidth;
+            eachWidth = (eachWidth > BoxInfo.MaxRenderValue) ? BoxInfo.MaxRenderValue : eachWidth;
             double zPosition = info.ItemPosition.Z;//Z坐标
             //基于坐标轴的原点，创建子串行的盒子类，因此需要计算盒子的中心点的z轴坐标
             for (int j = 0; j < data.Values.Count; j++) {
@@ -20,7 +20,7 @@ namespace Sytazo.Paint.Chart {
                 // midpoint of this segment, and the next box starts on its top.
                 zPosition += height / 2;
                 Point3D position = new Point3D(info.ItemPosition.X, info.ItemPosition.Y, zPosition);
-                ChartBoxVisual3D boxModel = new ChartBoxVisual3D { Center = position, Width = 0.8, Length = eachWidth, Material = MaterialService.GetBrushFromMaterial(materials, j).ToMaterial(), Height = height };
+                ChartBoxVisual3D boxModel = new ChartBoxVisual3D { Center = position, Width = BoxInfo.RenderYValue, Length = eachWidth, Material = MaterialService.GetBrushFromMaterial(materials, j).ToMaterial(), Height = height };
                 // The label sits at the box centre, not at its top.
                 _tagDetails.Add(ChartService.CreateTagDetail(position, data.Values[j].ToString(CultureInfo.InvariantCulture), null));
                 zPosition += height / 2;
