@@ -355,12 +355,12 @@ namespace Sytazo.Norvavan.PhotoShows
             {
                 for (var x = 0; x < horizontalCount; x++)
                 {
-                    var count2 = (int)(y * horizontalCount + x);
+                    var index = (int)(y * horizontalCount + x);
                     // Slots past count in the last row are skipped, so a partly filled last row
                     // leaves empty space on its right.
-                    if (count2 >= count) { continue; }
+                    if (index >= count) { continue; }
 
-                    gridBounds[count2] = new Rect(startX + incrementX * x, startY + incrementY * y, incrementX, incrementY);
+                    gridBounds[index] = new Rect(startX + incrementX * x, startY + incrementY * y, incrementX, incrementY);
                 }
             }
             return gridBounds;
