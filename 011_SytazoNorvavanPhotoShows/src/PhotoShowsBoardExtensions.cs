@@ -195,11 +195,10 @@ namespace Sytazo.Norvavan.PhotoShows
             // Rotation snaps to the nearest multiple of 90°, so 100° is treated as 90°.
             var expectedRotation = Math.Round(element.Rotation / 90) * 90;
             var oldTransform = element.Transform;
-            var transform1 = element.Transform.M11;
             // The caller passes an absolute zoom. Dividing by the current M11 turns it into a
             // relative step; for example, asking for 3 while at 2 scales by 1.5. This assumes the
             // transform holds a uniform scale in M11.
-            var matrix = PhotoShowsBoardLimits.CalculateMatrixInLimits(slide, element, scale / transform1, slide.ActualWidth / 2, slide.ActualHeight / 2, 0, 0);
+            var matrix = PhotoShowsBoardLimits.CalculateMatrixInLimits(slide, element, scale / element.Transform.M11, slide.ActualWidth / 2, slide.ActualHeight / 2, 0, 0);
             var newTransform = element.Transform * matrix;
             if (usingAnimation)
                 ElementTransformAnimator.Get((Board)slide.Parent).Animate(element, expectedRotation, newTransform);
