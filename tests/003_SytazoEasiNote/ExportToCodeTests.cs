@@ -22,6 +22,9 @@ namespace Demo
         [SaveInfoMember("Kinds")]
         public List<Dictionary<string, Kind>> Kinds { get; set; } = new();
 
+        [SaveInfoMember("Say \"hi\"", Description = "a\\b\r\nc", DefaultValue = "x\"y")]
+        public string Quoted { get; set; } = "";
+
         public string NotStored { get; set; } = "";
     }
 }
@@ -46,6 +49,7 @@ namespace Tests.Storage
             Assert.Contains($"[SaveInfoMember(\"W\", IsRuntime = false, Description = \"width\" , DefaultValue = {1.5})]", code);
             Assert.Contains("public virtual System.Boolean On { get; set; }", code);
             Assert.Contains("public System.Collections.Generic.List<System.Collections.Generic.Dictionary<System.String,Demo.Kind>> Kinds { get; set; }", code);
+            Assert.Contains(@"[SaveInfoMember(""Say \""hi\"""", IsRuntime = false, Description = ""a\\b\r\nc"" , DefaultValue = ""x\""y"")]", code);
             Assert.DoesNotContain("NotStored", code);
             Assert.Equal(new[] { typeof(Demo.Kind) }, type.EnumTypeList);
 

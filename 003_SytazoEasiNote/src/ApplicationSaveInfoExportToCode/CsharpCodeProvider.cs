@@ -119,13 +119,12 @@ using Sytazo.Storage.Standard;
 
             var defaultValue = saveInfoMemberAttribute.DefaultValue;
             var defaultValueCode = "";
-            // String defaults are emitted with no escaping, so a quote inside the value ends up in
-            // the output as it stands.
+            // String defaults, names and descriptions are escaped into C# string literals.
             if (defaultValue != null)
             {
                 if (defaultValue is string)
                 {
-                    defaultValueCode = $@", DefaultValue = ""{defaultValue}""";
+                    defaultValueCode = $@", DefaultValue = ""{Escape((string)defaultValue)}""";
                 }
                 else if (defaultValue is bool)
                 {
@@ -151,7 +150,7 @@ using Sytazo.Storage.Standard;
             }
 
             var attributeCodeLine =
-                $@"[SaveInfoMember(""{saveInfoMemberAttribute.Name}"", IsRuntime = {saveInfoMemberAttribute.IsRuntime.ToString().ToLower()}, Description = ""{saveInfoMemberAttribute.Description}"" {defaultValueCode})]";
+                $@"[SaveInfoMember(""{Escape(saveInfoMemberAttribute.Name)}"", IsRuntime = {saveInfoMemberAttribute.IsRuntime.ToString().ToLower()}, Description = ""{Escape(saveInfoMemberAttribute.Description)}"" {defaultValueCode})]";
             defineCodeList.AppendLine(attributeCodeLine);
             defineCodeList.AppendLine(saveInfoPropertyProvider.GetAttributeString());
 
@@ -234,6 +233,19 @@ using Sytazo.Storage.Standard;
         if (saveInfoContractAttribute == null) return attributeCode;
 
         return attributeCode +
-               $@"[SaveInfoContract(""{saveInfoContractAttribute.Name}"", Description = ""{saveInfoContractAttribute.Description}"")]";
+               $@"[SaveInfoContract(""{Escape(saveInfoContractAttribute.Name)}"", Description = ""{Escape(saveInfoContractAttribute.Description)}"")]";
     }
+
+    /// <summary>
+    /// Escapes a text for the inside of a C# string literal: quotes, backslashes and line breaks.
+    /// </summary>
+    private static string Escape(string text) => text == null ? null : string.Concat(text.Select(c => c switch
+    {
+        '"' => "\\\"",
+        '\\' => "\\\\",
+        '\r' => "\\r",
+        '\n' => "\\n",
+        '\u0085' or '\u2028' or '\u2029' => $"\\u{(int)c:X4}",
+        _ => c.ToString(),
+    }));
 }
