@@ -1,5 +1,6 @@
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using System.Text;
 using ExtensionStore;
 using Rennorex.Logging;
@@ -153,5 +154,34 @@ public class ExtensionServiceTests
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", FileAbstract.Md5(file), ignoreCase: true);
         var missing = Path.Combine(folder, "missing.zip");
         Assert.Equal(missing, FileRenamer.DeleteFileOrGetRenamedFilePath(missing, NewLogger(folder)));
+    }
+
+    public class Named
+    {
+        public string? Name { get; set; }
+    }
+
+    [Fact]
+    public async Task EnWebReturnsTheDataOfASuccessfulReplyOnly()
+    {
+        var port = 18000 + Random.Shared.Next(2000);
+        using var listener = new HttpListener();
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        var replies = Task.Run(async () =>
+        {
+            foreach (var code in new[] { 0, 7 })
+            {
+                var context = await listener.GetContextAsync();
+                var body = Encoding.UTF8.GetBytes($"{{\"data\":{{\"Name\":\"x\"}},\"error_code\":{code},\"message\":\"m\"}}");
+                await context.Response.OutputStream.WriteAsync(body);
+                context.Response.Close();
+            }
+        });
+        var web = new EnWeb($"http://127.0.0.1:{port}", NewLogger(NewFolder()));
+
+        Assert.Equal("x", (await web.GetAsync<Named>("/config"))?.Name);
+        Assert.Null(await web.GetAsync<Named>("/config"));
+        await replies;
     }
 }

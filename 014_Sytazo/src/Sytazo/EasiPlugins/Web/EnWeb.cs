@@ -137,7 +137,7 @@ namespace Sytazo.EasiPlugins.Web
                 var text = await message.Content.ReadAsStringAsync().ConfigureAwait(false);
                 _logger.TraceCode("Response content=", "json", text);
                 var response = JsonConvert.DeserializeObject<EnWebResponse<TResult>>(text);
-                if (response != null && response.ErrorCode != 0)
+                if (response != null && response.ErrorCode == 0)
                 {
                     var data = response.Data;
                     if (data != null)
