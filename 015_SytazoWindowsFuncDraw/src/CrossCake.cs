@@ -29,11 +29,11 @@ namespace Sytazo.Windows.FuncDraw
 
         public void SwitchState(bool isActive)
         {
-            // The event is raised before IsActive changes, so handlers see the previous state.
-            RaiseEvent(new RoutedEventArgs(OnCrossCakeStateChangedEvent));
             IsActive = isActive;
             _nowBrush = isActive ? FuncContext.CrossCakeActiveBrush : FuncContext.CrossCakeNormalBrush;
             InvalidateVisual();
+            // The event is raised after IsActive changes, so handlers see the new state.
+            RaiseEvent(new RoutedEventArgs(OnCrossCakeStateChangedEvent));
         }
 
         protected override void OnRender(DrawingContext drawingContext)
