@@ -113,9 +113,9 @@ namespace Sytazo.Windows.MidiCore
         public void SetSmpteDeltaTime(int deltaTime)
         {
             if ((deltaTime & 0x80) > 0) throw new ArgumentOutOfRangeException(nameof(deltaTime));
-            // The value is negated so that the high byte of the 16-bit value has its sign bit set,
-            // which selects the SMPTE path. For example, 24 becomes -24, which is FF E8.
-            MidiTick = -deltaTime;
+            // The value is negated into the high byte of the 16-bit value, whose sign bit selects
+            // the SMPTE path. For example, 24 becomes -24 there, which is E8 00, as a file holds it.
+            MidiTick = (-deltaTime << 8) & 0xFFFF;
         }
 
         /// <summary>

@@ -81,8 +81,8 @@ namespace Sytazo.Windows.MidiCore
                 newMidiEvent.NextMidiEvent.PreviousMidiEvent = newMidiEvent;
             }
 
-            // The end-of-track event stays one tick after the latest event. It is never moved back,
-            // including by Clear.
+            // The end-of-track event stays one tick after the latest event. Only Clear moves it
+            // back.
             if (MidiEndOfTrackEvent.PreviousMidiEvent != null) MidiEndOfTrackEvent.SetMidiEventAbsoluteStartTicks(Math.Max(MidiEndOfTrackEvent.AbsoluteStartTicks, newMidiEvent.AbsoluteStartTicks + 0x01));
 
             MidiEventSum++;
@@ -111,6 +111,7 @@ namespace Sytazo.Windows.MidiCore
             FirstMidiEvent = MidiEndOfTrackEvent;
             MidiEndOfTrackEvent.PreviousMidiEvent.NextMidiEvent = null;
             MidiEndOfTrackEvent.PreviousMidiEvent = null;
+            MidiEndOfTrackEvent.SetMidiEventAbsoluteStartTicks(0);
             // The count of 1 is the end-of-track event that remains.
             MidiEventSum = 0x01;
         }

@@ -127,6 +127,8 @@ public class MidiFileTests
 
         track.Clear();
         Assert.Equal(1, track.MidiEventSum);
+        track.Insert(new MidiNoteMessage(MidiNoteCommandType.ProgramChange, 0, 5), 0);
+        Assert.Equal(["0:C005", "1:FF2F00"], Events(track));
     }
 
     [Fact]
@@ -146,5 +148,10 @@ public class MidiFileTests
         var header = new MidiFileHeaderChunk();
         Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTick = 100);
         Assert.Throws<ArgumentOutOfRangeException>(() => header.MidiTrackSum = 0x10000);
+
+        // An SMPTE division keeps the negated frame rate in its high byte.
+        header.SetSmpteDeltaTime(25);
+        Assert.Equal(SequenceType.Smpte, header.MidiSequenceType);
+        Assert.Equal("0000000600000000E700", Convert.ToHexString(header.GetMidiChunkBodyByteArray()));
     }
 }
