@@ -65,6 +65,16 @@ public static class DataToNodeManager
         if (datas.Length > 0)
         {
             index = SetChildren(nodeData, datas, counts, index);
+            // A later line at the root's indent or shallower starts another child of the root.
+            while (index < datas.Length)
+            {
+                var childNode = new NodeData()
+                {
+                    Text = datas[index],
+                };
+                nodeData.Children.Add(childNode);
+                index = SetChildren(childNode, datas, counts, index);
+            }
         }
         return nodeData;
     }

@@ -27,12 +27,13 @@ public class DataToNodeManagerTests
     }
 
     [Fact]
-    public void ATopLineAfterTheChildrenIsLeftOut()
+    public void ALineAtTheRootIndentAfterTheChildrenBecomesAChildOfTheRoot()
     {
-        var root = DataToNodeManager.ToNode("A\r\n  B\r\nC");
+        var root = DataToNodeManager.ToNode("A\r\n  B\r\nC\r\n  D");
 
         Assert.Equal("A", root.Text);
-        Assert.Equal("B", Assert.Single(root.Children).Text);
+        Assert.Equal(new[] { "B", "C" }, root.Children.Select(x => x.Text));
+        Assert.Equal("D", Assert.Single(root.Children[1].Children).Text);
     }
     [Fact]
     public void AnEmptyTextGivesARootWithoutChildren()
