@@ -49,7 +49,7 @@ namespace Sytazo.Norvavan.PhotoShows
         /// <summary>
         /// 添加元素到画板格子正中央，并且可以选择性地添加撤销步骤。
         /// </summary>
-        public static void AddElementToGrid(this Slide slide, IEnumerable<Element> elements, bool withUndoRedo = false, Stretch stretch = Stretch.None)
+        public static void AddElementToGrid(this Slide slide, IEnumerable<Element> elements, bool withUndoRedo = false, Stretch stretch = Stretch.Uniform)
         {
             slide.AddOrAppendElementToGrid(elements, false, withUndoRedo, stretch);
         }
@@ -57,7 +57,7 @@ namespace Sytazo.Norvavan.PhotoShows
         /// <summary>
         /// 新增元素到画板格子正中央，并且可以选择性地添加撤销步骤。
         /// </summary>
-        public static void AppendElementToGrid(this Slide slide, IEnumerable<Element> elements, bool withUndoRedo = false, Stretch stretch = Stretch.None)
+        public static void AppendElementToGrid(this Slide slide, IEnumerable<Element> elements, bool withUndoRedo = false, Stretch stretch = Stretch.Uniform)
         {
             slide.AddOrAppendElementToGrid(elements, true, withUndoRedo, stretch);
         }
@@ -123,7 +123,7 @@ namespace Sytazo.Norvavan.PhotoShows
         /// <summary>
         /// 返回所有元素适合到画板格子中央的位置。
         /// </summary>
-        public static Rect[] GetElementBoundsToFitToGrid(this Slide slide, IList<Element> elements, Stretch stretch = Stretch.None)
+        public static Rect[] GetElementBoundsToFitToGrid(this Slide slide, IList<Element> elements, Stretch stretch = Stretch.Uniform)
         {
             var total = elements.Count;
             var grids = SplitToGrid(new Rect(0, 0, slide.ActualWidth, slide.ActualHeight), total);
