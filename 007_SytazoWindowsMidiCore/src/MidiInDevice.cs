@@ -34,7 +34,8 @@ namespace Sytazo.Windows.MidiCore
         {
             Console.WriteLine($"MIDI 输入设备总数：{MidiInDeviceSum}");
             // With proc, instance and flags all 0, no callback is registered for this device.
-            midiInOpen(out HandleIntPtr, deviceID, 0, 0, 0);
+            var result = midiInOpen(out HandleIntPtr, deviceID, 0, 0, 0);
+            if (result != DeviceException.MmSysErr_NoError) throw new MidiDeviceException(result);
         }
 
         /// <summary>

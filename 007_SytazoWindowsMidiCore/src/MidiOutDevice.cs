@@ -44,7 +44,7 @@ namespace Sytazo.Windows.MidiCore
         {
             Console.WriteLine($"MIDI 输出设备总数：{MidiOutDeviceSum}");
             var result = midiOutOpen(out HandleIntPtr, deviceID, 0, 0, 0);
-            // Volume is touched only after a successful open. A failed open does not throw.
+            // Volume is touched only after a successful open. A failed open throws its error code.
             if (result == DeviceException.MmSysErr_NoError)
             {
                 // The current volume is read only for the log.
@@ -58,6 +58,7 @@ namespace Sytazo.Windows.MidiCore
                     Log.Warn($"midiOutSetVolume Error, {result}");
                 }
             }
+            else throw new MidiDeviceException(result);
         }
 
         /// <summary>
